@@ -1,0 +1,3454 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Runtime.ConstrainedExecution;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Threading;
+using ATL;
+using b;
+using Microsoft.Office.Interop.MSProject;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
+
+#pragma warning disable 626
+
+internal partial class Module1
+{
+    [FixedAddressValueType]
+    internal static int exitGuardFlag;
+    [FixedAddressValueType]
+    internal static Progress initProgress;
+    [FixedAddressValueType]
+    internal static Progress unloadProgress;
+    [FixedAddressValueType]
+    internal static int unloadEventCount;
+    [FixedAddressValueType]
+    internal static bool moduleLoaded;
+    [FixedAddressValueType]
+    internal static Progress loadProgress;
+    [FixedAddressValueType]
+    internal static Progress exitProgress;
+    [FixedAddressValueType]
+    internal static unsafe delegate*<void>* __onexitend_app_domain;
+    [FixedAddressValueType]
+    internal static unsafe void* managedHandle;
+    [FixedAddressValueType]
+    internal static int lockDepth;
+    [FixedAddressValueType]
+    internal static ulong __exit_list_size_app_domain;
+    [FixedAddressValueType]
+    internal static unsafe delegate*<void>* __onexitbegin_app_domain;
+
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("KERNEL32.dll", EntryPoint = "DecodePointer")]
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    [SecurityCritical]
+    public static extern unsafe void* DecodePointer(void* _Ptr);
+
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    [SuppressUnmanagedCodeSecurity]
+    [SecurityCritical]
+    [DllImport("KERNEL32.dll", EntryPoint = "EncodePointer")]
+    public static extern unsafe void* EncodePointer(void* _Ptr);
+
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe void FreeNarrowString(sbyte* p0);
+
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe int ParseWideInt(char* p0);
+
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe int RegQueryValueExW(HKEY__* p0, char* p1, uint* p2, uint* p3, byte* p4, uint* p5);
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern unsafe int RegCloseKey(HKEY__* p0);
+
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe int RegOpenKeyExW(HKEY__* p0, char* p1, uint p2, uint p3, HKEY__** p4);
+
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern unsafe void FreeNarrowBuffer(sbyte* p0);
+    
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
+    
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern int __CxxQueryExceptionSize();
+    
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe int __CxxDetectRethrow(void* p0);
+
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
+    
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern unsafe int __CxxExceptionFilter(void* p0, void* _ExcPtr, int p2, void* p3);
+    
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern unsafe void delete(void* p0, ulong p1);
+
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern void _invalid_parameter_noinfo_noreturn();
+    
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe void* @new(ulong p0);
+
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern void ThrowBadAlloc();
+    
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe void __ExceptionPtrCopy(void* p0, void* p1);
+    
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern unsafe void __ExceptionPtrDestroy(void* p0);
+    
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern unsafe void FreeSizedMemory(void* p0, ulong p1);
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern unsafe void delete(void* p0);
+    
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe void __std_exception_destroy(__std_exception_data* p0);
+
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe void __std_exception_copy(__std_exception_data* p0, __std_exception_data* p1);
+    
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern unsafe void* memmove(void* p0, void* p1, ulong p2);
+
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe void* __RTDynamicCast(void* p0, int p1, void* p2, void* p3, int p4);
+    
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int EnterCriticalSectionChecked(_RTL_CRITICAL_SECTION* p0, uint p1, uint p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe CAtlComModule* CreateComModule(CAtlComModule* p0);
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern unsafe void DestroyComModule(CAtlComModule* p0);
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern unsafe void ReleaseComModule(CAtlComModule* p0);
+
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern unsafe int SystemTimeToVariantTime(_SYSTEMTIME* p0, double* p1);
+
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe void* GetProcessHeap();
+
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe void DeleteCriticalSection(_RTL_CRITICAL_SECTION* p0);
+
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe void FreeBlock(void* p0);
+
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe int UnregisterClassW(char* p0, HINSTANCE__* p1);
+
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern unsafe int HeapDestroy(void* p0);
+
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe void* HeapAlloc(void* p0, uint p1, ulong p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern unsafe void RaiseException(uint p0, uint p1, uint p2, ulong* p3);
+
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe void* HeapReAlloc(void* p0, uint p1, void* p2, ulong p3);
+
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe int* _errno();
+
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern unsafe uint SysStringByteLen(char* p0);
+
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern unsafe char* SysAllocStringByteLen(sbyte* p0, uint p1);
+
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern uint GetLastError();
+
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe int VariantCopy(tagVARIANT* p0, tagVARIANT* p1);
+
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern void _invalid_parameter_noinfo();
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern unsafe ulong HeapSize(void* p0, uint p1, void* p2);
+
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe long _mktime64(tm* p0);
+
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern unsafe int _localtime64_s(tm* p0, long* p1);
+
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe int VariantTimeToSystemTime(double p0, _SYSTEMTIME* p1);
+    
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe int HeapFree(void* p0, uint p1, void* p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe void* _getFiberPtrId();
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern void _cexit();
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    internal static extern void Sleep(uint p0);
+
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern void abort();
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern void __security_init_cookie();
+
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
+
+    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern void terminate();
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static extern bool _Init_thread_wait(uint p0);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern void _Init_thread_notify();
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern void _Init_thread_unlock();
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern void _Init_thread_lock();
+    
+    internal static unsafe char* wmemmove(char* _S1, char* _S2, ulong _N)
+    {
+      // _N counts UTF-16 chars. memmove needs bytes, hence the factor 2, and overlapping ranges
+      // are allowed.
+      return (char*) Module1.memmove((void*) _S1, (void*) _S2, _N * 2UL);
+    }
+
+    internal static unsafe void DestroyExceptionPtrValue(std.exception_ptr* self)
+    {
+      Module1.__ExceptionPtrDestroy((void*) self);
+    }
+	
+    [SpecialName]
+    internal static unsafe std.exception_ptr* CopyExceptionPtrValue(std.exception_ptr* self, std.exception_ptr* _Rhs)
+    {
+      Module1.__ExceptionPtrCopy((void*) self, (void*) _Rhs);
+      return self;
+    }
+
+    internal static unsafe void* @new(ulong _Size, void* _Where)
+    {
+      return _Where;
+    }
+
+    /// <summary>
+    /// A zero count skips memmove and returns the destination unchanged.
+    /// </summary>
+    internal static unsafe char* MoveChars(char* _First1, char* _First2, ulong _Count)
+    {
+      char* target;
+      if (_Count != 0UL)
+        target = (char*) Module1.memmove((void*) _First1, (void*) _First2, _Count * 2UL);
+      else
+        target = _First1;
+      return target;
+    }
+
+    internal static unsafe void CopyWideChar(char* _Left, char* _Right)
+    {
+      *(short*) _Left = (short) *(short*) _Right;
+    }
+
+    /// <summary>
+    /// Byte version of MoveChars, with the same zero-count shortcut.
+    /// </summary>
+    internal static unsafe sbyte* MoveBytes(sbyte* _First1, sbyte* _First2, ulong _Count)
+    {
+      sbyte* target;
+      if (_Count != 0UL)
+        target = (sbyte*) Module1.memmove((void*) _First1, (void*) _First2, _Count);
+      else
+        target = _First1;
+      return target;
+    }
+
+    internal static unsafe void CopyByte(sbyte* _Left, sbyte* _Right)
+    {
+      *_Left = *_Right;
+    }
+
+    [SpecialName]
+    internal static unsafe std._Container_base12* InitContainerBase(std._Container_base12* self, std._Container_base12* other)
+    {
+      *(long*) self = 0L;
+      return self;
+    }
+
+    /// <summary>
+    /// Does nothing when there is no parent container. Otherwise it copies the parent's proxy
+    /// pointer.
+    /// </summary>
+    internal static unsafe void AdoptContainer(std._Iterator_base12* self, std._Container_base12* _Parent)
+    {
+      if (_Parent == null)
+        return;
+      *(long*) self = *(long*) _Parent;
+    }
+
+    [SpecialName]
+    internal static unsafe std.bs* AssignBs(std.bs* self, std.bs* other)
+    {
+      return self;
+    }
+
+    [SpecialName]
+    internal static unsafe std.cd* AssignCd(std.cd* self, std.cd* other)
+    {
+      return self;
+    }
+
+    /// <summary>
+    /// Allocates the 48-byte native wrapper and builds it around a new HSSF (binary format)
+    /// workbook. If construction throws, the finally block frees the raw block so it does not leak.
+    /// A failed allocation gives null, not an exception.
+    /// </summary>
+    internal static unsafe SolviRo.IWorkbook* CreateBinaryWorkbook()
+    {
+      SolviRo.CWorkbook* workbook = (SolviRo.CWorkbook*) Module1.@new(48UL);
+      bool constructed = false;
+      SolviRo.CWorkbook* result;
+      try
+      {
+        if (workbook != null)
+        {
+          result = Module1.cme(workbook, (NPOI.SS.UserModel.IWorkbook) new HSSFWorkbook());
+          constructed = true;
+        }
+        else
+        {
+          result = (SolviRo.CWorkbook*) 0;
+          constructed = true;
+        }
+      }
+      finally
+      {
+        // Only a constructor that threw leaves constructed false. In that case the memory is freed
+        // with the same size it was allocated with.
+        if (!constructed)
+          Module1.delete((void*) workbook, 48UL);
+      }
+      return (SolviRo.IWorkbook*) result;
+    }
+
+    /// <summary>
+    /// Same as CreateBinaryWorkbook but with an XSSF (XML format) workbook. The same 48-byte size
+    /// is used on both allocation and free.
+    /// </summary>
+    internal static unsafe SolviRo.IWorkbook* CreateXmlWorkbook()
+    {
+      SolviRo.CWorkbook* workbook = (SolviRo.CWorkbook*) Module1.@new(48UL);
+      bool constructed = false;
+      SolviRo.CWorkbook* result;
+      try
+      {
+        if (workbook != null)
+        {
+          result = Module1.cme(workbook, (NPOI.SS.UserModel.IWorkbook) new XSSFWorkbook());
+          constructed = true;
+        }
+        else
+        {
+          result = (SolviRo.CWorkbook*) 0;
+          constructed = true;
+        }
+      }
+      finally
+      {
+        if (!constructed)
+          Module1.delete((void*) workbook, 48UL);
+      }
+      return (SolviRo.IWorkbook*) result;
+    }
+
+    internal static unsafe std.ce* ReplaceRange(std.ce* self, ulong _Off, ulong _N0, std.ce* _Right)
+    {
+      return Module1.ccy(self, _Off, _N0, _Right, 0UL, ulong.MaxValue);
+    }
+
+    internal static unsafe void DestroyDk(std.dk* self)
+    {
+    }
+
+    internal static unsafe void DestroyDl(std.dl* self)
+    {
+    }
+
+    internal static unsafe void DestroyDp(std.dp* self)
+    {
+    }
+
+    internal static unsafe void DestroyDq(std.dq* self)
+    {
+    }
+
+    internal static unsafe void DestroyDt(std.dt* self)
+    {
+    }
+
+    internal static unsafe void DestroyDu(std.du* self)
+    {
+    }
+
+    internal static unsafe void DestroyDtBuffer(std.dt._Bxty* self)
+    {
+    }
+
+    internal static unsafe void DestroyDuBuffer(std.du._Bxty* self)
+    {
+    }
+
+    internal static unsafe std.dv* SelectSecond(std.dv* self, std.dv* other, std._Nil unused)
+    {
+      return other;
+    }
+
+    internal static unsafe std.dv* DlToDv(std.dl* self)
+    {
+      return (std.dv*) self;
+    }
+
+    internal static unsafe std.dv* DlToDv2(std.dl* self)
+    {
+      return (std.dv*) self;
+    }
+
+    internal static unsafe void DeallocateChars(std.eg* self, char* _Ptr, ulong _Count)
+    {
+      Module1.cby((void*) _Ptr, _Count, 2UL);
+    }
+
+    internal static unsafe std.dt._Bxty* DkToDtBuffer(std.dk* self)
+    {
+      return (std.dt._Bxty*) self;
+    }
+
+    internal static unsafe std.dt* DkToDt(std.dk* self)
+    {
+      return (std.dt*) self;
+    }
+
+    internal static unsafe std.eg* DkToEg(std.dk* self)
+    {
+      return (std.eg*) self;
+    }
+
+    internal static unsafe std.dv* DqToDv(std.dq* self)
+    {
+      return (std.dv*) self;
+    }
+
+    internal static unsafe std.dv* DqToDv2(std.dq* self)
+    {
+      return (std.dv*) self;
+    }
+
+    internal static unsafe std.ej* CopyEj(std.ej* self, std.ej* _Al)
+    {
+      return self;
+    }
+
+    internal static unsafe void DeallocateBytes(std.dv* self, sbyte* _Ptr, ulong _Count)
+    {
+      Module1.cby((void*) _Ptr, _Count, 1UL);
+    }
+
+    internal static unsafe std.du._Bxty* DlToDuBuffer(std.dl* self)
+    {
+      return (std.du._Bxty*) self;
+    }
+
+    internal static unsafe std.du* DlToDu(std.dl* self)
+    {
+      return (std.du*) self;
+    }
+
+    internal static unsafe std.du* DlToDu2(std.dl* self)
+    {
+      return (std.du*) self;
+    }
+
+    internal static unsafe std.dt* DpToDt(std.dp* self)
+    {
+      return (std.dt*) self;
+    }
+
+    internal static unsafe std.eg* DpToEg(std.dp* self)
+    {
+      return (std.eg*) self;
+    }
+
+    internal static unsafe std.dt* DkToDt2(std.dk* self)
+    {
+      return (std.dt*) self;
+    }
+
+    internal static unsafe std.eg* DkToEg2(std.dk* self)
+    {
+      return (std.eg*) self;
+    }
+
+    internal static unsafe std.du* DqToDu(std.dq* self)
+    {
+      return (std.du*) self;
+    }
+
+    internal static unsafe std.du* DqToDu2(std.dq* self)
+    {
+      return (std.du*) self;
+    }
+
+    /// <summary>
+    /// Largest length allowed for this string type. The char allocators allow half of the range,
+    /// since each char takes 2 bytes.
+    /// </summary>
+    internal static unsafe ulong MaxSizeCe(std.ce* self)
+    {
+      return 9223372036854775806UL;
+    }
+
+    internal static unsafe ulong MaxSizeBt(std.bt* self)
+    {
+      return 18446744073709551614UL;
+    }
+
+    internal static unsafe void DeallocateCharsEk(std.ek* self, char* _Ptr, ulong _Count)
+    {
+      Module1.cby((void*) _Ptr, _Count, 2UL);
+    }
+
+    [SpecialName]
+    internal static unsafe std.ek* CopyEk(std.ek* self, std.ek* other)
+    {
+      return self;
+    }
+
+    internal static unsafe void DeallocateBytesEj(std.ej* self, sbyte* _Ptr, ulong _Count)
+    {
+      Module1.cby((void*) _Ptr, _Count, 1UL);
+    }
+
+    [SpecialName]
+    internal static unsafe std.ej* AssignEj(std.ej* self, std.ej* other)
+    {
+      return self;
+    }
+
+    internal static unsafe std.dt* DpToDt2(std.dp* self)
+    {
+      return (std.dt*) self;
+    }
+
+    internal static unsafe std.eg* DpToEg2(std.dp* self)
+    {
+      return (std.eg*) self;
+    }
+
+    internal static unsafe ulong MaxCharCount(std.eg* self, std._Nil unused)
+    {
+      return 9223372036854775807UL;
+    }
+
+    internal static unsafe char* AllocateChars(std.eg* self, ulong _Count)
+    {
+      return (char*) Module1.cbx(_Count, 2UL, true);
+    }
+
+    internal static unsafe ulong MaxByteCount(std.dv* self, std._Nil unused)
+    {
+      return ulong.MaxValue;
+    }
+
+    internal static unsafe sbyte* AllocateBytes(std.dv* self, ulong _Count)
+    {
+      return (sbyte*) Module1.cbx(_Count, 1UL, true);
+    }
+
+    internal static unsafe ulong MaxCharCountEk(std.ek* _Al)
+    {
+      return 9223372036854775807UL;
+    }
+
+    internal static unsafe ulong MaxByteCountEj(std.ej* _Al)
+    {
+      return ulong.MaxValue;
+    }
+
+    internal static unsafe char* AllocateCharsEk(std.ek* self, ulong _Count)
+    {
+      return (char*) Module1.cbx(_Count, 2UL, true);
+    }
+
+    internal static unsafe sbyte* AllocateBytesEj(std.ej* self, ulong _Count)
+    {
+      return (sbyte*) Module1.cbx(_Count, 1UL, true);
+    }
+
+    internal static unsafe ulong MaxCharCountEk2(std.ek* self)
+    {
+      return 9223372036854775807UL;
+    }
+
+    internal static unsafe ulong MaxByteCountEj2(std.ej* self)
+    {
+      return ulong.MaxValue;
+    }
+
+    internal static unsafe std.dv* ForwardDv(std.dv* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std.dv* InitDvFromEj(std.dv* self, std.ej* _Right)
+    {
+      return self;
+    }
+
+    internal static unsafe char** ForwardCharPtr(char** _Val)
+    {
+      return _Val;
+    }
+
+    internal static unsafe void DestroyCharPtr(std.eg* self, char** _Ptr)
+    {
+    }
+
+    internal static unsafe char* UnfancyChars(char* _Ptr)
+    {
+      return _Ptr;
+    }
+
+    internal static unsafe sbyte** ForwardBytePtr(sbyte** _Val)
+    {
+      return _Val;
+    }
+
+    internal static unsafe void DestroyBytePtr(std.dv* self, sbyte** _Ptr)
+    {
+    }
+
+    internal static unsafe sbyte* UnfancyBytes(sbyte* _Ptr)
+    {
+      return _Ptr;
+    }
+
+    /// <summary>
+    /// A null target pointer is ignored. Otherwise the 64-bit pointer value is copied.
+    /// </summary>
+    internal static unsafe void ConstructBytePtr(std.dv* self, sbyte** _Ptr, sbyte** source)
+    {
+      if (_Ptr == null)
+        return;
+      *(long*) _Ptr = *(long*) source;
+    }
+
+    internal static unsafe void ConstructCharPtr(std.eg* self, char** _Ptr, char** source)
+    {
+      if (_Ptr == null)
+        return;
+      *(long*) _Ptr = *(long*) source;
+    }
+
+    internal static unsafe std.eg* PassEg(std.eg* self)
+    {
+      return self;
+    }
+
+    internal static unsafe std.ek* PassEk(std.ek* self)
+    {
+      return self;
+    }
+
+    internal static unsafe std.dt._Bxty* ForwardDtBuffer(std.dt._Bxty* self)
+    {
+      return self;
+    }
+
+    internal static unsafe std.du._Bxty* ForwardDuBuffer(std.du._Bxty* self)
+    {
+      return self;
+    }
+
+    internal static unsafe std.dv* ForwardDv2(std.dv* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std.ej* ForwardEj(std.ej* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe void DestroyCharPtrEk(std.ek* _Al, char** _Ptr)
+    {
+    }
+
+    internal static unsafe void DestroyBytePtrEj(std.ej* _Al, sbyte** _Ptr)
+    {
+    }
+
+    internal static unsafe sbyte** ForwardBytePtr2(sbyte** _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe void ConstructBytePtrEj(std.ej* _Al, sbyte** _Ptr, sbyte** source)
+    {
+      if (_Ptr == null)
+        return;
+      *(long*) _Ptr = *(long*) source;
+    }
+
+    internal static unsafe char** ForwardCharPtr2(char** _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe void ConstructCharPtrEk(std.ek* _Al, char** _Ptr, char** source)
+    {
+      if (_Ptr == null)
+        return;
+      *(long*) _Ptr = *(long*) source;
+    }
+
+    internal static unsafe std.dv* CopyDv(std.dv* self, std.dv* _Right)
+    {
+      return self;
+    }
+
+    internal static unsafe void DestroyCharPtrEk2(std.ek* self, char** _Ptr)
+    {
+    }
+
+    internal static unsafe void DestroyBytePtrEj2(std.ej* self, sbyte** _Ptr)
+    {
+    }
+
+    internal static unsafe void ConstructBytePtrEj2(std.ej* self, sbyte** _Ptr, sbyte** source)
+    {
+      if (_Ptr == null)
+        return;
+      *(long*) _Ptr = *(long*) source;
+    }
+
+    internal static unsafe void ConstructCharPtrEk2(std.ek* self, char** _Ptr, char** source)
+    {
+      if (_Ptr == null)
+        return;
+      *(long*) _Ptr = *(long*) source;
+    }
+
+    internal static unsafe void delete(void* _Stream, void* _Str)
+    {
+    }
+
+    internal static unsafe void AdoptIterator0(std._Iterator_base0* self, void* other)
+    {
+    }
+
+    internal static unsafe std.cd* PassCd(std.cd* self)
+    {
+      return self;
+    }
+
+    /// <summary>
+    /// The element value starts 28 bytes into the node that the iterator points to.
+    /// </summary>
+    internal static unsafe std.hz* GetHyValue(std.hy* self)
+    {
+      return (std.hz*) (*(long*) self + 28L);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool HsNotEqual(std.hs* self, std.hs* _Right)
+    {
+      return (*(long*) self != *(long*) _Right ? 1 : 0) != 0;
+    }
+
+    internal static unsafe std.hy* GetIaBegin(std.ia* self, std.hy* result)
+    {
+      *(long*) result = *(long*) self;
+      return result;
+    }
+	
+    /// <summary>
+    /// Each slot holds a GCHandle as a raw 64-bit value, which keeps the managed object alive for
+    /// native code. Reading a slot that was already freed (zeroed) is not valid.
+    /// </summary>
+    [SecuritySafeCritical]
+    internal static unsafe IWorkbook GetWorkbook(hx* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (IWorkbook) handle.Target;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe IWorkbook WorkbookTarget(hx* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (IWorkbook) handle.Target;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe hx* SetWorkbook(hx* self, IWorkbook value)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = (object) value;
+      return self;
+    }
+
+    /// <summary>
+    /// Frees the handle and zeroes the slot, so a repeated free or a later read fails instead of
+    /// using a recycled handle.
+    /// </summary>
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe void FreeWorkbook(hx* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    /// <summary>
+    /// Copying allocates a new handle to the same target, so each copy owns its own handle and must
+    /// be freed on its own.
+    /// </summary>
+    [SpecialName]
+    internal static unsafe hx* CopyWorkbookRoot(hx* self, hx* other)
+    {
+      IntPtr handlePtr;
+      long* otherSlot = (long*) other;
+      GCHandle otherHandle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*otherSlot));
+      IntPtr* handleRef = &handlePtr;
+      handlePtr = (IntPtr) GCHandle.Alloc(otherHandle.Target);
+      long* slot = (long*) self;
+      long address = (long) (*handleRef).ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    /// <summary>
+    /// The new handle must be released later with FreeWorkbook, or the workbook stays reachable
+    /// indefinitely.
+    /// </summary>
+    internal static unsafe hx* InitWorkbookRoot(hx* self, IWorkbook value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    /// <summary>
+    /// For this map, the value lies 32 bytes into the node.
+    /// </summary>
+    internal static unsafe std.ic* GetIbValue(std.ib* self)
+    {
+      return (std.ic*) (*(long*) self + 32L);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool HqEqual(std.hq* self, std.hq* _Right)
+    {
+      return (*(long*) self == *(long*) _Right ? 1 : 0) != 0;
+    }
+
+    internal static unsafe std.ib* GetIeBegin(std.ie* self, std.ib* result)
+    {
+      *(long*) result = *(long*) self;
+      return result;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe ISheet GetSheet(ih* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (ISheet) handle.Target;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe void FreeSheet(ih* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe ih* InitSheetRoot(ih* self, ISheet value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe IDrawing GetDrawing(ii* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (IDrawing) handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void FreeDrawing(ii* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe ii* InitDrawingRoot(ii* self, IDrawing value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe IClientAnchor GetAnchor(ij* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (IClientAnchor) handle.Target;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe IClientAnchor AnchorTarget(ij* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (IClientAnchor) handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe ij* SetAnchor(ij* self, IClientAnchor value)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = (object) value;
+      return self;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe void FreeAnchor(ij* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    /// <summary>
+    /// Creates a handle with no target, so the slot is valid before SetAnchor assigns the object.
+    /// </summary>
+    [DebuggerStepThrough]
+    [SecuritySafeCritical]
+    internal static unsafe ij* InitAnchorRoot(ij* self)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe IPicture GetPicture(ik* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (IPicture) handle.Target;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe void FreePicture(ik* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe ik* InitPictureRoot(ik* self, IPicture value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe IRow GetRow(il* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (IRow) handle.Target;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe void FreeRow(il* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe il* InitRowRoot(il* self, IRow value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe ICell GetCell(im* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (ICell) handle.Target;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe ICell CellTarget(im* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (ICell) handle.Target;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe void FreeCell(im* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe im* InitCellRoot(im* self, ICell value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe ICellStyle GetCellStyle(io* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (ICellStyle) handle.Target;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe ICellStyle CellStyleTarget(io* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (ICellStyle) handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void FreeCellStyle(io* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe io* InitCellStyleRoot(io* self, ICellStyle value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe NPOI.SS.UserModel.IFont GetFont(ip* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (NPOI.SS.UserModel.IFont) handle.Target;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe NPOI.SS.UserModel.IFont FontTarget(ip* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (NPOI.SS.UserModel.IFont) handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void FreeFont(ip* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe ip* InitFontRoot(ip* self, NPOI.SS.UserModel.IFont value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    internal static unsafe std.ic* ForwardIc(std.ic* _Val)
+    {
+      return _Val;
+    }
+
+    internal static unsafe std.hz* ForwardHz(std.hz* _Val)
+    {
+      return _Val;
+    }
+
+    internal static unsafe std.iu* GetItNode(std.it* self)
+    {
+      return (std.iu*) *(long*) self;
+    }
+
+    internal static unsafe std.hz* GetHyValue2(std.hy* self)
+    {
+      return (std.hz*) (*(long*) self + 28L);
+    }
+
+    internal static unsafe std.hy* InitHy(std.hy* self, std.iu* _Pnode, std.iv* _Plist)
+    {
+      *(long*) self = (long) _Pnode;
+      return self;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool HsEqual(std.hs* self, std.hs* _Right)
+    {
+      return (*(long*) self == *(long*) _Right ? 1 : 0) != 0;
+    }
+
+    internal static unsafe std.iu** IwToNodePtr(std.iw* self)
+    {
+      return (std.iu**) self;
+    }
+
+    internal static unsafe std.iv* IwToIv(std.iw* self)
+    {
+      return (std.iv*) self;
+    }
+
+    internal static unsafe std.ix* IwToIx(std.iw* self)
+    {
+      return (std.ix*) self;
+    }
+
+    internal static unsafe std.hy* FindIa(std.ia* self, std.hy* result, int* _Keyval)
+    {
+      *(long*) result = (long) Module1.crz(self, _Keyval);
+      return result;
+    }
+
+    internal static unsafe std.iz* GetIyNode(std.iy* self)
+    {
+      return (std.iz*) *(long*) self;
+    }
+
+    internal static unsafe std.ic* GetIbValue2(std.ib* self)
+    {
+      return (std.ic*) (*(long*) self + 32L);
+    }
+
+    internal static unsafe std.ib* InitIb(std.ib* self, std.iz* _Pnode, std.ja* _Plist)
+    {
+      *(long*) self = (long) _Pnode;
+      return self;
+    }
+
+    internal static unsafe std.iz** JbToNodePtr(std.jb* self)
+    {
+      return (std.iz**) self;
+    }
+
+    internal static unsafe std.ja* JbToJa(std.jb* self)
+    {
+      return (std.ja*) self;
+    }
+
+    internal static unsafe std.ix* JbToIx(std.jb* self)
+    {
+      return (std.ix*) self;
+    }
+
+    /// <summary>
+    /// Frees the head node. Nodes of this tree are 56 bytes each.
+    /// </summary>
+    internal static unsafe void FreeJbHead(std.jb* self)
+    {
+      Module1.cby((void*) *(long*) self, 1UL, 56UL);
+    }
+
+    internal static unsafe std.ib* FindIe(std.ie* self, std.ib* result, int* _Keyval)
+    {
+      *(long*) result = (long) Module1.csa(self, _Keyval);
+      return result;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool LessIx(std.ix* self, int* _Left, int* _Right)
+    {
+      return (*_Left < *_Right ? 1 : 0) != 0;
+    }
+
+    internal static unsafe std.jd* JcToJd(std.jc* self)
+    {
+      return (std.jd*) self;
+    }
+
+    internal static unsafe std.ix* JcToIx(std.jc* self)
+    {
+      return (std.ix*) self;
+    }
+
+    internal static unsafe std.iv* JdToIv(std.jd* self)
+    {
+      return (std.iv*) self;
+    }
+
+    internal static unsafe std.hz* GetHsValue(std.hs* self)
+    {
+      return (std.hz*) (*(long*) self + 28L);
+    }
+
+    internal static unsafe std.hs* InitHs(std.hs* self, std.iu* _Pnode, std.iv* _Plist)
+    {
+      *(long*) self = (long) _Pnode;
+      return self;
+    }
+
+    internal static unsafe int* KeyOfHz(std.ia* self, std.hz* _Val)
+    {
+      return (int*) _Val;
+    }
+
+    internal static unsafe std.jf* JeToJf(std.je* self)
+    {
+      return (std.jf*) self;
+    }
+
+    internal static unsafe std.ix* JeToIx(std.je* self)
+    {
+      return (std.ix*) self;
+    }
+
+    internal static unsafe std.ja* JfToJa(std.jf* self)
+    {
+      return (std.ja*) self;
+    }
+
+    internal static unsafe std.ic* GetHqValue(std.hq* self)
+    {
+      return (std.ic*) (*(long*) self + 32L);
+    }
+
+    internal static unsafe std.hq* InitHq(std.hq* self, std.iz* _Pnode, std.ja* _Plist)
+    {
+      *(long*) self = (long) _Pnode;
+      return self;
+    }
+
+    internal static unsafe void FreeJbNode(std.jb* self, std.iz* _Pnode)
+    {
+      Module1.cby((void*) _Pnode, 1UL, 56UL);
+    }
+
+    internal static unsafe int* KeyOfIc(std.ie* self, std.ic* _Val)
+    {
+      return (int*) _Val;
+    }
+
+    internal static unsafe std.it* InitIt(std.it* self, std.iu* _Pnode, std.iv* _Plist)
+    {
+      *(long*) self = (long) _Pnode;
+      return self;
+    }
+
+    internal static unsafe std.iy* InitIy(std.iy* self, std.iz* _Pnode, std.ja* _Plist)
+    {
+      *(long*) self = (long) _Pnode;
+      return self;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool HqNotEqual(std.hq* self, std.hq* _Right)
+    {
+      return (*(long*) self != *(long*) _Right ? 1 : 0) != 0;
+    }
+
+    internal static unsafe void DeallocateIzNodes(std.jg* self, std.iz* _Ptr, ulong _Count)
+    {
+      Module1.cby((void*) _Ptr, _Count, 56UL);
+    }
+
+    internal static unsafe std.jg* JbToJg(std.jb* self)
+    {
+      return (std.jg*) self;
+    }
+
+    internal static unsafe void AllocJbHead(std.jb* self)
+    {
+      *(long*) self = (long) Module1.cra(self);
+    }
+
+    internal static unsafe std.iz** IzNodeLinks(std.iz* _Pnode)
+    {
+      return (std.iz**) _Pnode;
+    }
+
+    internal static unsafe std.iz** GetIeHead(std.ie* self)
+    {
+      return (std.iz**) *(long*) self;
+    }
+
+    internal static unsafe std.jg* JfToJg(std.jf* self)
+    {
+      return (std.jg*) self;
+    }
+
+    internal static unsafe std.hq* StepHq(std.hq* self)
+    {
+      Module1.crk((std.iy*) self);
+      return self;
+    }
+
+    internal static unsafe std.iz** IzNodeLinks2(std.iz* _Pnode)
+    {
+      return (std.iz**) _Pnode;
+    }
+
+    internal static unsafe void DeallocateIzNodesJh(std.jh* self, std.iz* _Ptr, ulong _Count)
+    {
+      Module1.cby((void*) _Ptr, _Count, 56UL);
+    }
+
+    internal static unsafe std.iz** JbToNodePtr2(std.jb* self)
+    {
+      return (std.iz**) self;
+    }
+
+    internal static unsafe std.iz** GetIeFirst(std.ie* self)
+    {
+      return (std.iz**) (*(long*) self + 8L);
+    }
+
+    internal static unsafe std.iz** GetIeLast(std.ie* self)
+    {
+      return (std.iz**) (*(long*) self + 16L);
+    }
+
+    internal static unsafe std.iz* AllocateIzNodes(std.jg* self, ulong _Count)
+    {
+      return (std.iz*) Module1.cbx(_Count, 56UL, true);
+    }
+
+    internal static unsafe std.ja* JbToJa2(std.jb* self)
+    {
+      return (std.ja*) self;
+    }
+
+    internal static unsafe std.jf* JeToJf2(std.je* self)
+    {
+      return (std.jf*) self;
+    }
+
+    internal static unsafe std.ja* JfToJa2(std.jf* self)
+    {
+      return (std.ja*) self;
+    }
+
+    internal static unsafe std.iz* AllocateIzNodesJh(std.jh* self, ulong _Count)
+    {
+      return (std.iz*) Module1.cbx(_Count, 56UL, true);
+    }
+
+    internal static unsafe int* ForwardInt(int* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std.ji* EqualRangeHw(std.hw* self, std.ji* result, int* _Keyval)
+    {
+      Module1.csu(self, result, _Keyval);
+      return result;
+    }
+
+    internal static unsafe std.jj* EqualRangeIg(std.ig* self, std.jj* result, int* _Keyval)
+    {
+      Module1.csv(self, result, _Keyval);
+      return result;
+    }
+
+    internal static unsafe std.eg* ForwardEg(std.eg* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std.ce* ForwardCe(std.ce* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std.ic* ForwardIc2(std.ic* _Val)
+    {
+      return _Val;
+    }
+
+    internal static unsafe std.hz* ForwardHz2(std.hz* _Val)
+    {
+      return _Val;
+    }
+
+    internal static unsafe int* KeyOfHz2(std.hz* _Val)
+    {
+      return (int*) _Val;
+    }
+
+    internal static unsafe std.iz** ForwardIzPtr(std.iz** _Val)
+    {
+      return _Val;
+    }
+
+    internal static unsafe void DestroyIzPtr(std.jg* self, std.iz** _Ptr)
+    {
+    }
+
+    internal static unsafe int* KeyOfIc2(std.ic* _Val)
+    {
+      return (int*) _Val;
+    }
+
+    internal static unsafe void SwapBytes(sbyte* _Left, sbyte* _Right)
+    {
+      sbyte saved = *_Left;
+      *_Left = *_Right;
+      *_Right = saved;
+    }
+
+    internal static unsafe void DestroyIc(std.jg* self, std.ic* _Ptr)
+    {
+      Module1.ctv(_Ptr, 0U);
+    }
+
+    internal static unsafe void ConstructIzPtr(std.jg* self, std.iz** _Ptr, std.iz** source)
+    {
+      if (_Ptr == null)
+        return;
+      *(long*) _Ptr = *(long*) source;
+    }
+
+    internal static unsafe std.iu** IwToNodePtr2(std.iw* self)
+    {
+      return (std.iu**) self;
+    }
+
+    internal static unsafe std.iu** IuNodeLinks(std.iu* _Pnode)
+    {
+      return (std.iu**) _Pnode;
+    }
+
+    internal static unsafe std.iu** GetIaFirst(std.ia* self)
+    {
+      return (std.iu**) (*(long*) self + 8L);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool LessIa(std.ia* self, int* _Left, int* _Right)
+    {
+      return (*_Left < *_Right ? 1 : 0) != 0;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool LessIe(std.ie* self, int* _Left, int* _Right)
+    {
+      return (*_Left < *_Right ? 1 : 0) != 0;
+    }
+
+    internal static unsafe std.iu** IuNodeLinks2(std.iu* _Pnode)
+    {
+      return (std.iu**) _Pnode;
+    }
+
+    internal static unsafe std.iv* IwToIv2(std.iw* self)
+    {
+      return (std.iv*) self;
+    }
+
+    internal static unsafe std.ix* IwToIx2(std.iw* self)
+    {
+      return (std.ix*) self;
+    }
+
+    internal static unsafe std.ix* JbToIx2(std.jb* self)
+    {
+      return (std.ix*) self;
+    }
+
+    internal static unsafe std.jd* JcToJd2(std.jc* self)
+    {
+      return (std.jd*) self;
+    }
+
+    internal static unsafe std.ix* JcToIx2(std.jc* self)
+    {
+      return (std.ix*) self;
+    }
+
+    internal static unsafe std.iv* JdToIv2(std.jd* self)
+    {
+      return (std.iv*) self;
+    }
+
+    internal static unsafe std.ix* JeToIx2(std.je* self)
+    {
+      return (std.ix*) self;
+    }
+
+    internal static unsafe std.eg* ForwardEg2(std.eg* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe void DestroyIzPtrJh(std.jh* _Al, std.iz** _Ptr)
+    {
+    }
+
+    internal static unsafe std.ix* ForwardIx(std.ix* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std._Zero_then_variadic_args_t* ForwardZeroArgs(std._Zero_then_variadic_args_t* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe sbyte* ForwardSbyte(sbyte* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe void DestroyIcJh(std.jh* _Al, std.ic* _Ptr)
+    {
+      Module1.ctv(_Ptr, 0U);
+    }
+
+    internal static unsafe std.iz** ForwardIzPtr2(std.iz** _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe void ConstructIzPtrJh(std.jh* _Al, std.iz** _Ptr, std.iz** source)
+    {
+      if (_Ptr == null)
+        return;
+      *(long*) _Ptr = *(long*) source;
+    }
+
+    internal static unsafe std.jg* PassJg(std.jg* self)
+    {
+      return self;
+    }
+
+    internal static unsafe std.eg* CopyEg(std.eg* self, std.eg* _Right)
+    {
+      return self;
+    }
+
+    internal static unsafe std.jh* PassJh(std.jh* self)
+    {
+      return self;
+    }
+
+    internal static unsafe int* ForwardInt2(int* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe TokenHandle* InitTokenHandle(TokenHandle* self, int* value)
+    {
+      *(long*) self = (long) value;
+      return self;
+    }
+
+    internal static unsafe std.cd* PassCd2(std.cd* self)
+    {
+      return self;
+    }
+
+    internal static unsafe void DestroyIzPtrJh2(std.jh* self, std.iz** _Ptr)
+    {
+    }
+
+    internal static unsafe void DestroyIcJh2(std.jh* self, std.ic* _Ptr)
+    {
+      Module1.ctv(_Ptr, 0U);
+    }
+
+    internal static unsafe void ConstructIzPtrJh2(std.jh* self, std.iz** _Ptr, std.iz** source)
+    {
+      if (_Ptr == null)
+        return;
+      *(long*) _Ptr = *(long*) source;
+    }
+
+    /// <summary>
+    /// List nodes here are 40 bytes, and they are freed with the same size they were allocated
+    /// with.
+    /// </summary>
+    internal static unsafe void FreeIwHead(std.iw* self)
+    {
+      Module1.cby((void*) *(long*) self, 1UL, 40UL);
+    }
+
+    internal static unsafe void FreeIwNode(std.iw* self, std.iu* _Pnode)
+    {
+      Module1.cby((void*) _Pnode, 1UL, 40UL);
+    }
+
+    internal static unsafe void DeallocateIuNodes(std.jo* self, std.iu* _Ptr, ulong _Count)
+    {
+      Module1.cby((void*) _Ptr, _Count, 40UL);
+    }
+
+    internal static unsafe std.jo* IwToJo(std.iw* self)
+    {
+      return (std.jo*) self;
+    }
+
+    internal static unsafe std.iu** GetIaHead(std.ia* self)
+    {
+      return (std.iu**) *(long*) self;
+    }
+
+    internal static unsafe std.jo* JdToJo(std.jd* self)
+    {
+      return (std.jo*) self;
+    }
+
+    internal static unsafe std.hs* StepHs(std.hs* self)
+    {
+      Module1.cut((std.it*) self);
+      return self;
+    }
+
+    internal static unsafe void DeallocateIuNodesJp(std.jp* self, std.iu* _Ptr, ulong _Count)
+    {
+      Module1.cby((void*) _Ptr, _Count, 40UL);
+    }
+
+    internal static unsafe std.iu** GetIaLast(std.ia* self)
+    {
+      return (std.iu**) (*(long*) self + 16L);
+    }
+
+    internal static unsafe TokenHandle* InitTokenHandle2(TokenHandle* self, int* _This_arg)
+    {
+      *(long*) self = (long) _This_arg;
+      return self;
+    }
+
+    internal static unsafe std.piecewise_construct_t* ForwardPiecewise(std.piecewise_construct_t* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe TokenHandle* ForwardTokenHandle(TokenHandle* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std.cd* ForwardCd(std.cd* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std.ib* ForwardIb(std.ib* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe bool* ForwardBool(bool* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std.ib* ForwardIb2(std.ib* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std.hy* ForwardHy(std.hy* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std.hy* ForwardHy2(std.hy* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std.iu** ForwardIuPtr(std.iu** _Val)
+    {
+      return _Val;
+    }
+
+    internal static unsafe void DestroyIuPtr(std.jo* self, std.iu** _Ptr)
+    {
+    }
+
+    internal static unsafe void DestroyHz(std.jo* self, std.hz* _Ptr)
+    {
+    }
+
+    internal static unsafe std.hs* StepHsAlt(std.hs* self)
+    {
+      Module1.cvx((std.it*) self);
+      return self;
+    }
+
+    internal static unsafe std.hs* InitHs(std.hs* self)
+    {
+      *(long*) self = 0L;
+      return self;
+    }
+
+    internal static unsafe void FreeIwNode2(std.iw* self, std.iu* _Pnode)
+    {
+      Module1.cby((void*) _Pnode, 1UL, 40UL);
+    }
+
+    internal static unsafe void FreeIaNode(std.ia* self, std.iu* _Newnode)
+    {
+      Module1.cby((void*) _Newnode, 1UL, 40UL);
+    }
+
+    internal static unsafe std.hq* StepHqAlt(std.hq* self)
+    {
+      Module1.cvz((std.iy*) self);
+      return self;
+    }
+
+    internal static unsafe std.hq* InitHq(std.hq* self)
+    {
+      *(long*) self = 0L;
+      return self;
+    }
+
+    internal static unsafe void FreeJbNode2(std.jb* self, std.iz* _Pnode)
+    {
+      Module1.cby((void*) _Pnode, 1UL, 56UL);
+    }
+
+    internal static unsafe std.it* InitIt(std.it* self)
+    {
+      *(long*) self = 0L;
+      return self;
+    }
+
+    internal static unsafe std.iu* AllocateIuNodes(std.jo* self, ulong _Count)
+    {
+      return (std.iu*) Module1.cbx(_Count, 40UL, true);
+    }
+
+    internal static unsafe std.iy* InitIy(std.iy* self)
+    {
+      *(long*) self = 0L;
+      return self;
+    }
+
+    internal static unsafe std.iu* AllocateIuNodesJp(std.jp* self, ulong _Count)
+    {
+      return (std.iu*) Module1.cbx(_Count, 40UL, true);
+    }
+
+    internal static unsafe std.cd* InitCdExact(std.cd* self, std._Exact_args_t unused)
+    {
+      return self;
+    }
+
+    internal static unsafe std.jq* InitJq(std.jq* self, int* _Arg)
+    {
+      *(long*) self = (long) _Arg;
+      return self;
+    }
+
+    internal static unsafe void ConstructIc(std.jg* self, std.ic* _Ptr, std.piecewise_construct_t* _Args_1, TokenHandle* _Args_2, std.cd* _Args_3)
+    {
+      Module1.cxg((std.jh*) self, _Ptr, _Args_1, _Args_2, _Args_3);
+    }
+
+    internal static unsafe std.ic* ForwardIc3(std.ic* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std.hz* ForwardHz3(std.hz* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe void DestroyIuPtrJp(std.jp* _Al, std.iu** _Ptr)
+    {
+    }
+
+    internal static unsafe void DestroyHzJp(std.jp* _Al, std.hz* _Ptr)
+    {
+    }
+
+    internal static unsafe void ConstructIuPtr(std.jo* self, std.iu** _Ptr, std.iu** source)
+    {
+      if (_Ptr == null)
+        return;
+      *(long*) _Ptr = *(long*) source;
+    }
+
+    internal static unsafe std.hy* StepHyAlt(std.hy* self)
+    {
+      Module1.cvx((std.it*) self);
+      return self;
+    }
+
+    /// <summary>
+    /// Largest count allowed for this container of 40-byte nodes.
+    /// </summary>
+    internal static unsafe ulong MaxSizeIa(std.ia* self)
+    {
+      return 461168601842738790UL;
+    }
+
+    internal static unsafe std.ib* StepIbAlt(std.ib* self)
+    {
+      Module1.cvz((std.iy*) self);
+      return self;
+    }
+
+    /// <summary>
+    /// Largest count allowed for this container of 56-byte nodes.
+    /// </summary>
+    internal static unsafe ulong MaxSizeIe(std.ie* self)
+    {
+      return 329406144173384850UL;
+    }
+
+    internal static unsafe ulong MaxSizeJo(std.jo* self, std._Nil unused)
+    {
+      return 461168601842738790UL;
+    }
+
+    internal static unsafe std.jo* IwToJo2(std.iw* self)
+    {
+      return (std.jo*) self;
+    }
+
+    internal static unsafe ulong MaxSizeJg(std.jg* self, std._Nil unused)
+    {
+      return 329406144173384850UL;
+    }
+
+    internal static unsafe std.jg* JbToJg2(std.jb* self)
+    {
+      return (std.jg*) self;
+    }
+
+    internal static unsafe std.jo* JdToJo2(std.jd* self)
+    {
+      return (std.jo*) self;
+    }
+
+    internal static unsafe ulong MaxSizeJp(std.jp* _Al)
+    {
+      return 461168601842738790UL;
+    }
+
+    internal static unsafe std.jg* JfToJg2(std.jf* self)
+    {
+      return (std.jg*) self;
+    }
+
+    internal static unsafe ulong MaxSizeJh(std.jh* _Al)
+    {
+      return 329406144173384850UL;
+    }
+
+    internal static unsafe ulong MaxSizeJp2(std.jp* self)
+    {
+      return 461168601842738790UL;
+    }
+
+    internal static unsafe ulong MaxSizeJh2(std.jh* self)
+    {
+      return 329406144173384850UL;
+    }
+
+    internal static unsafe void ConstructIcJh(std.jh* _Al, std.ic* _Ptr, std.piecewise_construct_t* _Args_1, TokenHandle* _Args_2, std.cd* _Args_3)
+    {
+      Module1.cxg(_Al, _Ptr, _Args_1, _Args_2, _Args_3);
+    }
+
+    internal static unsafe std.iz* ReturnIzNode(std.ie* self, std.iz* _Node, std.ic* unused)
+    {
+      return _Node;
+    }
+
+    internal static unsafe std.iu* ReturnIuNode(std.ia* self, std.iu* _Node, std.hz* unused)
+    {
+      return _Node;
+    }
+
+    internal static unsafe void DestroyIuPtrJp2(std.jp* self, std.iu** _Ptr)
+    {
+    }
+
+    internal static unsafe void DestroyHzJp2(std.jp* self, std.hz* _Ptr)
+    {
+    }
+
+    internal static unsafe std.iu** ForwardIuPtr2(std.iu** _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe void ConstructIuPtrJp(std.jp* _Al, std.iu** _Ptr, std.iu** source)
+    {
+      if (_Ptr == null)
+        return;
+      *(long*) _Ptr = *(long*) source;
+    }
+
+    internal static unsafe void ConstructIuPtrJp2(std.jp* self, std.iu** _Ptr, std.iu** source)
+    {
+      if (_Ptr == null)
+        return;
+      *(long*) _Ptr = *(long*) source;
+    }
+
+    internal static unsafe void AllocIwHead(std.iw* self)
+    {
+      *(long*) self = (long) Module1.cxs(self);
+    }
+
+    internal static unsafe TokenHandle* ForwardTokenHandle2(TokenHandle* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe int* GetTokenValue(TokenHandle* _Tuple)
+    {
+      return (int*) *(long*) _Tuple;
+    }
+
+    internal static unsafe int* ForwardInt3(int* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe std.jo* PassJo(std.jo* self)
+    {
+      return self;
+    }
+
+    internal static unsafe std.jp* PassJp(std.jp* self)
+    {
+      return self;
+    }
+	
+    /// <summary>
+    /// Passes the file name through to dcy, which gives the result.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool UseProjectFile(SolviRo.CWorkProject* self, char* pFile)
+    {
+      return Module1.dcy(self, pFile);
+    }
+
+    /// <summary>
+    /// Returns the cached application wrapper when bea is already set. Otherwise it builds a new
+    /// 24-byte wrapper, and the memory is freed only if the constructor throws. The new instance is
+    /// not stored in bea here.
+    /// </summary>
+    internal static unsafe SolviRo.CWorkApplication* GetWorkApplication()
+    {
+      if (Module1.bea != null)
+        return Module1.bea;
+      SolviRo.CWorkApplication* application = (SolviRo.CWorkApplication*) Module1.@new(24UL);
+      bool constructed = false;
+      SolviRo.CWorkApplication* result;
+      try
+      {
+        if (application != null)
+        {
+          result = Module1.ddb(application);
+          constructed = true;
+        }
+        else
+        {
+          result = (SolviRo.CWorkApplication*) 0;
+          constructed = true;
+        }
+      }
+      finally
+      {
+        if (!constructed)
+          Module1.delete((void*) application, 24UL);
+      }
+      return result;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe ApplicationClass GetApplication(js* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (ApplicationClass) handle.Target;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe ApplicationClass ApplicationTarget(js* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (ApplicationClass) handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe js* SetApplication(js* self, ApplicationClass value)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = (object) value;
+      return self;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void FreeApplication(js* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe js* InitApplicationRoot(js* self, ApplicationClass value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe Microsoft.Office.Interop.MSProject.Exception GetProjectException(jt* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (Microsoft.Office.Interop.MSProject.Exception) handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void FreeProjectException(jt* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe jt* InitProjectExceptionRoot(jt* self, Microsoft.Office.Interop.MSProject.Exception value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe Calendar GetCalendar(ju* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (Calendar) handle.Target;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe Calendar CalendarTarget(ju* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (Calendar) handle.Target;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe void FreeCalendar(ju* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe ju* InitCalendarRoot(ju* self, Calendar value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe WeekDay GetWeekDay(jv* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (WeekDay) handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void FreeWeekDay(jv* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe jv* InitWeekDayRoot(jv* self, WeekDay value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe Calendars GetCalendars(jw* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (Calendars) handle.Target;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe Calendars CalendarsTarget(jw* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (Calendars) handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe jw* SetCalendars(jw* self, Calendars value)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = (object) value;
+      return self;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe void FreeCalendars(jw* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe jw* InitCalendarsRoot(jw* self, Calendars value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    /// <summary>
+    /// Starts with a null target so that SetCalendars can fill the slot later.
+    /// </summary>
+    [SecuritySafeCritical]
+    [DebuggerStepThrough]
+    internal static unsafe jw* InitCalendarsRoot(jw* self)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe Exceptions GetExceptions(jx* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (Exceptions) handle.Target;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe Exceptions ExceptionsTarget(jx* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (Exceptions) handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe jx* SetExceptions(jx* self, Exceptions value)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = (object) value;
+      return self;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe void FreeExceptions(jx* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe jx* InitExceptionsRoot(jx* self, Exceptions value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    [DebuggerStepThrough]
+    internal static unsafe jx* InitExceptionsRoot(jx* self)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe WeekDays GetWeekDays(jy* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (WeekDays) handle.Target;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe WeekDays WeekDaysTarget(jy* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (WeekDays) handle.Target;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe jy* SetWeekDays(jy* self, WeekDays value)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = (object) value;
+      return self;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void FreeWeekDays(jy* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe jy* InitWeekDaysRoot(jy* self, WeekDays value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [DebuggerStepThrough]
+    [SecuritySafeCritical]
+    internal static unsafe jy* InitWeekDaysRoot(jy* self)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe Project GetProject(jz* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (Project) handle.Target;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe Project ProjectTarget(jz* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (Project) handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe jz* SetProject(jz* self, Project value)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = (object) value;
+      return self;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe void FreeProject(jz* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe jz* InitProjectRoot(jz* self, Project value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe IEnumerator GetEnumerator(ka* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (IEnumerator) handle.Target;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe ka* SetEnumerator(ka* self, IEnumerator value)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = (object) value;
+      return self;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void FreeEnumerator(ka* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe ka* InitEnumeratorRoot(ka* self, IEnumerator value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [DebuggerStepThrough]
+    [SecuritySafeCritical]
+    internal static unsafe ka* InitEnumeratorRoot(ka* self)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe Microsoft.Office.Interop.MSProject.Task GetTask(kb* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (Microsoft.Office.Interop.MSProject.Task) handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void FreeTask(kb* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    internal static unsafe kb* InitTaskRoot(kb* self, Microsoft.Office.Interop.MSProject.Task value)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    internal static unsafe int LocalTime(tm* _Tm, long* _Time)
+    {
+      return Module1._localtime64_s(_Tm, _Time);
+    }
+
+    /// <summary>
+    /// Builds an HRESULT from a Win32 error code: values of zero or below pass through unchanged,
+    /// others keep their low 16 bits and take the failure and Win32 facility bits. Example: 534
+    /// becomes 0x80070216.
+    /// </summary>
+    internal static int HRESULT_FROM_WIN32(uint x)
+    {
+      return (int) (uint) ((int) x <= 0 ? (int) x : (int) x & (int) ushort.MaxValue | -2147024896);
+    }
+
+    /// <summary>
+    /// Multiplies in 64 bits so the true product is always visible. Example: 65536 * 65536 =
+    /// 4294967296 exceeds uint.MaxValue, so the call fails and leaves *piResult untouched.
+    /// </summary>
+    internal static unsafe int MultiplyUInt32Checked(uint* piResult, uint iLeft, uint iRight)
+    {
+      ulong product = (ulong) iLeft * (ulong) iRight;
+      // On overflow this returns the HRESULT made from Win32 error 534 and never writes the
+      // result.
+      if (product > (ulong) uint.MaxValue)
+        return HRESULT_FROM_WIN32(534U);
+      *piResult = (uint) product;
+      return 0;
+    }
+
+    /// <summary>
+    /// Raises a structured exception with no arguments.
+    /// </summary>
+    internal static unsafe void RaiseComException(uint dwExceptionCode, uint dwExceptionFlags)
+    {
+      Module1.RaiseException(dwExceptionCode, dwExceptionFlags, 0U, (ulong*) null);
+    }
+
+    internal static unsafe CAtlException* SetAtlExceptionHResult(CAtlException* self, int hr)
+    {
+      *(int*) self = hr;
+      return self;
+    }
+
+    internal static unsafe void DestroyComCriticalSection(CComCriticalSection* self)
+    {
+    }
+
+    /// <summary>
+    /// EnterCriticalSectionChecked returns 0 on failure. The thread's last Win32 error is then
+    /// turned into the HRESULT; success gives 0.
+    /// </summary>
+    internal static unsafe int EnterComCriticalSection(CComCriticalSection* self)
+    {
+      int hr = 0;
+      if (Module1.EnterCriticalSectionChecked((_RTL_CRITICAL_SECTION*) self, 0U, 0U) == 0)
+      {
+        uint error = Module1.GetLastError();
+        hr = Module1.HRESULT_FROM_WIN32(error);
+      }
+      return hr;
+    }
+
+    internal static unsafe int DeleteComCriticalSection(CComCriticalSection* self)
+    {
+      Module1.DeleteCriticalSection((_RTL_CRITICAL_SECTION*) self);
+      return 0;
+    }
+
+    /// <summary>
+    /// Returns a fresh BSTR that the caller owns, with the same byte length as the held string, so
+    /// embedded nulls are kept. An empty (null) BSTR gives null, not an allocation.
+    /// </summary>
+    internal static unsafe char* AllocateComBstrCopy(CComBSTR* self)
+    {
+      ulong value = (ulong) (*(long*) self);
+      char* copy;
+      if ((value == 0UL ? 1 : 0) != 0)
+        copy = (char*) null;
+      else if (value != 0UL)
+      {
+        char* source = (char*) *(long*) self;
+        uint bytes = Module1.SysStringByteLen(source);
+        copy = Module1.SysAllocStringByteLen((sbyte*) source, bytes);
+      }
+      else
+        copy = Module1.SysAllocStringByteLen((sbyte*) null, 0U);
+      return copy;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool IsComBstrEmpty(CComBSTR* self)
+    {
+      return (*(long*) self == 0L ? 1 : 0) != 0;
+    }
+
+    internal static unsafe int CopyComVariant(CComVariant* self, tagVARIANT* pSrc)
+    {
+      return Module1.VariantCopy((tagVARIANT*) self, pSrc);
+    }
+
+    /// <summary>
+    /// Moves ownership: the source slot is cleared before the target takes the value, so only one
+    /// wrapper ever closes the handle.
+    /// </summary>
+    [SpecialName]
+    internal static unsafe CHandle* MoveHandle(CHandle* target, CHandle* source)
+    {
+      long* sourceSlot = (long*) source;
+      long value = *sourceSlot;
+      *sourceSlot = 0L;
+      *(long*) target = value;
+      return target;
+    }
+
+    internal static unsafe void AttachHandle(CHandle* target, void* value)
+    {
+      *(long*) target = (long) value;
+    }
+
+    /// <summary>
+    /// Gives up ownership without closing. The caller becomes responsible for the returned handle.
+    /// </summary>
+    internal static unsafe void* ReleaseHandle(CHandle* self)
+    {
+      long* slot = (long*) self;
+      long value = *slot;
+      *slot = 0L;
+      return (void*) value;
+    }
+
+    internal static unsafe CAtlReleaseManagedClassFactories* PassReleaseFactories(CAtlReleaseManagedClassFactories* self)
+    {
+      return self;
+    }
+
+    /// <summary>
+    /// Registers die to run when the module exits.
+    /// </summary>
+    internal static unsafe void RegisterExitHandler()
+    {
+      Module1._atexit_m((delegate*<void>) (&Module1.die));
+    }
+
+    internal static unsafe void SetNilStringManager(CNilStringData* self, IAtlStringMgr* pMgr)
+    {
+      *(long*) self = (long) pMgr;
+    }
+
+    internal static unsafe IAtlStringMgr* StringMgrAsInterface(CAtlStringMgr* self)
+    {
+      return (IAtlStringMgr*) self;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool IsAtlInitialized()
+    {
+      Module1.diz();
+      return true;
+    }
+
+    /// <summary>
+    /// Marks unload as done after the call to diz.
+    /// </summary>
+    internal static unsafe void SetUnloadDone()
+    {
+      Module1.diz();
+      Module1.bnl = true;
+    }
+
+    internal static unsafe CTime* SetCTime(CTime* self, long time)
+    {
+      *(long*) self = time;
+      return self;
+    }
+
+    internal static unsafe long GetCTimeValue(CTime* self)
+    {
+      return *(long*) self;
+    }
+
+    [SpecialName]
+    internal static unsafe CFileTimeSpan* CopyFileTimeSpan(CFileTimeSpan* self, CFileTimeSpan* span)
+    {
+      *(long*) self = *(long*) span;
+      return self;
+    }
+
+    internal static unsafe int SetOleDateTimeFromSystemTime(COleDateTime* self, _SYSTEMTIME* systimeSrc)
+    {
+      return Module1.dfz(systimeSrc, (double*) self);
+    }
+
+    internal static unsafe double GetOleDateTimeValue(COleDateTime* self)
+    {
+      return *(double*) self;
+    }
+
+    /// <summary>
+    /// The string data header is kept 24 bytes before the character pointer.
+    /// </summary>
+    internal static unsafe CStringData* GetStringDataHeader(lt* self)
+    {
+      return (CStringData*) (*(long*) self - 24L);
+    }
+
+    internal static void ThrowAtlInvalidArg()
+    {
+      Module1.dft(-2147024882);
+    }
+
+    /// <summary>
+    /// Counts are in chars and are doubled into bytes for the copy, and the destination size is
+    /// passed so the copy is bounded by it.
+    /// </summary>
+    internal static unsafe void CopyAtlChars(char* pchDest, ulong nDestLen, char* pchSrc, int nChars)
+    {
+      Module1.dfp((void*) pchDest, nDestLen * 2UL, (void*) pchSrc, (ulong) nChars * 2UL);
+    }
+
+    /// <summary>
+    /// Tests against the room left below ulong.MaxValue before adding, so the sum can never wrap.
+    /// Example: tLeft = ulong.MaxValue - 5 and tRight = 6 fails, while tRight = 5 succeeds.
+    /// </summary>
+    internal static unsafe int AddUInt64Checked(ulong* ptResult, ulong tLeft, ulong tRight)
+    {
+      if (18446744073709551615UL - tLeft < tRight)
+        return HRESULT_FROM_WIN32(534U);
+      *(long*) ptResult = (long) (tLeft + tRight);
+      return 0;
+    }
+
+    internal static unsafe mu* InitTraceCategory(mu* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe mw* InitTraceCategory(mw* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe my* InitTraceCategory(my* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe na* InitTraceCategory(na* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe nc* InitTraceCategory(nc* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe ne* InitTraceCategory(ne* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe ng* InitTraceCategory(ng* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe ni* InitTraceCategory(ni* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe nk* InitTraceCategory(nk* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe nm* InitTraceCategory(nm* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe no* InitTraceCategory(no* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe nq* InitTraceCategory(nq* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe ns* InitTraceCategory(ns* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe nu* InitTraceCategory(nu* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe nw* InitTraceCategory(nw* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe ny* InitTraceCategory(ny* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe oa* InitTraceCategory(oa* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe oc* InitTraceCategory(oc* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe oe* InitTraceCategory(oe* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe og* InitTraceCategory(og* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe oi* InitTraceCategory(oi* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe ok* InitTraceCategory(ok* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe om* InitTraceCategory(om* self, char* pszCategoryName)
+    {
+      return self;
+    }
+
+    internal static unsafe void FinalizeMm(mm* self)
+    {
+      Module1.djt(self);
+    }
+
+    /// <summary>
+    /// Checked 64-bit multiply. A zero left operand returns at once with a zero result, which keeps
+    /// the division in the overflow test from dividing by zero.
+    /// </summary>
+    internal static unsafe int MultiplyUInt64Checked(ulong* ptResult, ulong tLeft, ulong tRight)
+    {
+      if (tLeft == 0UL)
+      {
+        *(long*) ptResult = 0L;
+        return 0;
+      }
+      // ulong.MaxValue / tLeft is the largest right operand that cannot overflow. Example: with
+      // tLeft = 2 any tRight above 9223372036854775807 fails.
+      if (18446744073709551615UL / tLeft < tRight)
+        return HRESULT_FROM_WIN32(534U);
+      *(long*) ptResult = (long) (tLeft * tRight);
+      return 0;
+    }
+
+    /// <summary>
+    /// Only upward overflow is detected. The test assumes tLeft is not negative, because a negative
+    /// tLeft makes 2147483647 - tLeft wrap.
+    /// </summary>
+    internal static unsafe int AddInt32Checked(int* ptResult, int tLeft, int tRight)
+    {
+      if (2147483647 - tLeft < tRight)
+        return HRESULT_FROM_WIN32(534U);
+      *ptResult = tLeft + tRight;
+      return 0;
+    }
+
+    /// <summary>
+    /// Rounds n up to a multiple of nAlign, which must be a power of two for the mask to work.
+    /// Example: n = 13 and nAlign = 8 give 20 &amp; ~7 = 16.
+    /// </summary>
+    internal static int AlignUpInt32(int n, uint nAlign)
+    {
+      return n + (int) nAlign - 1 & ~((int) nAlign - 1);
+    }
+
+    /// <summary>
+    /// Checked 32-bit add. On overflow it returns the Win32 534 HRESULT and leaves *ptResult
+    /// unchanged.
+    /// </summary>
+    internal static unsafe int AddUInt32Checked(uint* ptResult, uint tLeft, uint tRight)
+    {
+      if (uint.MaxValue - tLeft < tRight)
+        return HRESULT_FROM_WIN32(534U);
+      *(int*) ptResult = (int) (tLeft + tRight);
+      return 0;
+    }
+
+    internal static void ThrowNestedLoadError(System.Exception innerException, System.Exception nestedException)
+    {
+      throw new ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+    }
+
+    internal static void ThrowModuleLoadError(string errorMessage)
+    {
+      throw new ModuleLoadException(errorMessage);
+    }
+
+    internal static void ThrowModuleLoadError(string errorMessage, System.Exception innerException)
+    {
+      throw new ModuleLoadException(errorMessage, innerException);
+    }
+
+    internal static void RegisterUnloadHandler(EventHandler handler)
+    {
+      ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool __scrt_is_safe_for_managed_code()
+    {
+      // True only when the recorded native DLL entry reason is greater than 1.
+      return (Module1.__scrt_native_dllmain_reason > 1U ? 1 : 0) != 0;
+    }
+
+    /// <summary>
+    /// Does not touch the cookie. It always returns 0.
+    /// </summary>
+    [SecuritySafeCritical]
+    internal static unsafe int KeepAliveHandle(void* cookie)
+    {
+      GC.KeepAlive((object) int.MaxValue);
+      return 0;
+    }
+
+    [SecuritySafeCritical]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ShouldRunManagedStartup()
+    {
+      // Managed start-up runs when the first condition holds and bxl is not yet set, or when the
+      // second condition holds, bxr is not set and native start-up has not begun.
+      return (Module1.dls() && !Module1.bxl || Module1.dlt() && !Module1.bxr && Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized ? 1 : 0) != 0;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool IsModuleLoaded()
+    {
+      return Module1.bxj;
+    }
+
+    internal static void ResetUnloadCount()
+    {
+      Module1.unloadEventCount = 0;
+    }
+
+    internal static void ResetInitFlag()
+    {
+      Module1.exitGuardFlag = 0;
+    }
+
+    internal static void ResetLoadedFlag()
+    {
+      Module1.moduleLoaded = false;
+    }
+
+    internal static void ResetLoadProgress()
+    {
+      Module1.loadProgress = Progress.NotStarted;
+    }
+
+    internal static void ResetInitProgress()
+    {
+      Module1.initProgress = Progress.NotStarted;
+    }
+
+    internal static void ResetExitProgress()
+    {
+      Module1.exitProgress = Progress.NotStarted;
+    }
+
+    internal static void ResetUnloadProgress()
+    {
+      Module1.unloadProgress = Progress.NotStarted;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe void InitializeDefaultDomain(LanguageSupport* self)
+    {
+      Module1.SetErrorMessage((sp*) self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+      Module1.dlw();
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void RegisterUnloadEvents(LanguageSupport* self)
+    {
+      Module1.SetErrorMessage((sp*) self, "The C++ module failed to load during registration for the unload events.\n");
+      Module1.RegisterUnloadHandler(new EventHandler(Module1.OnUnloadEvent));
+    }
+
+    [SecurityCritical]
+    internal static void RunAppExitCallback()
+    {
+      Module1._app_exit_callback();
+    }
+
+    /// <summary>
+    /// Runs the module's exit callbacks and clears the start-up flags. Native CRT shutdown with
+    /// _cexit happens only when bxo shows this module started it, and the native state is then set
+    /// back to uninitialized so a later load can start it again.
+    /// </summary>
+    [SecurityCritical]
+    internal static unsafe int RunExitCallback(void* cookie)
+    {
+      Module1._exit_callback();
+      Module1.bxl = false;
+      if (Module1.bxo)
+      {
+        Module1._cexit();
+        Module1.__scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
+        Module1.bxo = false;
+      }
+      Module1.bxr = false;
+      return 0;
+    }
+
+    [PrePrepareMethod]
+    [SecurityCritical]
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    internal static void OnUnloadEvent(object sender, EventArgs e)
+    {
+      // Runs at most once. It does nothing when no unload events have been counted, and the atomic
+      // exchange on exitGuardFlag lets only the first caller go past this point.
+      if (Module1.unloadEventCount == 0 || Interlocked.Exchange(ref Module1.exitGuardFlag, 1) != 0)
+        return;
+      // Decrements the shared user count that LoadModuleInternal incremented. Only the caller that
+      // brings it to zero runs the final teardown after the per-domain exit callback.
+      bool lastUser = Interlocked.Decrement(ref Module1.bxm) == 0;
+      Module1.RunAppExitCallback();
+      if (!lastUser)
+        return;
+      Module1.dmn();
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    internal static unsafe void HandleUnloadFailure(LanguageSupport* self, System.Exception innerException)
+    {
+      // Used when loading fails after the user count was taken. It undoes that count and runs the
+      // exit callbacks, and any error raised while doing so is rethrown wrapped together with the
+      // original load error.
+      try
+      {
+        bool lastUser = Interlocked.Decrement(ref Module1.bxm) == 0;
+        Module1.RunAppExitCallback();
+        if (!lastUser)
+          return;
+        Module1.dmn();
+      }
+      catch (System.Exception ex)
+      {
+        Module1.ThrowNestedLoadError(innerException, ex);
+      }
+      catch
+      {
+        Module1.ThrowNestedLoadError(innerException, (System.Exception) null);
+      }
+    }
+
+    [SecurityCritical]
+    internal static unsafe LanguageSupport* CreateLanguageSupport(LanguageSupport* self)
+    {
+      Module1.CreateErrorHandle((sp*) self);
+      return self;
+    }
+
+    [SecurityCritical]
+    internal static unsafe void DestroyLanguageSupport(LanguageSupport* self)
+    {
+      Module1.FreeErrorHandle((sp*) self);
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    internal static unsafe void LoadModuleInternal(LanguageSupport* self)
+    {
+      // Records whether the user count was taken, so that a failure raised before the increment
+      // does not undo a count it never added.
+      bool registered = false;
+      RuntimeHelpers.PrepareConstrainedRegions();
+      try
+      {
+        // Set before any work so that a failure at any step reports this message unless a later
+        // step replaces it.
+        Module1.SetErrorMessage((sp*) self, "The C++ module failed to load.\n");
+        RuntimeHelpers.PrepareConstrainedRegions();
+        // The empty try with the increment in finally makes the count and the flag change together
+        // even if a thread abort arrives, so cleanup never decrements a count that was not
+        // incremented.
+        try
+        {
+        }
+        finally
+        {
+          Interlocked.Increment(ref Module1.bxm);
+          registered = true;
+        }
+        Module1.dmk(self);
+      }
+      catch (System.Exception ex)
+      {
+        if (registered)
+          Module1.HandleUnloadFailure(self, ex);
+        // The message reported is whichever one the failing step stored last through
+        // SetErrorMessage.
+        Module1.ThrowModuleLoadError(Module1.GetErrorMessage((sp*) self), ex);
+      }
+      catch
+      {
+        if (registered)
+          Module1.HandleUnloadFailure(self, (System.Exception) null);
+        Module1.ThrowModuleLoadError(Module1.GetErrorMessage((sp*) self), (System.Exception) null);
+      }
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe string GetErrorMessage(sp* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      return (string) handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe sp* SetErrorMessage(sp* self, string value)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = (object) value;
+      return self;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe void FreeErrorHandle(sp* self)
+    {
+      long* slot = (long*) self;
+      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Free();
+      *slot = 0L;
+    }
+
+    /// <summary>
+    /// The handle is created empty. SetErrorMessage stores the text before each load step, and
+    /// GetErrorMessage reads it when a step fails.
+    /// </summary>
+    [DebuggerStepThrough]
+    [SecuritySafeCritical]
+    internal static unsafe sp* CreateErrorHandle(sp* self)
+    {
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+      long* slot = (long*) self;
+      long address = (long) handlePtr.ToPointer();
+      *slot = address;
+      return self;
+    }
+
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    [SecurityCritical]
+    internal static unsafe void __ehvec_dtor(void* ptr, ulong size, int count, delegate*<void*, void> destructor)
+    {
+      Module1.__ehvec_dtor(ptr, size, (ulong) count, destructor);
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe ValueType GetManagedValue()
+    {
+      // A null managedHandle means no value was ever stored, so null is returned instead of
+      // resolving a handle from a zero pointer.
+      if (Module1.managedHandle != null)
+      {
+        IntPtr handlePtr = new IntPtr(Module1.managedHandle);
+        return (ValueType) GCHandle.FromIntPtr(handlePtr);
+      }
+      return null;
+    }
+
+    /// <summary>
+    /// Clears the stored pointer first, then passes the value on to dna.
+    /// </summary>
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void SetManagedValue(object value)
+    {
+      Module1.managedHandle = null;
+      Module1.dna(value);
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool HasManagedLock()
+    {
+      return (Module1.dnb() == null ? 0 : 1) != 0;
+    }
+
+    /// <summary>
+    /// Reentrant counter. The first entry, when no lock object exists, creates one and restarts the
+    /// depth at zero before counting this entry.
+    /// </summary>
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static void IncrementLockDepth()
+    {
+      if (!Module1.HasManagedLock())
+      {
+        Module1.SetManagedValue(new object());
+        Module1.lockDepth = 0;
+      }
+      Module1.lockDepth = Module1.lockDepth + 1;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static void DecrementLockDepth()
+    {
+      // When the depth reaches zero the lock object is released through dnc. Calls must pair with
+      // IncrementLockDepth, or the depth goes negative and the release never happens.
+      Module1.lockDepth = Module1.lockDepth - 1;
+      if (Module1.lockDepth == 0)
+        Module1.dnc();
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static void EnterManagedLock()
+    {
+      Monitor.Enter(Module1.dnb());
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static void ExitManagedLock()
+    {
+      Monitor.Exit(Module1.dnb());
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool TryEnterManagedLock()
+    {
+      // Enters the lock only if a lock object exists. The return value tells the caller whether a
+      // matching exit is needed.
+      bool entered = false;
+      if (Module1.HasManagedLock())
+      {
+        Module1.EnterManagedLock();
+        entered = true;
+      }
+      return entered;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool TryExitManagedLock()
+    {
+      // Exits only when a lock object exists, mirroring TryEnterManagedLock.
+      bool exited = false;
+      if (Module1.HasManagedLock())
+      {
+        Module1.ExitManagedLock();
+        exited = true;
+      }
+      return exited;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool InitManagedLock()
+    {
+      Module1.IncrementLockDepth();
+      return Module1.HasManagedLock();
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static void ReleaseManagedLock()
+    {
+      Module1.DecrementLockDepth();
+    }
+
+    /// <summary>
+    /// Sets up the module exit list: a 256-byte block holds 32 pointer-sized entries (32 * 8). The
+    /// begin pointer is stored encoded and the end starts equal to it, meaning the list is empty.
+    /// Returns 0 when the lock could not be taken.
+    /// </summary>
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe int _initatexit_m()
+    {
+      bool expected = true;
+      int result = 0;
+      if (Module1.InitManagedLock() == expected)
+      {
+        IntPtr block = Marshal.AllocHGlobal(256);
+        Module1.bzv = (delegate*<void>*) Module1.EncodePointer(block.ToPointer());
+        Module1.bzz = Module1.bzv;
+        Module1.bzw = 32UL;
+        result = 1;
+      }
+      return result;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe int _initatexit_app_domain()
+    {
+      // Same layout as _initatexit_m, but for the app-domain list. It returns 1 even when nothing
+      // was set up.
+      int result = 1;
+      bool expected = true;
+      if (Module1.InitManagedLock() == expected)
+      {
+        IntPtr block = Marshal.AllocHGlobal(256);
+        Module1.__onexitbegin_app_domain = (delegate*<void>*) Module1.EncodePointer(block.ToPointer());
+        Module1.__onexitend_app_domain = Module1.__onexitbegin_app_domain;
+        Module1.__exit_list_size_app_domain = 32UL;
+      }
+      return result;
+    }
+
+    [DebuggerStepThrough]
+    internal static ModuleHandle GetThisModuleHandle()
+    {
+      return typeof(ThisModule).Module.ModuleHandle;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe delegate*<void*> ResolveMethodPointer(delegate*<void*> methodToken)
+    {
+      ModuleHandle module = Module1.GetThisModuleHandle();
+      // The function pointer holds a metadata method token, not an address. It is resolved against
+      // this module to get the real entry point.
+      RuntimeMethodHandle method = module.ResolveMethodHandle((int) (nint) methodToken);
+      IntPtr pointer = method.GetFunctionPointer();
+      return (delegate*<void*>) pointer.ToPointer();
+    }
+}

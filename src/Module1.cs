@@ -55,284 +55,239 @@ internal partial class Module1
     public static extern unsafe void* EncodePointer(void* _Ptr);
 
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "FreeNarrowString")]
     internal static extern unsafe void FreeNarrowString(sbyte* p0);
 
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "ParseWideInt")]
     internal static extern unsafe int ParseWideInt(char* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("ADVAPI32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "RegQueryValueExW")]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe int RegQueryValueExW(HKEY__* p0, char* p1, uint* p2, uint* p3, byte* p4, uint* p5);
 
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("ADVAPI32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "RegCloseKey")]
     internal static extern unsafe int RegCloseKey(HKEY__* p0);
 
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("ADVAPI32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "RegOpenKeyExW")]
     internal static extern unsafe int RegOpenKeyExW(HKEY__* p0, char* p1, uint p2, uint p3, HKEY__** p4);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "FreeNarrowBuffer")]
     internal static extern unsafe void FreeNarrowBuffer(sbyte* p0);
     
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxUnregisterExceptionObject")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
     
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxQueryExceptionSize")]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern int __CxxQueryExceptionSize();
     
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxDetectRethrow")]
     internal static extern unsafe int __CxxDetectRethrow(void* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxRegisterExceptionObject")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
     
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxExceptionFilter")]
     internal static extern unsafe int __CxxExceptionFilter(void* p0, void* _ExcPtr, int p2, void* p3);
     
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_CxxThrowException")]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "delete")]
     internal static extern unsafe void delete(void* p0, ulong p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_invalid_parameter_noinfo_noreturn")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern void _invalid_parameter_noinfo_noreturn();
     
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "new")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void* @new(ulong p0);
 
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "ThrowBadAlloc")]
     internal static extern void ThrowBadAlloc();
     
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__ExceptionPtrCopy")]
     internal static extern unsafe void __ExceptionPtrCopy(void* p0, void* p1);
     
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__ExceptionPtrDestroy")]
     internal static extern unsafe void __ExceptionPtrDestroy(void* p0);
     
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "FreeSizedMemory")]
     internal static extern unsafe void FreeSizedMemory(void* p0, ulong p1);
 
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "delete")]
     internal static extern unsafe void delete(void* p0);
     
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__std_exception_destroy")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void __std_exception_destroy(__std_exception_data* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__std_exception_copy")]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe void __std_exception_copy(__std_exception_data* p0, __std_exception_data* p1);
     
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "memmove")]
     internal static extern unsafe void* memmove(void* p0, void* p1, ulong p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__RTDynamicCast")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void* __RTDynamicCast(void* p0, int p1, void* p2, void* p3, int p4);
     
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "EnterCriticalSectionChecked")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int EnterCriticalSectionChecked(_RTL_CRITICAL_SECTION* p0, uint p1, uint p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "CreateComModule")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe CAtlComModule* CreateComModule(CAtlComModule* p0);
 
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "DestroyComModule")]
     internal static extern unsafe void DestroyComModule(CAtlComModule* p0);
 
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "ReleaseComModule")]
     internal static extern unsafe void ReleaseComModule(CAtlComModule* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("OLEAUT32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "SystemTimeToVariantTime")]
     internal static extern unsafe int SystemTimeToVariantTime(_SYSTEMTIME* p0, double* p1);
 
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "GetProcessHeap")]
     internal static extern unsafe void* GetProcessHeap();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "DeleteCriticalSection")]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe void DeleteCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "FreeBlock")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void FreeBlock(void* p0);
 
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("USER32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "UnregisterClassW")]
     internal static extern unsafe int UnregisterClassW(char* p0, HINSTANCE__* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "HeapDestroy")]
     internal static extern unsafe int HeapDestroy(void* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "HeapAlloc")]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe void* HeapAlloc(void* p0, uint p1, ulong p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "RaiseException")]
     internal static extern unsafe void RaiseException(uint p0, uint p1, uint p2, ulong* p3);
 
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "HeapReAlloc")]
     internal static extern unsafe void* HeapReAlloc(void* p0, uint p1, void* p2, ulong p3);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_errno")]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe int* _errno();
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("OLEAUT32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "SysStringByteLen")]
     internal static extern unsafe uint SysStringByteLen(char* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("OLEAUT32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "SysAllocStringByteLen")]
     internal static extern unsafe char* SysAllocStringByteLen(sbyte* p0, uint p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "GetLastError")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern uint GetLastError();
 
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("OLEAUT32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "VariantCopy")]
     internal static extern unsafe int VariantCopy(tagVARIANT* p0, tagVARIANT* p1);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_invalid_parameter_noinfo")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern void _invalid_parameter_noinfo();
 
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "HeapSize")]
     internal static extern unsafe ulong HeapSize(void* p0, uint p1, void* p2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_mktime64")]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe long _mktime64(tm* p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_localtime64_s")]
     internal static extern unsafe int _localtime64_s(tm* p0, long* p1);
 
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("OLEAUT32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "VariantTimeToSystemTime")]
     internal static extern unsafe int VariantTimeToSystemTime(double p0, _SYSTEMTIME* p1);
     
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "HeapFree")]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe int HeapFree(void* p0, uint p1, void* p2);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_getFiberPtrId")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void* _getFiberPtrId();
 
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_cexit")]
     internal static extern void _cexit();
 
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "Sleep")]
     internal static extern void Sleep(uint p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "abort")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern void abort();
 
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__security_init_cookie")]
     internal static extern void __security_init_cookie();
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__FrameUnwindFilter")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "terminate")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern void terminate();
 
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_Init_thread_wait")]
     [return: MarshalAs(UnmanagedType.U1)]
     internal static extern bool _Init_thread_wait(uint p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_Init_thread_notify")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern void _Init_thread_notify();
 
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_Init_thread_unlock")]
     internal static extern void _Init_thread_unlock();
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_Init_thread_lock")]
     [SuppressUnmanagedCodeSecurity]
     internal static extern void _Init_thread_lock();
     
@@ -2962,12 +2917,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Only upward overflow is detected. The test assumes tLeft is not negative, because a negative
-    /// tLeft makes 2147483647 - tLeft wrap.
+    /// Only upward overflow is detected.
     /// </summary>
     internal static unsafe int AddInt32Checked(int* ptResult, int tLeft, int tRight)
     {
-      if (2147483647 - tLeft < tRight)
+      if (tLeft >= 0 && 2147483647 - tLeft < tRight)
         return HRESULT_FROM_WIN32(534U);
       *ptResult = tLeft + tRight;
       return 0;

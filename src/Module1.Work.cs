@@ -1,0 +1,45 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Microsoft.Office.Interop.MSProject;
+using NPOI.SS.UserModel;
+
+internal partial class Module1
+{
+    // The work application, once GetWorkApplication has made it.
+    [FixedAddressValueType]
+    internal static unsafe SolviRo.CWorkApplication* bea;
+
+    /// <summary>
+    /// The CWorkbook constructor: holds the workbook through the hx root.
+    /// </summary>
+    internal static unsafe SolviRo.CWorkbook* cme(SolviRo.CWorkbook* self, IWorkbook workbook)
+    {
+      Module1.InitWorkbookRoot(&self->workbook, workbook);
+      return self;
+    }
+
+    /// <summary>
+    /// The CWorkApplication constructor: starts MS Project, holds it through the js root, and
+    /// records the new wrapper in bea, since GetWorkApplication does not.
+    /// </summary>
+    internal static unsafe SolviRo.CWorkApplication* ddb(SolviRo.CWorkApplication* self)
+    {
+      Module1.InitApplicationRoot(&self->application, new ApplicationClass());
+      Module1.bea = self;
+      return self;
+    }
+
+    /// <summary>
+    /// Opens the named file in the work application and holds the opened project through the jz
+    /// root. False when the file did not open.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool dcy(SolviRo.CWorkProject* self, char* pFile)
+    {
+      ApplicationClass application = Module1.GetApplication(&Module1.GetWorkApplication()->application);
+      if (!application.FileOpenEx((object) new string(pFile)))
+        return false;
+      Module1.InitProjectRoot(&self->project, application.ActiveProject);
+      return true;
+    }
+}

@@ -1,0 +1,40 @@
+using System.Runtime.InteropServices;
+
+namespace SolviRo;
+
+/// <summary>
+/// The workbook interface that native callers hold. Its vtable pointer comes first.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct IWorkbook
+{
+}
+
+/// <summary>
+/// The 48-byte workbook wrapper. It starts with its IWorkbook part, so a CWorkbook* is an
+/// IWorkbook*, and holds the NPOI workbook through its hx root.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 48)]
+internal struct CWorkbook
+{
+    internal IWorkbook @base;
+    internal hx workbook;
+}
+
+/// <summary>
+/// The 24-byte wrapper of the MS Project application, held through its js root.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 24)]
+internal struct CWorkApplication
+{
+    internal js application;
+}
+
+/// <summary>
+/// A project file opened in the work application, held through its jz root.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct CWorkProject
+{
+    internal jz project;
+}

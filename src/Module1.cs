@@ -2753,7 +2753,7 @@ internal partial class Module1
 
     internal static void ThrowAtlInvalidArg()
     {
-      Module1.dft(-2147024882);
+      Module1.dft(-2147024809);
     }
 
     /// <summary>

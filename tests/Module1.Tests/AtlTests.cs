@@ -117,7 +117,7 @@ public unsafe class AtlTests
         Assert.Equal(unchecked((int) 0x80070057), error.HResult);
         Assert.Equal('x', destination[0]);
         System.Exception thrown = Assert.ThrowsAny<System.Exception>(Module1.ThrowAtlInvalidArg);
-        Assert.Equal(unchecked((int) 0x8007000E), thrown.HResult);
+        Assert.Equal(unchecked((int) 0x80070057), thrown.HResult);
     }
 
     [Fact]

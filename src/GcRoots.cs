@@ -4,96 +4,96 @@ using System.Runtime.InteropServices;
 // Init*Root helper, read by Get*, and released by Free*.
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct hx
+internal struct WorkbookRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct ih
+internal struct SheetRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct ii
+internal struct DrawingRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct ij
+internal struct AnchorRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct ik
+internal struct PictureRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct il
+internal struct RowRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct im
+internal struct CellRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct io
+internal struct CellStyleRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct ip
+internal struct FontRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct js
+internal struct ApplicationRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct jt
+internal struct ProjectExceptionRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct ju
+internal struct CalendarRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct jv
+internal struct WeekDayRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct jw
+internal struct CalendarsRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct jx
+internal struct ExceptionsRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct jy
+internal struct WeekDaysRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct jz
+internal struct ProjectRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct ka
+internal struct EnumeratorRoot
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct kb
+internal struct TaskRoot
 {
 }

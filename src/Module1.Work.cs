@@ -10,7 +10,7 @@ internal partial class Module1
     internal static unsafe SolviRo.CWorkApplication* bea;
 
     /// <summary>
-    /// The CWorkbook constructor: holds the workbook through the hx root.
+    /// The CWorkbook constructor: holds the workbook through the WorkbookRoot.
     /// </summary>
     internal static unsafe SolviRo.CWorkbook* cme(SolviRo.CWorkbook* self, IWorkbook workbook)
     {
@@ -19,8 +19,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The CWorkApplication constructor: starts MS Project, holds it through the js root, and
-    /// records the new wrapper in bea, since GetWorkApplication does not.
+    /// The CWorkApplication constructor: starts MS Project, holds it through the ApplicationRoot,
+    /// and records the new wrapper in bea, since GetWorkApplication does not.
     /// </summary>
     internal static unsafe SolviRo.CWorkApplication* ddb(SolviRo.CWorkApplication* self)
     {
@@ -30,8 +30,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Opens the named file in the work application and holds the opened project through the jz
-    /// root. False when the file did not open.
+    /// Opens the named file in the work application and holds the opened project through the
+    /// ProjectRoot. False when the file did not open.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool dcy(SolviRo.CWorkProject* self, char* pFile)

@@ -859,7 +859,7 @@ internal partial class Module1
     /// native code. Reading a slot that was already freed (zeroed) is not valid.
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe IWorkbook GetWorkbook(hx* self)
+    internal static unsafe IWorkbook GetWorkbook(WorkbookRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -867,7 +867,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe IWorkbook WorkbookTarget(hx* self)
+    internal static unsafe IWorkbook WorkbookTarget(WorkbookRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -876,7 +876,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe hx* SetWorkbook(hx* self, IWorkbook value)
+    internal static unsafe WorkbookRoot* SetWorkbook(WorkbookRoot* self, IWorkbook value)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -890,7 +890,7 @@ internal partial class Module1
     /// </summary>
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeWorkbook(hx* self)
+    internal static unsafe void FreeWorkbook(WorkbookRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -903,7 +903,7 @@ internal partial class Module1
     /// be freed on its own.
     /// </summary>
     [SpecialName]
-    internal static unsafe hx* CopyWorkbookRoot(hx* self, hx* other)
+    internal static unsafe WorkbookRoot* CopyWorkbookRoot(WorkbookRoot* self, WorkbookRoot* other)
     {
       IntPtr handlePtr;
       long* otherSlot = (long*) other;
@@ -920,7 +920,7 @@ internal partial class Module1
     /// The new handle must be released later with FreeWorkbook, or the workbook stays reachable
     /// indefinitely.
     /// </summary>
-    internal static unsafe hx* InitWorkbookRoot(hx* self, IWorkbook value)
+    internal static unsafe WorkbookRoot* InitWorkbookRoot(WorkbookRoot* self, IWorkbook value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -950,7 +950,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe ISheet GetSheet(ih* self)
+    internal static unsafe ISheet GetSheet(SheetRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -959,7 +959,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeSheet(ih* self)
+    internal static unsafe void FreeSheet(SheetRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -967,7 +967,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe ih* InitSheetRoot(ih* self, ISheet value)
+    internal static unsafe SheetRoot* InitSheetRoot(SheetRoot* self, ISheet value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -977,7 +977,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe IDrawing GetDrawing(ii* self)
+    internal static unsafe IDrawing GetDrawing(DrawingRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -986,7 +986,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void FreeDrawing(ii* self)
+    internal static unsafe void FreeDrawing(DrawingRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -994,7 +994,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe ii* InitDrawingRoot(ii* self, IDrawing value)
+    internal static unsafe DrawingRoot* InitDrawingRoot(DrawingRoot* self, IDrawing value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -1004,7 +1004,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe IClientAnchor GetAnchor(ij* self)
+    internal static unsafe IClientAnchor GetAnchor(AnchorRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1012,7 +1012,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe IClientAnchor AnchorTarget(ij* self)
+    internal static unsafe IClientAnchor AnchorTarget(AnchorRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1021,7 +1021,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe ij* SetAnchor(ij* self, IClientAnchor value)
+    internal static unsafe AnchorRoot* SetAnchor(AnchorRoot* self, IClientAnchor value)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1031,7 +1031,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeAnchor(ij* self)
+    internal static unsafe void FreeAnchor(AnchorRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1044,7 +1044,7 @@ internal partial class Module1
     /// </summary>
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe ij* InitAnchorRoot(ij* self)
+    internal static unsafe AnchorRoot* InitAnchorRoot(AnchorRoot* self)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
       long* slot = (long*) self;
@@ -1054,7 +1054,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe IPicture GetPicture(ik* self)
+    internal static unsafe IPicture GetPicture(PictureRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1063,7 +1063,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreePicture(ik* self)
+    internal static unsafe void FreePicture(PictureRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1071,7 +1071,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe ik* InitPictureRoot(ik* self, IPicture value)
+    internal static unsafe PictureRoot* InitPictureRoot(PictureRoot* self, IPicture value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -1081,7 +1081,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe IRow GetRow(il* self)
+    internal static unsafe IRow GetRow(RowRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1090,7 +1090,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeRow(il* self)
+    internal static unsafe void FreeRow(RowRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1098,7 +1098,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe il* InitRowRoot(il* self, IRow value)
+    internal static unsafe RowRoot* InitRowRoot(RowRoot* self, IRow value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -1108,7 +1108,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe ICell GetCell(im* self)
+    internal static unsafe ICell GetCell(CellRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1116,7 +1116,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe ICell CellTarget(im* self)
+    internal static unsafe ICell CellTarget(CellRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1125,7 +1125,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeCell(im* self)
+    internal static unsafe void FreeCell(CellRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1133,7 +1133,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe im* InitCellRoot(im* self, ICell value)
+    internal static unsafe CellRoot* InitCellRoot(CellRoot* self, ICell value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -1143,7 +1143,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe ICellStyle GetCellStyle(io* self)
+    internal static unsafe ICellStyle GetCellStyle(CellStyleRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1151,7 +1151,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe ICellStyle CellStyleTarget(io* self)
+    internal static unsafe ICellStyle CellStyleTarget(CellStyleRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1160,7 +1160,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void FreeCellStyle(io* self)
+    internal static unsafe void FreeCellStyle(CellStyleRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1168,7 +1168,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe io* InitCellStyleRoot(io* self, ICellStyle value)
+    internal static unsafe CellStyleRoot* InitCellStyleRoot(CellStyleRoot* self, ICellStyle value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -1178,7 +1178,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe NPOI.SS.UserModel.IFont GetFont(ip* self)
+    internal static unsafe NPOI.SS.UserModel.IFont GetFont(FontRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1186,7 +1186,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe NPOI.SS.UserModel.IFont FontTarget(ip* self)
+    internal static unsafe NPOI.SS.UserModel.IFont FontTarget(FontRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1195,7 +1195,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void FreeFont(ip* self)
+    internal static unsafe void FreeFont(FontRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -1203,7 +1203,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe ip* InitFontRoot(ip* self, NPOI.SS.UserModel.IFont value)
+    internal static unsafe FontRoot* InitFontRoot(FontRoot* self, NPOI.SS.UserModel.IFont value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -2121,7 +2121,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe ApplicationClass GetApplication(js* self)
+    internal static unsafe ApplicationClass GetApplication(ApplicationRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2129,7 +2129,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe ApplicationClass ApplicationTarget(js* self)
+    internal static unsafe ApplicationClass ApplicationTarget(ApplicationRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2138,7 +2138,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe js* SetApplication(js* self, ApplicationClass value)
+    internal static unsafe ApplicationRoot* SetApplication(ApplicationRoot* self, ApplicationClass value)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2148,7 +2148,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void FreeApplication(js* self)
+    internal static unsafe void FreeApplication(ApplicationRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2156,7 +2156,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe js* InitApplicationRoot(js* self, ApplicationClass value)
+    internal static unsafe ApplicationRoot* InitApplicationRoot(ApplicationRoot* self, ApplicationClass value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -2166,7 +2166,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe Microsoft.Office.Interop.MSProject.Exception GetProjectException(jt* self)
+    internal static unsafe Microsoft.Office.Interop.MSProject.Exception GetProjectException(ProjectExceptionRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2175,7 +2175,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void FreeProjectException(jt* self)
+    internal static unsafe void FreeProjectException(ProjectExceptionRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2183,7 +2183,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe jt* InitProjectExceptionRoot(jt* self, Microsoft.Office.Interop.MSProject.Exception value)
+    internal static unsafe ProjectExceptionRoot* InitProjectExceptionRoot(ProjectExceptionRoot* self, Microsoft.Office.Interop.MSProject.Exception value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -2193,7 +2193,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe Calendar GetCalendar(ju* self)
+    internal static unsafe Calendar GetCalendar(CalendarRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2201,7 +2201,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe Calendar CalendarTarget(ju* self)
+    internal static unsafe Calendar CalendarTarget(CalendarRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2210,7 +2210,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeCalendar(ju* self)
+    internal static unsafe void FreeCalendar(CalendarRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2218,7 +2218,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe ju* InitCalendarRoot(ju* self, Calendar value)
+    internal static unsafe CalendarRoot* InitCalendarRoot(CalendarRoot* self, Calendar value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -2228,7 +2228,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe WeekDay GetWeekDay(jv* self)
+    internal static unsafe WeekDay GetWeekDay(WeekDayRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2237,7 +2237,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void FreeWeekDay(jv* self)
+    internal static unsafe void FreeWeekDay(WeekDayRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2245,7 +2245,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe jv* InitWeekDayRoot(jv* self, WeekDay value)
+    internal static unsafe WeekDayRoot* InitWeekDayRoot(WeekDayRoot* self, WeekDay value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -2255,7 +2255,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe Calendars GetCalendars(jw* self)
+    internal static unsafe Calendars GetCalendars(CalendarsRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2263,7 +2263,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe Calendars CalendarsTarget(jw* self)
+    internal static unsafe Calendars CalendarsTarget(CalendarsRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2272,7 +2272,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe jw* SetCalendars(jw* self, Calendars value)
+    internal static unsafe CalendarsRoot* SetCalendars(CalendarsRoot* self, Calendars value)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2282,7 +2282,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeCalendars(jw* self)
+    internal static unsafe void FreeCalendars(CalendarsRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2290,7 +2290,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe jw* InitCalendarsRoot(jw* self, Calendars value)
+    internal static unsafe CalendarsRoot* InitCalendarsRoot(CalendarsRoot* self, Calendars value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -2304,7 +2304,7 @@ internal partial class Module1
     /// </summary>
     [SecuritySafeCritical]
     [DebuggerStepThrough]
-    internal static unsafe jw* InitCalendarsRoot(jw* self)
+    internal static unsafe CalendarsRoot* InitCalendarsRoot(CalendarsRoot* self)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
       long* slot = (long*) self;
@@ -2314,7 +2314,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe Exceptions GetExceptions(jx* self)
+    internal static unsafe Exceptions GetExceptions(ExceptionsRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2322,7 +2322,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe Exceptions ExceptionsTarget(jx* self)
+    internal static unsafe Exceptions ExceptionsTarget(ExceptionsRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2331,7 +2331,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe jx* SetExceptions(jx* self, Exceptions value)
+    internal static unsafe ExceptionsRoot* SetExceptions(ExceptionsRoot* self, Exceptions value)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2341,7 +2341,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeExceptions(jx* self)
+    internal static unsafe void FreeExceptions(ExceptionsRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2349,7 +2349,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe jx* InitExceptionsRoot(jx* self, Exceptions value)
+    internal static unsafe ExceptionsRoot* InitExceptionsRoot(ExceptionsRoot* self, Exceptions value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -2360,7 +2360,7 @@ internal partial class Module1
 
     [SecuritySafeCritical]
     [DebuggerStepThrough]
-    internal static unsafe jx* InitExceptionsRoot(jx* self)
+    internal static unsafe ExceptionsRoot* InitExceptionsRoot(ExceptionsRoot* self)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
       long* slot = (long*) self;
@@ -2370,7 +2370,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe WeekDays GetWeekDays(jy* self)
+    internal static unsafe WeekDays GetWeekDays(WeekDaysRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2378,7 +2378,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe WeekDays WeekDaysTarget(jy* self)
+    internal static unsafe WeekDays WeekDaysTarget(WeekDaysRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2387,7 +2387,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe jy* SetWeekDays(jy* self, WeekDays value)
+    internal static unsafe WeekDaysRoot* SetWeekDays(WeekDaysRoot* self, WeekDays value)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2397,7 +2397,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void FreeWeekDays(jy* self)
+    internal static unsafe void FreeWeekDays(WeekDaysRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2405,7 +2405,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe jy* InitWeekDaysRoot(jy* self, WeekDays value)
+    internal static unsafe WeekDaysRoot* InitWeekDaysRoot(WeekDaysRoot* self, WeekDays value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -2416,7 +2416,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe jy* InitWeekDaysRoot(jy* self)
+    internal static unsafe WeekDaysRoot* InitWeekDaysRoot(WeekDaysRoot* self)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
       long* slot = (long*) self;
@@ -2426,7 +2426,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe Project GetProject(jz* self)
+    internal static unsafe Project GetProject(ProjectRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2434,7 +2434,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe Project ProjectTarget(jz* self)
+    internal static unsafe Project ProjectTarget(ProjectRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2443,7 +2443,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe jz* SetProject(jz* self, Project value)
+    internal static unsafe ProjectRoot* SetProject(ProjectRoot* self, Project value)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2453,7 +2453,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeProject(jz* self)
+    internal static unsafe void FreeProject(ProjectRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2461,7 +2461,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe jz* InitProjectRoot(jz* self, Project value)
+    internal static unsafe ProjectRoot* InitProjectRoot(ProjectRoot* self, Project value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -2471,7 +2471,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe IEnumerator GetEnumerator(ka* self)
+    internal static unsafe IEnumerator GetEnumerator(EnumeratorRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2480,7 +2480,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe ka* SetEnumerator(ka* self, IEnumerator value)
+    internal static unsafe EnumeratorRoot* SetEnumerator(EnumeratorRoot* self, IEnumerator value)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2490,7 +2490,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void FreeEnumerator(ka* self)
+    internal static unsafe void FreeEnumerator(EnumeratorRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2498,7 +2498,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe ka* InitEnumeratorRoot(ka* self, IEnumerator value)
+    internal static unsafe EnumeratorRoot* InitEnumeratorRoot(EnumeratorRoot* self, IEnumerator value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;
@@ -2509,7 +2509,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe ka* InitEnumeratorRoot(ka* self)
+    internal static unsafe EnumeratorRoot* InitEnumeratorRoot(EnumeratorRoot* self)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
       long* slot = (long*) self;
@@ -2519,7 +2519,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe Microsoft.Office.Interop.MSProject.Task GetTask(kb* self)
+    internal static unsafe Microsoft.Office.Interop.MSProject.Task GetTask(TaskRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2528,7 +2528,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void FreeTask(kb* self)
+    internal static unsafe void FreeTask(TaskRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -2536,7 +2536,7 @@ internal partial class Module1
       *slot = 0L;
     }
 
-    internal static unsafe kb* InitTaskRoot(kb* self, Microsoft.Office.Interop.MSProject.Task value)
+    internal static unsafe TaskRoot* InitTaskRoot(TaskRoot* self, Microsoft.Office.Interop.MSProject.Task value)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
       long* slot = (long*) self;

@@ -1,5 +1,5 @@
 using System.Runtime.CompilerServices;
-using b;
+using CrtImplementationDetails;
 
 internal partial class Module1
 {

@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Threading;
 using ATL;
-using b;
+using CrtImplementationDetails;
 using Microsoft.Office.Interop.MSProject;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
@@ -2712,7 +2712,7 @@ internal partial class Module1
     internal static unsafe void SetUnloadDone()
     {
       Module1.diz();
-      Module1.bnl = true;
+      Module1.unloadDone = true;
     }
 
     internal static unsafe CTime* SetCTime(CTime* self, long time)
@@ -2989,15 +2989,16 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool ShouldRunManagedStartup()
     {
-      // Managed start-up runs when the first condition holds and bxl is not yet set, or when the
-      // second condition holds, bxr is not set and native start-up has not begun.
-      return (Module1.dls() && !Module1.bxl || Module1.dlt() && !Module1.bxr && Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized ? 1 : 0) != 0;
+      // Managed start-up runs when the first condition holds and perProcessStartupDone is not yet
+      // set, or when the second condition holds, nativeStartupDone is not set and native start-up
+      // has not begun.
+      return (Module1.HasPerProcessStartup() && !Module1.perProcessStartupDone || Module1.HasNativeStartup() && !Module1.nativeStartupDone && Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized ? 1 : 0) != 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsModuleLoaded()
     {
-      return Module1.bxj;
+      return Module1.isLoaded;
     }
 
     internal static void ResetUnloadCount()
@@ -3038,15 +3039,15 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe void InitializeDefaultDomain(LanguageSupport* self)
     {
-      Module1.SetErrorMessage((sp*) self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-      Module1.dlw();
+      Module1.SetErrorMessage((ErrorMessageRoot*) self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+      Module1.RunDefaultDomainStartup();
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
     internal static unsafe void RegisterUnloadEvents(LanguageSupport* self)
     {
-      Module1.SetErrorMessage((sp*) self, "The C++ module failed to load during registration for the unload events.\n");
+      Module1.SetErrorMessage((ErrorMessageRoot*) self, "The C++ module failed to load during registration for the unload events.\n");
       Module1.RegisterUnloadHandler(new EventHandler(Module1.OnUnloadEvent));
     }
 
@@ -3058,21 +3059,21 @@ internal partial class Module1
 
     /// <summary>
     /// Runs the module's exit callbacks and clears the start-up flags. Native CRT shutdown with
-    /// _cexit happens only when bxo shows this module started it, and the native state is then set
-    /// back to uninitialized so a later load can start it again.
+    /// _cexit happens only when nativeStartedHere shows this module started it, and the native
+    /// state is then set back to uninitialized so a later load can start it again.
     /// </summary>
     [SecurityCritical]
     internal static unsafe int RunExitCallback(void* cookie)
     {
       Module1._exit_callback();
-      Module1.bxl = false;
-      if (Module1.bxo)
+      Module1.perProcessStartupDone = false;
+      if (Module1.nativeStartedHere)
       {
         Module1._cexit();
         Module1.__scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
-        Module1.bxo = false;
+        Module1.nativeStartedHere = false;
       }
-      Module1.bxr = false;
+      Module1.nativeStartupDone = false;
       return 0;
     }
 
@@ -3087,11 +3088,11 @@ internal partial class Module1
         return;
       // Decrements the shared user count that LoadModuleInternal incremented. Only the caller that
       // brings it to zero runs the final teardown after the per-domain exit callback.
-      bool lastUser = Interlocked.Decrement(ref Module1.bxm) == 0;
+      bool lastUser = Interlocked.Decrement(ref Module1.userCount) == 0;
       Module1.RunAppExitCallback();
       if (!lastUser)
         return;
-      Module1.dmn();
+      Module1.RunLastUserTeardown();
     }
 
     [SecurityCritical]
@@ -3104,11 +3105,11 @@ internal partial class Module1
       // original load error.
       try
       {
-        bool lastUser = Interlocked.Decrement(ref Module1.bxm) == 0;
+        bool lastUser = Interlocked.Decrement(ref Module1.userCount) == 0;
         Module1.RunAppExitCallback();
         if (!lastUser)
           return;
-        Module1.dmn();
+        Module1.RunLastUserTeardown();
       }
       catch (System.Exception ex)
       {
@@ -3123,14 +3124,14 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe LanguageSupport* CreateLanguageSupport(LanguageSupport* self)
     {
-      Module1.CreateErrorHandle((sp*) self);
+      Module1.CreateErrorHandle((ErrorMessageRoot*) self);
       return self;
     }
 
     [SecurityCritical]
     internal static unsafe void DestroyLanguageSupport(LanguageSupport* self)
     {
-      Module1.FreeErrorHandle((sp*) self);
+      Module1.FreeErrorHandle((ErrorMessageRoot*) self);
     }
 
     [SecurityCritical]
@@ -3146,7 +3147,7 @@ internal partial class Module1
       {
         // Set before any work so that a failure at any step reports this message unless a later
         // step replaces it.
-        Module1.SetErrorMessage((sp*) self, "The C++ module failed to load.\n");
+        Module1.SetErrorMessage((ErrorMessageRoot*) self, "The C++ module failed to load.\n");
         RuntimeHelpers.PrepareConstrainedRegions();
         // The empty try with the increment in finally makes the count and the flag change together
         // even if a thread abort arrives, so cleanup never decrements a count that was not
@@ -3156,10 +3157,10 @@ internal partial class Module1
         }
         finally
         {
-          Interlocked.Increment(ref Module1.bxm);
+          Interlocked.Increment(ref Module1.userCount);
           registered = true;
         }
-        Module1.dmk(self);
+        Module1.RunLoadSteps(self);
       }
       catch (System.Exception ex)
       {
@@ -3167,18 +3168,18 @@ internal partial class Module1
           Module1.HandleUnloadFailure(self, ex);
         // The message reported is whichever one the failing step stored last through
         // SetErrorMessage.
-        Module1.ThrowModuleLoadError(Module1.GetErrorMessage((sp*) self), ex);
+        Module1.ThrowModuleLoadError(Module1.GetErrorMessage((ErrorMessageRoot*) self), ex);
       }
       catch
       {
         if (registered)
           Module1.HandleUnloadFailure(self, (System.Exception) null);
-        Module1.ThrowModuleLoadError(Module1.GetErrorMessage((sp*) self), (System.Exception) null);
+        Module1.ThrowModuleLoadError(Module1.GetErrorMessage((ErrorMessageRoot*) self), (System.Exception) null);
       }
     }
 
     [SecuritySafeCritical]
-    internal static unsafe string GetErrorMessage(sp* self)
+    internal static unsafe string GetErrorMessage(ErrorMessageRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -3187,7 +3188,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe sp* SetErrorMessage(sp* self, string value)
+    internal static unsafe ErrorMessageRoot* SetErrorMessage(ErrorMessageRoot* self, string value)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -3197,7 +3198,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeErrorHandle(sp* self)
+    internal static unsafe void FreeErrorHandle(ErrorMessageRoot* self)
     {
       long* slot = (long*) self;
       GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
@@ -3211,7 +3212,7 @@ internal partial class Module1
     /// </summary>
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe sp* CreateErrorHandle(sp* self)
+    internal static unsafe ErrorMessageRoot* CreateErrorHandle(ErrorMessageRoot* self)
     {
       IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
       long* slot = (long*) self;
@@ -3242,14 +3243,14 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Clears the stored pointer first, then passes the value on to dna.
+    /// Clears the stored pointer first, then passes the value on to StoreManagedHandle.
     /// </summary>
     [SecurityCritical]
     [DebuggerStepThrough]
     internal static unsafe void SetManagedValue(object value)
     {
       Module1.managedHandle = null;
-      Module1.dna(value);
+      Module1.StoreManagedHandle(value);
     }
 
     [DebuggerStepThrough]
@@ -3257,7 +3258,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool HasManagedLock()
     {
-      return (Module1.dnb() == null ? 0 : 1) != 0;
+      return (Module1.GetManagedHandleTarget() == null ? 0 : 1) != 0;
     }
 
     /// <summary>
@@ -3280,25 +3281,26 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static void DecrementLockDepth()
     {
-      // When the depth reaches zero the lock object is released through dnc. Calls must pair with
-      // IncrementLockDepth, or the depth goes negative and the release never happens.
+      // When the depth reaches zero the lock object is released through FreeManagedHandle. Calls
+      // must pair with IncrementLockDepth, or the depth goes negative and the release never
+      // happens.
       Module1.lockDepth = Module1.lockDepth - 1;
       if (Module1.lockDepth == 0)
-        Module1.dnc();
+        Module1.FreeManagedHandle();
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
     internal static void EnterManagedLock()
     {
-      Monitor.Enter(Module1.dnb());
+      Monitor.Enter(Module1.GetManagedHandleTarget());
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
     internal static void ExitManagedLock()
     {
-      Monitor.Exit(Module1.dnb());
+      Monitor.Exit(Module1.GetManagedHandleTarget());
     }
 
     [DebuggerStepThrough]
@@ -3362,9 +3364,9 @@ internal partial class Module1
       if (Module1.InitManagedLock() == expected)
       {
         IntPtr block = Marshal.AllocHGlobal(256);
-        Module1.bzv = (delegate*<void>*) Module1.EncodePointer(block.ToPointer());
-        Module1.bzz = Module1.bzv;
-        Module1.bzw = 32UL;
+        Module1.__onexitbegin_m = (delegate*<void>*) Module1.EncodePointer(block.ToPointer());
+        Module1.__onexitend_m = Module1.__onexitbegin_m;
+        Module1.__exit_list_size = 32UL;
         result = 1;
       }
       return result;

@@ -4,9 +4,9 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using b;
+using CrtImplementationDetails;
 
-namespace b
+namespace CrtImplementationDetails
 {
     internal enum Progress
     {
@@ -23,7 +23,7 @@ namespace b
     }
 
     /// <summary>
-    /// Holds the error message slot (sp) of a load.
+    /// Holds the error message slot (ErrorMessageRoot) of a load.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct LanguageSupport
@@ -34,7 +34,7 @@ namespace b
     /// The slot that holds a GCHandle of the error message.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct sp
+    internal struct ErrorMessageRoot
     {
     }
 
@@ -83,38 +83,38 @@ namespace b
 internal partial class Module1
 {
     // Users of the loaded module.
-    internal static int bxm;
+    internal static int userCount;
     // Per-process start-up done.
-    internal static bool bxl;
+    internal static bool perProcessStartupDone;
     // Native start-up done.
-    internal static bool bxr;
+    internal static bool nativeStartupDone;
     // This module started the native runtime.
-    internal static bool bxo;
+    internal static bool nativeStartedHere;
     // Module loaded.
-    internal static bool bxj;
+    internal static bool isLoaded;
     // Set by SetUnloadDone.
-    internal static bool bnl;
+    internal static bool unloadDone;
     internal static __scrt_native_startup_state __scrt_current_native_startup_state;
     // No native entry point runs here, so no reason was ever recorded.
     internal static uint __scrt_native_dllmain_reason = uint.MaxValue;
     // The module exit list: encoded begin, encoded end, and capacity in entries.
     [FixedAddressValueType]
-    internal static unsafe delegate*<void>* bzv;
+    internal static unsafe delegate*<void>* __onexitbegin_m;
     [FixedAddressValueType]
-    internal static unsafe delegate*<void>* bzz;
+    internal static unsafe delegate*<void>* __onexitend_m;
     [FixedAddressValueType]
-    internal static ulong bzw;
+    internal static ulong __exit_list_size;
 
     // The module has per-process start-up work.
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool dls()
+    internal static bool HasPerProcessStartup()
     {
       return true;
     }
 
     // The module has native start-up work.
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool dlt()
+    internal static bool HasNativeStartup()
     {
       return true;
     }
@@ -122,27 +122,27 @@ internal partial class Module1
     /// <summary>
     /// Start-up in the default domain: native start-up first, then per-process start-up, each once.
     /// </summary>
-    internal static void dlw()
+    internal static void RunDefaultDomainStartup()
     {
-      if (Module1.dlt() && !Module1.bxr && Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized)
+      if (Module1.HasNativeStartup() && !Module1.nativeStartupDone && Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized)
       {
         Module1.__scrt_current_native_startup_state = __scrt_native_startup_state.initializing;
         // No native initializers run on Linux.
         Module1.__scrt_current_native_startup_state = __scrt_native_startup_state.initialized;
-        Module1.bxo = true;
-        Module1.bxr = true;
+        Module1.nativeStartedHere = true;
+        Module1.nativeStartupDone = true;
       }
-      if (!Module1.dls() || Module1.bxl)
+      if (!Module1.HasPerProcessStartup() || Module1.perProcessStartupDone)
         return;
       Module1._initatexit_m();
-      Module1.bxl = true;
+      Module1.perProcessStartupDone = true;
     }
 
     /// <summary>
     /// The load steps. Each stores the message to report if it fails and marks its Progress field
     /// Started, then Finished.
     /// </summary>
-    internal static unsafe void dmk(LanguageSupport* self)
+    internal static unsafe void RunLoadSteps(LanguageSupport* self)
     {
       Module1.loadProgress = Progress.Started;
       if (Module1.ShouldRunManagedStartup())
@@ -151,7 +151,7 @@ internal partial class Module1
         Module1.InitializeDefaultDomain(self);
         Module1.initProgress = Progress.Finished;
       }
-      Module1.SetErrorMessage((sp*) self, "The C++ module failed to load while setting up the appdomain exit list.\n");
+      Module1.SetErrorMessage((ErrorMessageRoot*) self, "The C++ module failed to load while setting up the appdomain exit list.\n");
       Module1.exitProgress = Progress.Started;
       Module1._initatexit_app_domain();
       Module1.exitProgress = Progress.Finished;
@@ -160,34 +160,34 @@ internal partial class Module1
       Module1.unloadProgress = Progress.Finished;
       Module1.unloadEventCount = 1;
       Module1.moduleLoaded = true;
-      Module1.bxj = true;
+      Module1.isLoaded = true;
       Module1.loadProgress = Progress.Finished;
     }
 
     /// <summary>
     /// The last user's teardown.
     /// </summary>
-    internal static unsafe void dmn()
+    internal static unsafe void RunLastUserTeardown()
     {
       Module1.RunExitCallback((void*) null);
       Module1.ResetLoadProgress();
       Module1.ResetInitProgress();
       Module1.ResetExitProgress();
       Module1.ResetUnloadProgress();
-      Module1.bxj = false;
+      Module1.isLoaded = false;
     }
 
-    internal static unsafe void dna(object value)
+    internal static unsafe void StoreManagedHandle(object value)
     {
       Module1.managedHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
     }
 
-    internal static unsafe object dnb()
+    internal static unsafe object GetManagedHandleTarget()
     {
       return Module1.managedHandle == null ? null : GCHandle.FromIntPtr(new IntPtr(Module1.managedHandle)).Target;
     }
 
-    internal static unsafe void dnc()
+    internal static unsafe void FreeManagedHandle()
     {
       GCHandle.FromIntPtr(new IntPtr(Module1.managedHandle)).Free();
       Module1.managedHandle = null;
@@ -202,20 +202,20 @@ internal partial class Module1
       bool locked = Module1.TryEnterManagedLock();
       try
       {
-        if (Module1.bzv == null)
+        if (Module1.__onexitbegin_m == null)
           return -1;
-        delegate*<void>* begin = (delegate*<void>*) Module1.DecodePointer((void*) Module1.bzv);
-        delegate*<void>* end = (delegate*<void>*) Module1.DecodePointer((void*) Module1.bzz);
+        delegate*<void>* begin = (delegate*<void>*) Module1.DecodePointer((void*) Module1.__onexitbegin_m);
+        delegate*<void>* end = (delegate*<void>*) Module1.DecodePointer((void*) Module1.__onexitend_m);
         ulong count = (ulong) (end - begin);
-        if (count == Module1.bzw)
+        if (count == Module1.__exit_list_size)
         {
-          Module1.bzw = count * 2UL;
-          begin = (delegate*<void>*) Marshal.ReAllocHGlobal((IntPtr) begin, (IntPtr) (long) (Module1.bzw * 8UL)).ToPointer();
+          Module1.__exit_list_size = count * 2UL;
+          begin = (delegate*<void>*) Marshal.ReAllocHGlobal((IntPtr) begin, (IntPtr) (long) (Module1.__exit_list_size * 8UL)).ToPointer();
           end = begin + count;
-          Module1.bzv = (delegate*<void>*) Module1.EncodePointer((void*) begin);
+          Module1.__onexitbegin_m = (delegate*<void>*) Module1.EncodePointer((void*) begin);
         }
         *end = (delegate*<void>) Module1.EncodePointer((void*) func);
-        Module1.bzz = (delegate*<void>*) Module1.EncodePointer((void*) (end + 1));
+        Module1.__onexitend_m = (delegate*<void>*) Module1.EncodePointer((void*) (end + 1));
         return 0;
       }
       finally
@@ -250,7 +250,7 @@ internal partial class Module1
 
     internal static unsafe void _exit_callback()
     {
-      Module1.RunExitList(ref Module1.bzv, ref Module1.bzz);
+      Module1.RunExitList(ref Module1.__onexitbegin_m, ref Module1.__onexitend_m);
     }
 
     internal static unsafe void _app_exit_callback()

@@ -126,6 +126,6 @@ public unsafe class AtlTests
         Assert.True(Module1.IsAtlInitialized());
         Assert.True(Module1.comModuleCreated);
         Module1.SetUnloadDone();
-        Assert.True(Module1.bnl);
+        Assert.True(Module1.unloadDone);
     }
 }

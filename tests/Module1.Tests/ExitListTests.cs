@@ -33,9 +33,9 @@ public unsafe class ExitListTests
             Assert.Equal(0, Module1._atexit_m(&Middle));
         Module1.RegisterExitHandler();
         Assert.Equal(0, Module1._atexit_m(&Last));
-        long entries = ((long) Module1.DecodePointer(Module1.bzz) - (long) Module1.DecodePointer(Module1.bzv)) / 8L;
+        long entries = ((long) Module1.DecodePointer(Module1.__onexitend_m) - (long) Module1.DecodePointer(Module1.__onexitbegin_m)) / 8L;
         Assert.Equal(43L, entries);
-        Assert.Equal(64UL, Module1.bzw);
+        Assert.Equal(64UL, Module1.__exit_list_size);
         Module1._exit_callback();
         Module1._exit_callback();
         Assert.Equal("L" + new string('M', 40) + "F", order.ToString());
@@ -65,9 +65,9 @@ public unsafe class ExitListTests
         Assert.False(Module1.TryExitManagedLock());
         Assert.True(Module1.InitManagedLock());
         Assert.True(Module1.TryEnterManagedLock());
-        Assert.True(Monitor.IsEntered(Module1.dnb()));
+        Assert.True(Monitor.IsEntered(Module1.GetManagedHandleTarget()));
         Assert.True(Module1.TryExitManagedLock());
-        Assert.False(Monitor.IsEntered(Module1.dnb()));
+        Assert.False(Monitor.IsEntered(Module1.GetManagedHandleTarget()));
         Module1.lockDepth = depth;
     }
 }

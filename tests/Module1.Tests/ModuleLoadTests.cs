@@ -1,5 +1,5 @@
 using System;
-using b;
+using CrtImplementationDetails;
 using Xunit;
 
 public unsafe class ModuleLoadTests
@@ -15,7 +15,7 @@ public unsafe class ModuleLoadTests
     public void ModuleStartLoadedTheModule()
     {
         Assert.True(Module1.IsModuleLoaded());
-        Assert.Equal(1, Module1.bxm);
+        Assert.Equal(1, Module1.userCount);
         Assert.Equal(1, Module1.unloadEventCount);
         Assert.Equal(Progress.Finished, Module1.loadProgress);
         Assert.Equal(Progress.Finished, Module1.exitProgress);
@@ -33,7 +33,7 @@ public unsafe class ModuleLoadTests
             ModuleLoadException error = Assert.Throws<ModuleLoadException>(Module1.StartModule);
             Assert.Equal("The C++ module failed to load during registration for the unload events.\n", error.Message);
             Assert.IsType<NullReferenceException>(error.InnerException);
-            Assert.Equal(1, Module1.bxm);
+            Assert.Equal(1, Module1.userCount);
             Assert.Equal(Progress.Started, Module1.unloadProgress);
         }
         finally
@@ -52,7 +52,7 @@ public unsafe class ModuleLoadTests
         Module1.OnUnloadEvent(null, EventArgs.Empty);
         Module1.OnUnloadEvent(null, EventArgs.Empty);
         Assert.Equal(1, exitCallbackRuns);
-        Assert.Equal(0, Module1.bxm);
+        Assert.Equal(0, Module1.userCount);
         Assert.False(Module1.IsModuleLoaded());
         Assert.Equal(Progress.NotStarted, Module1.loadProgress);
         Assert.Equal(__scrt_native_startup_state.uninitialized, Module1.__scrt_current_native_startup_state);

@@ -7,12 +7,12 @@ internal partial class Module1
 {
     // The work application, once GetWorkApplication has made it.
     [FixedAddressValueType]
-    internal static unsafe SolviRo.CWorkApplication* bea;
+    internal static unsafe SolviRo.CWorkApplication* workApplication;
 
     /// <summary>
     /// The CWorkbook constructor: holds the workbook through the WorkbookRoot.
     /// </summary>
-    internal static unsafe SolviRo.CWorkbook* cme(SolviRo.CWorkbook* self, IWorkbook workbook)
+    internal static unsafe SolviRo.CWorkbook* InitWorkbook(SolviRo.CWorkbook* self, IWorkbook workbook)
     {
       Module1.InitWorkbookRoot(&self->workbook, workbook);
       return self;
@@ -20,12 +20,12 @@ internal partial class Module1
 
     /// <summary>
     /// The CWorkApplication constructor: starts MS Project, holds it through the ApplicationRoot,
-    /// and records the new wrapper in bea, since GetWorkApplication does not.
+    /// and records the new wrapper in workApplication, since GetWorkApplication does not.
     /// </summary>
-    internal static unsafe SolviRo.CWorkApplication* ddb(SolviRo.CWorkApplication* self)
+    internal static unsafe SolviRo.CWorkApplication* InitWorkApplication(SolviRo.CWorkApplication* self)
     {
       Module1.InitApplicationRoot(&self->application, new ApplicationClass());
-      Module1.bea = self;
+      Module1.workApplication = self;
       return self;
     }
 
@@ -34,7 +34,7 @@ internal partial class Module1
     /// ProjectRoot. False when the file did not open.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool dcy(SolviRo.CWorkProject* self, char* pFile)
+    internal static unsafe bool OpenProjectFile(SolviRo.CWorkProject* self, char* pFile)
     {
       ApplicationClass application = Module1.GetApplication(&Module1.GetWorkApplication()->application);
       if (!application.FileOpenEx((object) new string(pFile)))

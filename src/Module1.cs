@@ -395,7 +395,7 @@ internal partial class Module1
       {
         if (workbook != null)
         {
-          result = Module1.cme(workbook, (NPOI.SS.UserModel.IWorkbook) new HSSFWorkbook());
+          result = Module1.InitWorkbook(workbook, (NPOI.SS.UserModel.IWorkbook) new HSSFWorkbook());
           constructed = true;
         }
         else
@@ -427,7 +427,7 @@ internal partial class Module1
       {
         if (workbook != null)
         {
-          result = Module1.cme(workbook, (NPOI.SS.UserModel.IWorkbook) new XSSFWorkbook());
+          result = Module1.InitWorkbook(workbook, (NPOI.SS.UserModel.IWorkbook) new XSSFWorkbook());
           constructed = true;
         }
         else
@@ -2079,23 +2079,23 @@ internal partial class Module1
     }
 	
     /// <summary>
-    /// Passes the file name through to dcy, which gives the result.
+    /// Passes the file name through to OpenProjectFile, which gives the result.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool UseProjectFile(SolviRo.CWorkProject* self, char* pFile)
     {
-      return Module1.dcy(self, pFile);
+      return Module1.OpenProjectFile(self, pFile);
     }
 
     /// <summary>
-    /// Returns the cached application wrapper when bea is already set. Otherwise it builds a new
-    /// 24-byte wrapper, and the memory is freed only if the constructor throws. The new instance is
-    /// not stored in bea here.
+    /// Returns the cached application wrapper when workApplication is already set. Otherwise it
+    /// builds a new 24-byte wrapper, and the memory is freed only if the constructor throws. The new
+    /// instance is not stored in workApplication here.
     /// </summary>
     internal static unsafe SolviRo.CWorkApplication* GetWorkApplication()
     {
-      if (Module1.bea != null)
-        return Module1.bea;
+      if (Module1.workApplication != null)
+        return Module1.workApplication;
       SolviRo.CWorkApplication* application = (SolviRo.CWorkApplication*) Module1.@new(24UL);
       bool constructed = false;
       SolviRo.CWorkApplication* result;
@@ -2103,7 +2103,7 @@ internal partial class Module1
       {
         if (application != null)
         {
-          result = Module1.ddb(application);
+          result = Module1.InitWorkApplication(application);
           constructed = true;
         }
         else
@@ -2682,11 +2682,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Registers die to run when the module exits.
+    /// Registers DestroyAtlComModule to run when the module exits.
     /// </summary>
     internal static unsafe void RegisterExitHandler()
     {
-      Module1._atexit_m((delegate*<void>) (&Module1.die));
+      Module1._atexit_m((delegate*<void>) (&Module1.DestroyAtlComModule));
     }
 
     internal static unsafe void SetNilStringManager(CNilStringData* self, IAtlStringMgr* pMgr)
@@ -2702,16 +2702,16 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsAtlInitialized()
     {
-      Module1.diz();
+      Module1.CreateAtlComModule();
       return true;
     }
 
     /// <summary>
-    /// Marks unload as done after the call to diz.
+    /// Marks unload as done after the call to CreateAtlComModule.
     /// </summary>
     internal static unsafe void SetUnloadDone()
     {
-      Module1.diz();
+      Module1.CreateAtlComModule();
       Module1.unloadDone = true;
     }
 
@@ -2735,7 +2735,7 @@ internal partial class Module1
 
     internal static unsafe int SetOleDateTimeFromSystemTime(COleDateTime* self, _SYSTEMTIME* systimeSrc)
     {
-      return Module1.dfz(systimeSrc, (double*) self);
+      return Module1.SystemTimeToOleDate(systimeSrc, (double*) self);
     }
 
     internal static unsafe double GetOleDateTimeValue(COleDateTime* self)
@@ -2746,14 +2746,14 @@ internal partial class Module1
     /// <summary>
     /// The string data header is kept 24 bytes before the character pointer.
     /// </summary>
-    internal static unsafe CStringData* GetStringDataHeader(lt* self)
+    internal static unsafe CStringData* GetStringDataHeader(CString* self)
     {
       return (CStringData*) (*(long*) self - 24L);
     }
 
     internal static void ThrowAtlInvalidArg()
     {
-      Module1.dft(-2147024809);
+      Module1.ThrowHResult(-2147024809);
     }
 
     /// <summary>
@@ -2762,7 +2762,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void CopyAtlChars(char* pchDest, ulong nDestLen, char* pchSrc, int nChars)
     {
-      Module1.dfp((void*) pchDest, nDestLen * 2UL, (void*) pchSrc, (ulong) nChars * 2UL);
+      Module1.CopyBytesChecked((void*) pchDest, nDestLen * 2UL, (void*) pchSrc, (ulong) nChars * 2UL);
     }
 
     /// <summary>
@@ -2892,9 +2892,9 @@ internal partial class Module1
       return self;
     }
 
-    internal static unsafe void FinalizeMm(mm* self)
+    internal static unsafe void FinalizeCriticalSectionHolder(CriticalSectionHolder* self)
     {
-      Module1.djt(self);
+      Module1.DestroyCriticalSectionHolder(self);
     }
 
     /// <summary>

@@ -92,9 +92,10 @@ internal partial class Module1
     internal static bool comModuleCreated;
 
     /// <summary>
-    /// Sets up the module's COM module once and registers die to tear it down at exit.
+    /// Sets up the module's COM module once and registers DestroyAtlComModule to tear it down at
+    /// exit.
     /// </summary>
-    internal static unsafe void diz()
+    internal static unsafe void CreateAtlComModule()
     {
       if (Module1.comModuleCreated)
         return;
@@ -104,31 +105,32 @@ internal partial class Module1
       Module1.RegisterExitHandler();
     }
 
-    internal static unsafe void die()
+    internal static unsafe void DestroyAtlComModule()
     {
       fixed (CAtlComModule* module = &Module1.comModule)
         Module1.DestroyComModule(module);
     }
 
     /// <summary>
-    /// mm's finalizer: deletes the critical section that mm holds at 0.
+    /// CriticalSectionHolder's finalizer: deletes the critical section that it holds at 0.
     /// </summary>
-    internal static unsafe void djt(mm* self)
+    internal static unsafe void DestroyCriticalSectionHolder(CriticalSectionHolder* self)
     {
       Module1.DeleteComCriticalSection((CComCriticalSection*) self);
     }
 
     /// <summary>
-    /// Copies count bytes when they fit in dstBytes; otherwise throws E_INVALIDARG through dft.
+    /// Copies count bytes when they fit in dstBytes; otherwise throws E_INVALIDARG through
+    /// ThrowHResult.
     /// </summary>
-    internal static unsafe void dfp(void* dst, ulong dstBytes, void* src, ulong count)
+    internal static unsafe void CopyBytesChecked(void* dst, ulong dstBytes, void* src, ulong count)
     {
       if (count > dstBytes)
-        Module1.dft(-2147024809);
+        Module1.ThrowHResult(-2147024809);
       Module1.memmove(dst, src, count);
     }
 
-    internal static void dft(int hr)
+    internal static void ThrowHResult(int hr)
     {
       throw Marshal.GetExceptionForHR(hr);
     }
@@ -136,7 +138,7 @@ internal partial class Module1
     /// <summary>
     /// Writes the OLE date of a valid time and gives 1, or gives 0 for a time that is not a date.
     /// </summary>
-    internal static unsafe int dfz(_SYSTEMTIME* systime, double* pDate)
+    internal static unsafe int SystemTimeToOleDate(_SYSTEMTIME* systime, double* pDate)
     {
       try
       {

@@ -64,7 +64,7 @@ internal struct _EXCEPTION_POINTERS
 /// A CString: the pointer to its chars, with the string data header 24 bytes before them.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct lt
+internal struct CString
 {
 }
 
@@ -72,7 +72,7 @@ internal struct lt
 /// Holds a CComCriticalSection at 0.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Size = 40)]
-internal struct mm
+internal struct CriticalSectionHolder
 {
 }
 

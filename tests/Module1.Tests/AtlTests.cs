@@ -94,9 +94,9 @@ public unsafe class AtlTests
         Assert.Equal(0, Module1.DeleteComCriticalSection(&section));
         Assert.Equal(0L, *(long*) &section);
 
-        mm finalized = default;
+        CriticalSectionHolder finalized = default;
         Assert.Equal(0, Module1.EnterComCriticalSection((CComCriticalSection*) &finalized));
-        Module1.FinalizeMm(&finalized);
+        Module1.FinalizeCriticalSectionHolder(&finalized);
         Assert.Equal(0L, *(long*) &finalized);
     }
 

@@ -376,7 +376,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe std.cd* AssignCd(std.cd* self, std.cd* other)
+    internal static unsafe std.empty_tuple* AssignEmptyTuple(std.empty_tuple* self, std.empty_tuple* other)
     {
       return self;
     }
@@ -444,245 +444,245 @@ internal partial class Module1
       return (SolviRo.IWorkbook*) result;
     }
 
-    internal static unsafe std.ce* ReplaceRange(std.ce* self, ulong _Off, ulong _N0, std.ce* _Right)
+    internal static unsafe std.wstring* ReplaceRange(std.wstring* self, ulong _Off, ulong _N0, std.wstring* _Right)
     {
-      return Module1.ccy(self, _Off, _N0, _Right, 0UL, ulong.MaxValue);
+      return Module1.ReplaceRange(self, _Off, _N0, _Right, 0UL, ulong.MaxValue);
     }
 
-    internal static unsafe void DestroyDk(std.dk* self)
-    {
-    }
-
-    internal static unsafe void DestroyDl(std.dl* self)
+    internal static unsafe void DestroyWstringPair(std.wstring_pair* self)
     {
     }
 
-    internal static unsafe void DestroyDp(std.dp* self)
+    internal static unsafe void DestroyStringPair(std.string_pair* self)
     {
     }
 
-    internal static unsafe void DestroyDq(std.dq* self)
+    internal static unsafe void DestroyWstringStorage(std.wstring_storage* self)
     {
     }
 
-    internal static unsafe void DestroyDt(std.dt* self)
+    internal static unsafe void DestroyStringStorage(std.string_storage* self)
     {
     }
 
-    internal static unsafe void DestroyDu(std.du* self)
+    internal static unsafe void DestroyWstringData(std.wstring_data* self)
     {
     }
 
-    internal static unsafe void DestroyDtBuffer(std.dt._Bxty* self)
+    internal static unsafe void DestroyStringData(std.string_data* self)
     {
     }
 
-    internal static unsafe void DestroyDuBuffer(std.du._Bxty* self)
+    internal static unsafe void DestroyWstringDataBuffer(std.wstring_data._Bxty* self)
     {
     }
 
-    internal static unsafe std.dv* SelectSecond(std.dv* self, std.dv* other, std._Nil unused)
+    internal static unsafe void DestroyStringDataBuffer(std.string_data._Bxty* self)
+    {
+    }
+
+    internal static unsafe std.char_alloc* SelectSecond(std.char_alloc* self, std.char_alloc* other, std._Nil unused)
     {
       return other;
     }
 
-    internal static unsafe std.dv* DlToDv(std.dl* self)
+    internal static unsafe std.char_alloc* StringPairToCharAlloc(std.string_pair* self)
     {
-      return (std.dv*) self;
+      return (std.char_alloc*) self;
     }
 
-    internal static unsafe std.dv* DlToDv2(std.dl* self)
+    internal static unsafe std.char_alloc* StringPairToCharAlloc2(std.string_pair* self)
     {
-      return (std.dv*) self;
+      return (std.char_alloc*) self;
     }
 
-    internal static unsafe void DeallocateChars(std.eg* self, char* _Ptr, ulong _Count)
+    internal static unsafe void DeallocateChars(std.wchar_alloc* self, char* _Ptr, ulong _Count)
     {
-      Module1.cby((void*) _Ptr, _Count, 2UL);
+      Module1.DeallocateElements((void*) _Ptr, _Count, 2UL);
     }
 
-    internal static unsafe std.dt._Bxty* DkToDtBuffer(std.dk* self)
+    internal static unsafe std.wstring_data._Bxty* WstringPairToDataBuffer(std.wstring_pair* self)
     {
-      return (std.dt._Bxty*) self;
+      return (std.wstring_data._Bxty*) self;
     }
 
-    internal static unsafe std.dt* DkToDt(std.dk* self)
+    internal static unsafe std.wstring_data* WstringPairToData(std.wstring_pair* self)
     {
-      return (std.dt*) self;
+      return (std.wstring_data*) self;
     }
 
-    internal static unsafe std.eg* DkToEg(std.dk* self)
+    internal static unsafe std.wchar_alloc* WstringPairToWcharAlloc(std.wstring_pair* self)
     {
-      return (std.eg*) self;
+      return (std.wchar_alloc*) self;
     }
 
-    internal static unsafe std.dv* DqToDv(std.dq* self)
+    internal static unsafe std.char_alloc* StringStorageToCharAlloc(std.string_storage* self)
     {
-      return (std.dv*) self;
+      return (std.char_alloc*) self;
     }
 
-    internal static unsafe std.dv* DqToDv2(std.dq* self)
+    internal static unsafe std.char_alloc* StringStorageToCharAlloc2(std.string_storage* self)
     {
-      return (std.dv*) self;
+      return (std.char_alloc*) self;
     }
 
-    internal static unsafe std.ej* CopyEj(std.ej* self, std.ej* _Al)
+    internal static unsafe std.char_alloc_base* CopyCharAllocBase(std.char_alloc_base* self, std.char_alloc_base* _Al)
     {
       return self;
     }
 
-    internal static unsafe void DeallocateBytes(std.dv* self, sbyte* _Ptr, ulong _Count)
+    internal static unsafe void DeallocateBytes(std.char_alloc* self, sbyte* _Ptr, ulong _Count)
     {
-      Module1.cby((void*) _Ptr, _Count, 1UL);
+      Module1.DeallocateElements((void*) _Ptr, _Count, 1UL);
     }
 
-    internal static unsafe std.du._Bxty* DlToDuBuffer(std.dl* self)
+    internal static unsafe std.string_data._Bxty* StringPairToDataBuffer(std.string_pair* self)
     {
-      return (std.du._Bxty*) self;
+      return (std.string_data._Bxty*) self;
     }
 
-    internal static unsafe std.du* DlToDu(std.dl* self)
+    internal static unsafe std.string_data* StringPairToData(std.string_pair* self)
     {
-      return (std.du*) self;
+      return (std.string_data*) self;
     }
 
-    internal static unsafe std.du* DlToDu2(std.dl* self)
+    internal static unsafe std.string_data* StringPairToData2(std.string_pair* self)
     {
-      return (std.du*) self;
+      return (std.string_data*) self;
     }
 
-    internal static unsafe std.dt* DpToDt(std.dp* self)
+    internal static unsafe std.wstring_data* WstringStorageToData(std.wstring_storage* self)
     {
-      return (std.dt*) self;
+      return (std.wstring_data*) self;
     }
 
-    internal static unsafe std.eg* DpToEg(std.dp* self)
+    internal static unsafe std.wchar_alloc* WstringStorageToWcharAlloc(std.wstring_storage* self)
     {
-      return (std.eg*) self;
+      return (std.wchar_alloc*) self;
     }
 
-    internal static unsafe std.dt* DkToDt2(std.dk* self)
+    internal static unsafe std.wstring_data* WstringPairToData2(std.wstring_pair* self)
     {
-      return (std.dt*) self;
+      return (std.wstring_data*) self;
     }
 
-    internal static unsafe std.eg* DkToEg2(std.dk* self)
+    internal static unsafe std.wchar_alloc* WstringPairToWcharAlloc2(std.wstring_pair* self)
     {
-      return (std.eg*) self;
+      return (std.wchar_alloc*) self;
     }
 
-    internal static unsafe std.du* DqToDu(std.dq* self)
+    internal static unsafe std.string_data* StringStorageToData(std.string_storage* self)
     {
-      return (std.du*) self;
+      return (std.string_data*) self;
     }
 
-    internal static unsafe std.du* DqToDu2(std.dq* self)
+    internal static unsafe std.string_data* StringStorageToData2(std.string_storage* self)
     {
-      return (std.du*) self;
+      return (std.string_data*) self;
     }
 
     /// <summary>
     /// Largest length allowed for this string type. The char allocators allow half of the range,
     /// since each char takes 2 bytes.
     /// </summary>
-    internal static unsafe ulong MaxSizeCe(std.ce* self)
+    internal static unsafe ulong MaxSizeWstring(std.wstring* self)
     {
       return 9223372036854775806UL;
     }
 
-    internal static unsafe ulong MaxSizeBt(std.bt* self)
+    internal static unsafe ulong MaxSizeString(std.@string* self)
     {
       return 18446744073709551614UL;
     }
 
-    internal static unsafe void DeallocateCharsEk(std.ek* self, char* _Ptr, ulong _Count)
+    internal static unsafe void DeallocateCharsBase(std.wchar_alloc_base* self, char* _Ptr, ulong _Count)
     {
-      Module1.cby((void*) _Ptr, _Count, 2UL);
+      Module1.DeallocateElements((void*) _Ptr, _Count, 2UL);
     }
 
     [SpecialName]
-    internal static unsafe std.ek* CopyEk(std.ek* self, std.ek* other)
+    internal static unsafe std.wchar_alloc_base* CopyWcharAllocBase(std.wchar_alloc_base* self, std.wchar_alloc_base* other)
     {
       return self;
     }
 
-    internal static unsafe void DeallocateBytesEj(std.ej* self, sbyte* _Ptr, ulong _Count)
+    internal static unsafe void DeallocateBytesBase(std.char_alloc_base* self, sbyte* _Ptr, ulong _Count)
     {
-      Module1.cby((void*) _Ptr, _Count, 1UL);
+      Module1.DeallocateElements((void*) _Ptr, _Count, 1UL);
     }
 
     [SpecialName]
-    internal static unsafe std.ej* AssignEj(std.ej* self, std.ej* other)
+    internal static unsafe std.char_alloc_base* AssignCharAllocBase(std.char_alloc_base* self, std.char_alloc_base* other)
     {
       return self;
     }
 
-    internal static unsafe std.dt* DpToDt2(std.dp* self)
+    internal static unsafe std.wstring_data* WstringStorageToData2(std.wstring_storage* self)
     {
-      return (std.dt*) self;
+      return (std.wstring_data*) self;
     }
 
-    internal static unsafe std.eg* DpToEg2(std.dp* self)
+    internal static unsafe std.wchar_alloc* WstringStorageToWcharAlloc2(std.wstring_storage* self)
     {
-      return (std.eg*) self;
+      return (std.wchar_alloc*) self;
     }
 
-    internal static unsafe ulong MaxCharCount(std.eg* self, std._Nil unused)
-    {
-      return 9223372036854775807UL;
-    }
-
-    internal static unsafe char* AllocateChars(std.eg* self, ulong _Count)
-    {
-      return (char*) Module1.cbx(_Count, 2UL, true);
-    }
-
-    internal static unsafe ulong MaxByteCount(std.dv* self, std._Nil unused)
-    {
-      return ulong.MaxValue;
-    }
-
-    internal static unsafe sbyte* AllocateBytes(std.dv* self, ulong _Count)
-    {
-      return (sbyte*) Module1.cbx(_Count, 1UL, true);
-    }
-
-    internal static unsafe ulong MaxCharCountEk(std.ek* _Al)
+    internal static unsafe ulong MaxCharCount(std.wchar_alloc* self, std._Nil unused)
     {
       return 9223372036854775807UL;
     }
 
-    internal static unsafe ulong MaxByteCountEj(std.ej* _Al)
+    internal static unsafe char* AllocateChars(std.wchar_alloc* self, ulong _Count)
+    {
+      return (char*) Module1.AllocateElements(_Count, 2UL, true);
+    }
+
+    internal static unsafe ulong MaxByteCount(std.char_alloc* self, std._Nil unused)
     {
       return ulong.MaxValue;
     }
 
-    internal static unsafe char* AllocateCharsEk(std.ek* self, ulong _Count)
+    internal static unsafe sbyte* AllocateBytes(std.char_alloc* self, ulong _Count)
     {
-      return (char*) Module1.cbx(_Count, 2UL, true);
+      return (sbyte*) Module1.AllocateElements(_Count, 1UL, true);
     }
 
-    internal static unsafe sbyte* AllocateBytesEj(std.ej* self, ulong _Count)
-    {
-      return (sbyte*) Module1.cbx(_Count, 1UL, true);
-    }
-
-    internal static unsafe ulong MaxCharCountEk2(std.ek* self)
+    internal static unsafe ulong MaxCharCountBase(std.wchar_alloc_base* _Al)
     {
       return 9223372036854775807UL;
     }
 
-    internal static unsafe ulong MaxByteCountEj2(std.ej* self)
+    internal static unsafe ulong MaxByteCountBase(std.char_alloc_base* _Al)
     {
       return ulong.MaxValue;
     }
 
-    internal static unsafe std.dv* ForwardDv(std.dv* _Arg)
+    internal static unsafe char* AllocateCharsBase(std.wchar_alloc_base* self, ulong _Count)
+    {
+      return (char*) Module1.AllocateElements(_Count, 2UL, true);
+    }
+
+    internal static unsafe sbyte* AllocateBytesBase(std.char_alloc_base* self, ulong _Count)
+    {
+      return (sbyte*) Module1.AllocateElements(_Count, 1UL, true);
+    }
+
+    internal static unsafe ulong MaxCharCountBase2(std.wchar_alloc_base* self)
+    {
+      return 9223372036854775807UL;
+    }
+
+    internal static unsafe ulong MaxByteCountBase2(std.char_alloc_base* self)
+    {
+      return ulong.MaxValue;
+    }
+
+    internal static unsafe std.char_alloc* ForwardCharAlloc(std.char_alloc* _Arg)
     {
       return _Arg;
     }
 
-    internal static unsafe std.dv* InitDvFromEj(std.dv* self, std.ej* _Right)
+    internal static unsafe std.char_alloc* InitCharAllocFromBase(std.char_alloc* self, std.char_alloc_base* _Right)
     {
       return self;
     }
@@ -692,7 +692,7 @@ internal partial class Module1
       return _Val;
     }
 
-    internal static unsafe void DestroyCharPtr(std.eg* self, char** _Ptr)
+    internal static unsafe void DestroyCharPtr(std.wchar_alloc* self, char** _Ptr)
     {
     }
 
@@ -706,7 +706,7 @@ internal partial class Module1
       return _Val;
     }
 
-    internal static unsafe void DestroyBytePtr(std.dv* self, sbyte** _Ptr)
+    internal static unsafe void DestroyBytePtr(std.char_alloc* self, sbyte** _Ptr)
     {
     }
 
@@ -718,55 +718,55 @@ internal partial class Module1
     /// <summary>
     /// A null target pointer is ignored. Otherwise the 64-bit pointer value is copied.
     /// </summary>
-    internal static unsafe void ConstructBytePtr(std.dv* self, sbyte** _Ptr, sbyte** source)
+    internal static unsafe void ConstructBytePtr(std.char_alloc* self, sbyte** _Ptr, sbyte** source)
     {
       if (_Ptr == null)
         return;
       *(long*) _Ptr = *(long*) source;
     }
 
-    internal static unsafe void ConstructCharPtr(std.eg* self, char** _Ptr, char** source)
+    internal static unsafe void ConstructCharPtr(std.wchar_alloc* self, char** _Ptr, char** source)
     {
       if (_Ptr == null)
         return;
       *(long*) _Ptr = *(long*) source;
     }
 
-    internal static unsafe std.eg* PassEg(std.eg* self)
+    internal static unsafe std.wchar_alloc* PassWcharAlloc(std.wchar_alloc* self)
     {
       return self;
     }
 
-    internal static unsafe std.ek* PassEk(std.ek* self)
+    internal static unsafe std.wchar_alloc_base* PassWcharAllocBase(std.wchar_alloc_base* self)
     {
       return self;
     }
 
-    internal static unsafe std.dt._Bxty* ForwardDtBuffer(std.dt._Bxty* self)
+    internal static unsafe std.wstring_data._Bxty* ForwardWstringDataBuffer(std.wstring_data._Bxty* self)
     {
       return self;
     }
 
-    internal static unsafe std.du._Bxty* ForwardDuBuffer(std.du._Bxty* self)
+    internal static unsafe std.string_data._Bxty* ForwardStringDataBuffer(std.string_data._Bxty* self)
     {
       return self;
     }
 
-    internal static unsafe std.dv* ForwardDv2(std.dv* _Arg)
+    internal static unsafe std.char_alloc* ForwardCharAlloc2(std.char_alloc* _Arg)
     {
       return _Arg;
     }
 
-    internal static unsafe std.ej* ForwardEj(std.ej* _Arg)
+    internal static unsafe std.char_alloc_base* ForwardCharAllocBase(std.char_alloc_base* _Arg)
     {
       return _Arg;
     }
 
-    internal static unsafe void DestroyCharPtrEk(std.ek* _Al, char** _Ptr)
+    internal static unsafe void DestroyCharPtrBase(std.wchar_alloc_base* _Al, char** _Ptr)
     {
     }
 
-    internal static unsafe void DestroyBytePtrEj(std.ej* _Al, sbyte** _Ptr)
+    internal static unsafe void DestroyBytePtrBase(std.char_alloc_base* _Al, sbyte** _Ptr)
     {
     }
 
@@ -775,7 +775,7 @@ internal partial class Module1
       return _Arg;
     }
 
-    internal static unsafe void ConstructBytePtrEj(std.ej* _Al, sbyte** _Ptr, sbyte** source)
+    internal static unsafe void ConstructBytePtrBase(std.char_alloc_base* _Al, sbyte** _Ptr, sbyte** source)
     {
       if (_Ptr == null)
         return;
@@ -787,34 +787,34 @@ internal partial class Module1
       return _Arg;
     }
 
-    internal static unsafe void ConstructCharPtrEk(std.ek* _Al, char** _Ptr, char** source)
+    internal static unsafe void ConstructCharPtrBase(std.wchar_alloc_base* _Al, char** _Ptr, char** source)
     {
       if (_Ptr == null)
         return;
       *(long*) _Ptr = *(long*) source;
     }
 
-    internal static unsafe std.dv* CopyDv(std.dv* self, std.dv* _Right)
+    internal static unsafe std.char_alloc* CopyCharAlloc(std.char_alloc* self, std.char_alloc* _Right)
     {
       return self;
     }
 
-    internal static unsafe void DestroyCharPtrEk2(std.ek* self, char** _Ptr)
+    internal static unsafe void DestroyCharPtrBase2(std.wchar_alloc_base* self, char** _Ptr)
     {
     }
 
-    internal static unsafe void DestroyBytePtrEj2(std.ej* self, sbyte** _Ptr)
+    internal static unsafe void DestroyBytePtrBase2(std.char_alloc_base* self, sbyte** _Ptr)
     {
     }
 
-    internal static unsafe void ConstructBytePtrEj2(std.ej* self, sbyte** _Ptr, sbyte** source)
+    internal static unsafe void ConstructBytePtrBase2(std.char_alloc_base* self, sbyte** _Ptr, sbyte** source)
     {
       if (_Ptr == null)
         return;
       *(long*) _Ptr = *(long*) source;
     }
 
-    internal static unsafe void ConstructCharPtrEk2(std.ek* self, char** _Ptr, char** source)
+    internal static unsafe void ConstructCharPtrBase2(std.wchar_alloc_base* self, char** _Ptr, char** source)
     {
       if (_Ptr == null)
         return;
@@ -829,7 +829,7 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe std.cd* PassCd(std.cd* self)
+    internal static unsafe std.empty_tuple* PassEmptyTuple(std.empty_tuple* self)
     {
       return self;
     }
@@ -837,18 +837,18 @@ internal partial class Module1
     /// <summary>
     /// The element value starts 28 bytes into the node that the iterator points to.
     /// </summary>
-    internal static unsafe std.hz* GetHyValue(std.hy* self)
+    internal static unsafe std.map12_value* GetMap12IteratorValue(std.map12_iterator* self)
     {
-      return (std.hz*) (*(long*) self + 28L);
+      return (std.map12_value*) (*(long*) self + 28L);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool HsNotEqual(std.hs* self, std.hs* _Right)
+    internal static unsafe bool Map12ConstIteratorNotEqual(std.map12_const_iterator* self, std.map12_const_iterator* _Right)
     {
       return (*(long*) self != *(long*) _Right ? 1 : 0) != 0;
     }
 
-    internal static unsafe std.hy* GetIaBegin(std.ia* self, std.hy* result)
+    internal static unsafe std.map12_iterator* GetMap12End(std.map12_tree* self, std.map12_iterator* result)
     {
       *(long*) result = *(long*) self;
       return result;
@@ -932,18 +932,18 @@ internal partial class Module1
     /// <summary>
     /// For this map, the value lies 32 bytes into the node.
     /// </summary>
-    internal static unsafe std.ic* GetIbValue(std.ib* self)
+    internal static unsafe std.map24_value* GetMap24IteratorValue(std.map24_iterator* self)
     {
-      return (std.ic*) (*(long*) self + 32L);
+      return (std.map24_value*) (*(long*) self + 32L);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool HqEqual(std.hq* self, std.hq* _Right)
+    internal static unsafe bool Map24ConstIteratorEqual(std.map24_const_iterator* self, std.map24_const_iterator* _Right)
     {
       return (*(long*) self == *(long*) _Right ? 1 : 0) != 0;
     }
 
-    internal static unsafe std.ib* GetIeBegin(std.ie* self, std.ib* result)
+    internal static unsafe std.map24_iterator* GetMap24End(std.map24_tree* self, std.map24_iterator* result)
     {
       *(long*) result = *(long*) self;
       return result;
@@ -1212,279 +1212,279 @@ internal partial class Module1
       return self;
     }
 
-    internal static unsafe std.ic* ForwardIc(std.ic* _Val)
+    internal static unsafe std.map24_value* ForwardMap24Value(std.map24_value* _Val)
     {
       return _Val;
     }
 
-    internal static unsafe std.hz* ForwardHz(std.hz* _Val)
+    internal static unsafe std.map12_value* ForwardMap12Value(std.map12_value* _Val)
     {
       return _Val;
     }
 
-    internal static unsafe std.iu* GetItNode(std.it* self)
+    internal static unsafe std.map12_node* GetMap12UncheckedIteratorNode(std.map12_unchecked_iterator* self)
     {
-      return (std.iu*) *(long*) self;
+      return (std.map12_node*) *(long*) self;
     }
 
-    internal static unsafe std.hz* GetHyValue2(std.hy* self)
+    internal static unsafe std.map12_value* GetMap12IteratorValue2(std.map12_iterator* self)
     {
-      return (std.hz*) (*(long*) self + 28L);
+      return (std.map12_value*) (*(long*) self + 28L);
     }
 
-    internal static unsafe std.hy* InitHy(std.hy* self, std.iu* _Pnode, std.iv* _Plist)
+    internal static unsafe std.map12_iterator* InitMap12Iterator(std.map12_iterator* self, std.map12_node* _Pnode, std.map12_data* _Plist)
     {
       *(long*) self = (long) _Pnode;
       return self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool HsEqual(std.hs* self, std.hs* _Right)
+    internal static unsafe bool Map12ConstIteratorEqual(std.map12_const_iterator* self, std.map12_const_iterator* _Right)
     {
       return (*(long*) self == *(long*) _Right ? 1 : 0) != 0;
     }
 
-    internal static unsafe std.iu** IwToNodePtr(std.iw* self)
+    internal static unsafe std.map12_node** Map12CompAllocToNodePtr(std.map12_comp_alloc* self)
     {
-      return (std.iu**) self;
+      return (std.map12_node**) self;
     }
 
-    internal static unsafe std.iv* IwToIv(std.iw* self)
+    internal static unsafe std.map12_data* Map12CompAllocToData(std.map12_comp_alloc* self)
     {
-      return (std.iv*) self;
+      return (std.map12_data*) self;
     }
 
-    internal static unsafe std.ix* IwToIx(std.iw* self)
+    internal static unsafe std.less_int* Map12CompAllocToLessInt(std.map12_comp_alloc* self)
     {
-      return (std.ix*) self;
+      return (std.less_int*) self;
     }
 
-    internal static unsafe std.hy* FindIa(std.ia* self, std.hy* result, int* _Keyval)
+    internal static unsafe std.map12_iterator* FindInMap12Tree(std.map12_tree* self, std.map12_iterator* result, int* _Keyval)
     {
-      *(long*) result = (long) Module1.crz(self, _Keyval);
+      *(long*) result = (long) Module1.FindMap12Node(self, _Keyval);
       return result;
     }
 
-    internal static unsafe std.iz* GetIyNode(std.iy* self)
+    internal static unsafe std.map24_node* GetMap24UncheckedIteratorNode(std.map24_unchecked_iterator* self)
     {
-      return (std.iz*) *(long*) self;
+      return (std.map24_node*) *(long*) self;
     }
 
-    internal static unsafe std.ic* GetIbValue2(std.ib* self)
+    internal static unsafe std.map24_value* GetMap24IteratorValue2(std.map24_iterator* self)
     {
-      return (std.ic*) (*(long*) self + 32L);
+      return (std.map24_value*) (*(long*) self + 32L);
     }
 
-    internal static unsafe std.ib* InitIb(std.ib* self, std.iz* _Pnode, std.ja* _Plist)
+    internal static unsafe std.map24_iterator* InitMap24Iterator(std.map24_iterator* self, std.map24_node* _Pnode, std.map24_data* _Plist)
     {
       *(long*) self = (long) _Pnode;
       return self;
     }
 
-    internal static unsafe std.iz** JbToNodePtr(std.jb* self)
+    internal static unsafe std.map24_node** Map24CompAllocToNodePtr(std.map24_comp_alloc* self)
     {
-      return (std.iz**) self;
+      return (std.map24_node**) self;
     }
 
-    internal static unsafe std.ja* JbToJa(std.jb* self)
+    internal static unsafe std.map24_data* Map24CompAllocToData(std.map24_comp_alloc* self)
     {
-      return (std.ja*) self;
+      return (std.map24_data*) self;
     }
 
-    internal static unsafe std.ix* JbToIx(std.jb* self)
+    internal static unsafe std.less_int* Map24CompAllocToLessInt(std.map24_comp_alloc* self)
     {
-      return (std.ix*) self;
+      return (std.less_int*) self;
     }
 
     /// <summary>
     /// Frees the head node. Nodes of this tree are 56 bytes each.
     /// </summary>
-    internal static unsafe void FreeJbHead(std.jb* self)
+    internal static unsafe void FreeMap24Head(std.map24_comp_alloc* self)
     {
-      Module1.cby((void*) *(long*) self, 1UL, 56UL);
+      Module1.DeallocateElements((void*) *(long*) self, 1UL, 56UL);
     }
 
-    internal static unsafe std.ib* FindIe(std.ie* self, std.ib* result, int* _Keyval)
+    internal static unsafe std.map24_iterator* FindInMap24Tree(std.map24_tree* self, std.map24_iterator* result, int* _Keyval)
     {
-      *(long*) result = (long) Module1.csa(self, _Keyval);
+      *(long*) result = (long) Module1.FindMap24Node(self, _Keyval);
       return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool LessIx(std.ix* self, int* _Left, int* _Right)
+    internal static unsafe bool CompareLessInt(std.less_int* self, int* _Left, int* _Right)
     {
       return (*_Left < *_Right ? 1 : 0) != 0;
     }
 
-    internal static unsafe std.jd* JcToJd(std.jc* self)
+    internal static unsafe std.map12_alloc_pair* Map12CompPairToAllocPair(std.map12_comp_pair* self)
     {
-      return (std.jd*) self;
+      return (std.map12_alloc_pair*) self;
     }
 
-    internal static unsafe std.ix* JcToIx(std.jc* self)
+    internal static unsafe std.less_int* Map12CompPairToLessInt(std.map12_comp_pair* self)
     {
-      return (std.ix*) self;
+      return (std.less_int*) self;
     }
 
-    internal static unsafe std.iv* JdToIv(std.jd* self)
+    internal static unsafe std.map12_data* Map12AllocPairToData(std.map12_alloc_pair* self)
     {
-      return (std.iv*) self;
+      return (std.map12_data*) self;
     }
 
-    internal static unsafe std.hz* GetHsValue(std.hs* self)
+    internal static unsafe std.map12_value* GetMap12ConstIteratorValue(std.map12_const_iterator* self)
     {
-      return (std.hz*) (*(long*) self + 28L);
+      return (std.map12_value*) (*(long*) self + 28L);
     }
 
-    internal static unsafe std.hs* InitHs(std.hs* self, std.iu* _Pnode, std.iv* _Plist)
+    internal static unsafe std.map12_const_iterator* InitMap12ConstIterator(std.map12_const_iterator* self, std.map12_node* _Pnode, std.map12_data* _Plist)
     {
       *(long*) self = (long) _Pnode;
       return self;
     }
 
-    internal static unsafe int* KeyOfHz(std.ia* self, std.hz* _Val)
+    internal static unsafe int* KeyOfMap12Value(std.map12_tree* self, std.map12_value* _Val)
     {
       return (int*) _Val;
     }
 
-    internal static unsafe std.jf* JeToJf(std.je* self)
+    internal static unsafe std.map24_alloc_pair* Map24CompPairToAllocPair(std.map24_comp_pair* self)
     {
-      return (std.jf*) self;
+      return (std.map24_alloc_pair*) self;
     }
 
-    internal static unsafe std.ix* JeToIx(std.je* self)
+    internal static unsafe std.less_int* Map24CompPairToLessInt(std.map24_comp_pair* self)
     {
-      return (std.ix*) self;
+      return (std.less_int*) self;
     }
 
-    internal static unsafe std.ja* JfToJa(std.jf* self)
+    internal static unsafe std.map24_data* Map24AllocPairToData(std.map24_alloc_pair* self)
     {
-      return (std.ja*) self;
+      return (std.map24_data*) self;
     }
 
-    internal static unsafe std.ic* GetHqValue(std.hq* self)
+    internal static unsafe std.map24_value* GetMap24ConstIteratorValue(std.map24_const_iterator* self)
     {
-      return (std.ic*) (*(long*) self + 32L);
+      return (std.map24_value*) (*(long*) self + 32L);
     }
 
-    internal static unsafe std.hq* InitHq(std.hq* self, std.iz* _Pnode, std.ja* _Plist)
+    internal static unsafe std.map24_const_iterator* InitMap24ConstIterator(std.map24_const_iterator* self, std.map24_node* _Pnode, std.map24_data* _Plist)
     {
       *(long*) self = (long) _Pnode;
       return self;
     }
 
-    internal static unsafe void FreeJbNode(std.jb* self, std.iz* _Pnode)
+    internal static unsafe void FreeMap24Node(std.map24_comp_alloc* self, std.map24_node* _Pnode)
     {
-      Module1.cby((void*) _Pnode, 1UL, 56UL);
+      Module1.DeallocateElements((void*) _Pnode, 1UL, 56UL);
     }
 
-    internal static unsafe int* KeyOfIc(std.ie* self, std.ic* _Val)
+    internal static unsafe int* KeyOfMap24Value(std.map24_tree* self, std.map24_value* _Val)
     {
       return (int*) _Val;
     }
 
-    internal static unsafe std.it* InitIt(std.it* self, std.iu* _Pnode, std.iv* _Plist)
+    internal static unsafe std.map12_unchecked_iterator* InitMap12UncheckedIterator(std.map12_unchecked_iterator* self, std.map12_node* _Pnode, std.map12_data* _Plist)
     {
       *(long*) self = (long) _Pnode;
       return self;
     }
 
-    internal static unsafe std.iy* InitIy(std.iy* self, std.iz* _Pnode, std.ja* _Plist)
+    internal static unsafe std.map24_unchecked_iterator* InitMap24UncheckedIterator(std.map24_unchecked_iterator* self, std.map24_node* _Pnode, std.map24_data* _Plist)
     {
       *(long*) self = (long) _Pnode;
       return self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool HqNotEqual(std.hq* self, std.hq* _Right)
+    internal static unsafe bool Map24ConstIteratorNotEqual(std.map24_const_iterator* self, std.map24_const_iterator* _Right)
     {
       return (*(long*) self != *(long*) _Right ? 1 : 0) != 0;
     }
 
-    internal static unsafe void DeallocateIzNodes(std.jg* self, std.iz* _Ptr, ulong _Count)
+    internal static unsafe void DeallocateMap24Nodes(std.map24_node_alloc* self, std.map24_node* _Ptr, ulong _Count)
     {
-      Module1.cby((void*) _Ptr, _Count, 56UL);
+      Module1.DeallocateElements((void*) _Ptr, _Count, 56UL);
     }
 
-    internal static unsafe std.jg* JbToJg(std.jb* self)
+    internal static unsafe std.map24_node_alloc* Map24CompAllocToNodeAlloc(std.map24_comp_alloc* self)
     {
-      return (std.jg*) self;
+      return (std.map24_node_alloc*) self;
     }
 
-    internal static unsafe void AllocJbHead(std.jb* self)
+    internal static unsafe void AllocMap24Head(std.map24_comp_alloc* self)
     {
-      *(long*) self = (long) Module1.cra(self);
+      *(long*) self = (long) Module1.MakeMap24HeadNode(self);
     }
 
-    internal static unsafe std.iz** IzNodeLinks(std.iz* _Pnode)
+    internal static unsafe std.map24_node** Map24NodeLinks(std.map24_node* _Pnode)
     {
-      return (std.iz**) _Pnode;
+      return (std.map24_node**) _Pnode;
     }
 
-    internal static unsafe std.iz** GetIeHead(std.ie* self)
+    internal static unsafe std.map24_node** GetMap24Lmost(std.map24_tree* self)
     {
-      return (std.iz**) *(long*) self;
+      return (std.map24_node**) *(long*) self;
     }
 
-    internal static unsafe std.jg* JfToJg(std.jf* self)
+    internal static unsafe std.map24_node_alloc* Map24AllocPairToNodeAlloc(std.map24_alloc_pair* self)
     {
-      return (std.jg*) self;
+      return (std.map24_node_alloc*) self;
     }
 
-    internal static unsafe std.hq* StepHq(std.hq* self)
+    internal static unsafe std.map24_const_iterator* StepMap24ConstIterator(std.map24_const_iterator* self)
     {
-      Module1.crk((std.iy*) self);
+      Module1.StepMap24UncheckedIterator((std.map24_unchecked_iterator*) self);
       return self;
     }
 
-    internal static unsafe std.iz** IzNodeLinks2(std.iz* _Pnode)
+    internal static unsafe std.map24_node** Map24NodeLinks2(std.map24_node* _Pnode)
     {
-      return (std.iz**) _Pnode;
+      return (std.map24_node**) _Pnode;
     }
 
-    internal static unsafe void DeallocateIzNodesJh(std.jh* self, std.iz* _Ptr, ulong _Count)
+    internal static unsafe void DeallocateMap24NodesBase(std.map24_node_alloc_base* self, std.map24_node* _Ptr, ulong _Count)
     {
-      Module1.cby((void*) _Ptr, _Count, 56UL);
+      Module1.DeallocateElements((void*) _Ptr, _Count, 56UL);
     }
 
-    internal static unsafe std.iz** JbToNodePtr2(std.jb* self)
+    internal static unsafe std.map24_node** Map24CompAllocToNodePtr2(std.map24_comp_alloc* self)
     {
-      return (std.iz**) self;
+      return (std.map24_node**) self;
     }
 
-    internal static unsafe std.iz** GetIeFirst(std.ie* self)
+    internal static unsafe std.map24_node** GetMap24Root(std.map24_tree* self)
     {
-      return (std.iz**) (*(long*) self + 8L);
+      return (std.map24_node**) (*(long*) self + 8L);
     }
 
-    internal static unsafe std.iz** GetIeLast(std.ie* self)
+    internal static unsafe std.map24_node** GetMap24Rmost(std.map24_tree* self)
     {
-      return (std.iz**) (*(long*) self + 16L);
+      return (std.map24_node**) (*(long*) self + 16L);
     }
 
-    internal static unsafe std.iz* AllocateIzNodes(std.jg* self, ulong _Count)
+    internal static unsafe std.map24_node* AllocateMap24Nodes(std.map24_node_alloc* self, ulong _Count)
     {
-      return (std.iz*) Module1.cbx(_Count, 56UL, true);
+      return (std.map24_node*) Module1.AllocateElements(_Count, 56UL, true);
     }
 
-    internal static unsafe std.ja* JbToJa2(std.jb* self)
+    internal static unsafe std.map24_data* Map24CompAllocToData2(std.map24_comp_alloc* self)
     {
-      return (std.ja*) self;
+      return (std.map24_data*) self;
     }
 
-    internal static unsafe std.jf* JeToJf2(std.je* self)
+    internal static unsafe std.map24_alloc_pair* Map24CompPairToAllocPair2(std.map24_comp_pair* self)
     {
-      return (std.jf*) self;
+      return (std.map24_alloc_pair*) self;
     }
 
-    internal static unsafe std.ja* JfToJa2(std.jf* self)
+    internal static unsafe std.map24_data* Map24AllocPairToData2(std.map24_alloc_pair* self)
     {
-      return (std.ja*) self;
+      return (std.map24_data*) self;
     }
 
-    internal static unsafe std.iz* AllocateIzNodesJh(std.jh* self, ulong _Count)
+    internal static unsafe std.map24_node* AllocateMap24NodesBase(std.map24_node_alloc_base* self, ulong _Count)
     {
-      return (std.iz*) Module1.cbx(_Count, 56UL, true);
+      return (std.map24_node*) Module1.AllocateElements(_Count, 56UL, true);
     }
 
     internal static unsafe int* ForwardInt(int* _Arg)
@@ -1492,53 +1492,53 @@ internal partial class Module1
       return _Arg;
     }
 
-    internal static unsafe std.ji* EqualRangeHw(std.hw* self, std.ji* result, int* _Keyval)
+    internal static unsafe std.map12_range* EqualRangeMap12(std.map12* self, std.map12_range* result, int* _Keyval)
     {
-      Module1.csu(self, result, _Keyval);
+      Module1.EqualRangeMap12Nodes(self, result, _Keyval);
       return result;
     }
 
-    internal static unsafe std.jj* EqualRangeIg(std.ig* self, std.jj* result, int* _Keyval)
+    internal static unsafe std.map24_range* EqualRangeMap24(std.map24* self, std.map24_range* result, int* _Keyval)
     {
-      Module1.csv(self, result, _Keyval);
+      Module1.EqualRangeMap24Nodes(self, result, _Keyval);
       return result;
     }
 
-    internal static unsafe std.eg* ForwardEg(std.eg* _Arg)
+    internal static unsafe std.wchar_alloc* ForwardWcharAlloc(std.wchar_alloc* _Arg)
     {
       return _Arg;
     }
 
-    internal static unsafe std.ce* ForwardCe(std.ce* _Arg)
+    internal static unsafe std.wstring* ForwardWstring(std.wstring* _Arg)
     {
       return _Arg;
     }
 
-    internal static unsafe std.ic* ForwardIc2(std.ic* _Val)
+    internal static unsafe std.map24_value* ForwardMap24Value2(std.map24_value* _Val)
     {
       return _Val;
     }
 
-    internal static unsafe std.hz* ForwardHz2(std.hz* _Val)
+    internal static unsafe std.map12_value* ForwardMap12Value2(std.map12_value* _Val)
     {
       return _Val;
     }
 
-    internal static unsafe int* KeyOfHz2(std.hz* _Val)
+    internal static unsafe int* KeyOfMap12Value2(std.map12_value* _Val)
     {
       return (int*) _Val;
     }
 
-    internal static unsafe std.iz** ForwardIzPtr(std.iz** _Val)
+    internal static unsafe std.map24_node** ForwardMap24NodePtr(std.map24_node** _Val)
     {
       return _Val;
     }
 
-    internal static unsafe void DestroyIzPtr(std.jg* self, std.iz** _Ptr)
+    internal static unsafe void DestroyMap24NodePtr(std.map24_node_alloc* self, std.map24_node** _Ptr)
     {
     }
 
-    internal static unsafe int* KeyOfIc2(std.ic* _Val)
+    internal static unsafe int* KeyOfMap24Value2(std.map24_value* _Val)
     {
       return (int*) _Val;
     }
@@ -1550,95 +1550,95 @@ internal partial class Module1
       *_Right = saved;
     }
 
-    internal static unsafe void DestroyIc(std.jg* self, std.ic* _Ptr)
+    internal static unsafe void DestroyMap24Value(std.map24_node_alloc* self, std.map24_value* _Ptr)
     {
-      Module1.ctv(_Ptr, 0U);
+      Module1.DeleteMap24Value(_Ptr, 0U);
     }
 
-    internal static unsafe void ConstructIzPtr(std.jg* self, std.iz** _Ptr, std.iz** source)
+    internal static unsafe void ConstructMap24NodePtr(std.map24_node_alloc* self, std.map24_node** _Ptr, std.map24_node** source)
     {
       if (_Ptr == null)
         return;
       *(long*) _Ptr = *(long*) source;
     }
 
-    internal static unsafe std.iu** IwToNodePtr2(std.iw* self)
+    internal static unsafe std.map12_node** Map12CompAllocToNodePtr2(std.map12_comp_alloc* self)
     {
-      return (std.iu**) self;
+      return (std.map12_node**) self;
     }
 
-    internal static unsafe std.iu** IuNodeLinks(std.iu* _Pnode)
+    internal static unsafe std.map12_node** Map12NodeLinks(std.map12_node* _Pnode)
     {
-      return (std.iu**) _Pnode;
+      return (std.map12_node**) _Pnode;
     }
 
-    internal static unsafe std.iu** GetIaFirst(std.ia* self)
+    internal static unsafe std.map12_node** GetMap12Root(std.map12_tree* self)
     {
-      return (std.iu**) (*(long*) self + 8L);
+      return (std.map12_node**) (*(long*) self + 8L);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool LessIa(std.ia* self, int* _Left, int* _Right)
+    internal static unsafe bool LessMap12Tree(std.map12_tree* self, int* _Left, int* _Right)
     {
       return (*_Left < *_Right ? 1 : 0) != 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool LessIe(std.ie* self, int* _Left, int* _Right)
+    internal static unsafe bool LessMap24Tree(std.map24_tree* self, int* _Left, int* _Right)
     {
       return (*_Left < *_Right ? 1 : 0) != 0;
     }
 
-    internal static unsafe std.iu** IuNodeLinks2(std.iu* _Pnode)
+    internal static unsafe std.map12_node** Map12NodeLinks2(std.map12_node* _Pnode)
     {
-      return (std.iu**) _Pnode;
+      return (std.map12_node**) _Pnode;
     }
 
-    internal static unsafe std.iv* IwToIv2(std.iw* self)
+    internal static unsafe std.map12_data* Map12CompAllocToData2(std.map12_comp_alloc* self)
     {
-      return (std.iv*) self;
+      return (std.map12_data*) self;
     }
 
-    internal static unsafe std.ix* IwToIx2(std.iw* self)
+    internal static unsafe std.less_int* Map12CompAllocToLessInt2(std.map12_comp_alloc* self)
     {
-      return (std.ix*) self;
+      return (std.less_int*) self;
     }
 
-    internal static unsafe std.ix* JbToIx2(std.jb* self)
+    internal static unsafe std.less_int* Map24CompAllocToLessInt2(std.map24_comp_alloc* self)
     {
-      return (std.ix*) self;
+      return (std.less_int*) self;
     }
 
-    internal static unsafe std.jd* JcToJd2(std.jc* self)
+    internal static unsafe std.map12_alloc_pair* Map12CompPairToAllocPair2(std.map12_comp_pair* self)
     {
-      return (std.jd*) self;
+      return (std.map12_alloc_pair*) self;
     }
 
-    internal static unsafe std.ix* JcToIx2(std.jc* self)
+    internal static unsafe std.less_int* Map12CompPairToLessInt2(std.map12_comp_pair* self)
     {
-      return (std.ix*) self;
+      return (std.less_int*) self;
     }
 
-    internal static unsafe std.iv* JdToIv2(std.jd* self)
+    internal static unsafe std.map12_data* Map12AllocPairToData2(std.map12_alloc_pair* self)
     {
-      return (std.iv*) self;
+      return (std.map12_data*) self;
     }
 
-    internal static unsafe std.ix* JeToIx2(std.je* self)
+    internal static unsafe std.less_int* Map24CompPairToLessInt2(std.map24_comp_pair* self)
     {
-      return (std.ix*) self;
+      return (std.less_int*) self;
     }
 
-    internal static unsafe std.eg* ForwardEg2(std.eg* _Arg)
+    internal static unsafe std.wchar_alloc* ForwardWcharAlloc2(std.wchar_alloc* _Arg)
     {
       return _Arg;
     }
 
-    internal static unsafe void DestroyIzPtrJh(std.jh* _Al, std.iz** _Ptr)
+    internal static unsafe void DestroyMap24NodePtrBase(std.map24_node_alloc_base* _Al, std.map24_node** _Ptr)
     {
     }
 
-    internal static unsafe std.ix* ForwardIx(std.ix* _Arg)
+    internal static unsafe std.less_int* ForwardLessInt(std.less_int* _Arg)
     {
       return _Arg;
     }
@@ -1653,34 +1653,34 @@ internal partial class Module1
       return _Arg;
     }
 
-    internal static unsafe void DestroyIcJh(std.jh* _Al, std.ic* _Ptr)
+    internal static unsafe void DestroyMap24ValueBase(std.map24_node_alloc_base* _Al, std.map24_value* _Ptr)
     {
-      Module1.ctv(_Ptr, 0U);
+      Module1.DeleteMap24Value(_Ptr, 0U);
     }
 
-    internal static unsafe std.iz** ForwardIzPtr2(std.iz** _Arg)
+    internal static unsafe std.map24_node** ForwardMap24NodePtr2(std.map24_node** _Arg)
     {
       return _Arg;
     }
 
-    internal static unsafe void ConstructIzPtrJh(std.jh* _Al, std.iz** _Ptr, std.iz** source)
+    internal static unsafe void ConstructMap24NodePtrBase(std.map24_node_alloc_base* _Al, std.map24_node** _Ptr, std.map24_node** source)
     {
       if (_Ptr == null)
         return;
       *(long*) _Ptr = *(long*) source;
     }
 
-    internal static unsafe std.jg* PassJg(std.jg* self)
+    internal static unsafe std.map24_node_alloc* PassMap24NodeAlloc(std.map24_node_alloc* self)
     {
       return self;
     }
 
-    internal static unsafe std.eg* CopyEg(std.eg* self, std.eg* _Right)
+    internal static unsafe std.wchar_alloc* CopyWcharAlloc(std.wchar_alloc* self, std.wchar_alloc* _Right)
     {
       return self;
     }
 
-    internal static unsafe std.jh* PassJh(std.jh* self)
+    internal static unsafe std.map24_node_alloc_base* PassMap24NodeAllocBase(std.map24_node_alloc_base* self)
     {
       return self;
     }
@@ -1696,21 +1696,21 @@ internal partial class Module1
       return self;
     }
 
-    internal static unsafe std.cd* PassCd2(std.cd* self)
+    internal static unsafe std.empty_tuple* PassEmptyTuple2(std.empty_tuple* self)
     {
       return self;
     }
 
-    internal static unsafe void DestroyIzPtrJh2(std.jh* self, std.iz** _Ptr)
+    internal static unsafe void DestroyMap24NodePtrBase2(std.map24_node_alloc_base* self, std.map24_node** _Ptr)
     {
     }
 
-    internal static unsafe void DestroyIcJh2(std.jh* self, std.ic* _Ptr)
+    internal static unsafe void DestroyMap24ValueBase2(std.map24_node_alloc_base* self, std.map24_value* _Ptr)
     {
-      Module1.ctv(_Ptr, 0U);
+      Module1.DeleteMap24Value(_Ptr, 0U);
     }
 
-    internal static unsafe void ConstructIzPtrJh2(std.jh* self, std.iz** _Ptr, std.iz** source)
+    internal static unsafe void ConstructMap24NodePtrBase2(std.map24_node_alloc_base* self, std.map24_node** _Ptr, std.map24_node** source)
     {
       if (_Ptr == null)
         return;
@@ -1721,50 +1721,50 @@ internal partial class Module1
     /// List nodes here are 40 bytes, and they are freed with the same size they were allocated
     /// with.
     /// </summary>
-    internal static unsafe void FreeIwHead(std.iw* self)
+    internal static unsafe void FreeMap12Head(std.map12_comp_alloc* self)
     {
-      Module1.cby((void*) *(long*) self, 1UL, 40UL);
+      Module1.DeallocateElements((void*) *(long*) self, 1UL, 40UL);
     }
 
-    internal static unsafe void FreeIwNode(std.iw* self, std.iu* _Pnode)
+    internal static unsafe void FreeMap12Node(std.map12_comp_alloc* self, std.map12_node* _Pnode)
     {
-      Module1.cby((void*) _Pnode, 1UL, 40UL);
+      Module1.DeallocateElements((void*) _Pnode, 1UL, 40UL);
     }
 
-    internal static unsafe void DeallocateIuNodes(std.jo* self, std.iu* _Ptr, ulong _Count)
+    internal static unsafe void DeallocateMap12Nodes(std.map12_node_alloc* self, std.map12_node* _Ptr, ulong _Count)
     {
-      Module1.cby((void*) _Ptr, _Count, 40UL);
+      Module1.DeallocateElements((void*) _Ptr, _Count, 40UL);
     }
 
-    internal static unsafe std.jo* IwToJo(std.iw* self)
+    internal static unsafe std.map12_node_alloc* Map12CompAllocToNodeAlloc(std.map12_comp_alloc* self)
     {
-      return (std.jo*) self;
+      return (std.map12_node_alloc*) self;
     }
 
-    internal static unsafe std.iu** GetIaHead(std.ia* self)
+    internal static unsafe std.map12_node** GetMap12Lmost(std.map12_tree* self)
     {
-      return (std.iu**) *(long*) self;
+      return (std.map12_node**) *(long*) self;
     }
 
-    internal static unsafe std.jo* JdToJo(std.jd* self)
+    internal static unsafe std.map12_node_alloc* Map12AllocPairToNodeAlloc(std.map12_alloc_pair* self)
     {
-      return (std.jo*) self;
+      return (std.map12_node_alloc*) self;
     }
 
-    internal static unsafe std.hs* StepHs(std.hs* self)
+    internal static unsafe std.map12_const_iterator* StepMap12ConstIterator(std.map12_const_iterator* self)
     {
-      Module1.cut((std.it*) self);
+      Module1.StepMap12UncheckedIterator((std.map12_unchecked_iterator*) self);
       return self;
     }
 
-    internal static unsafe void DeallocateIuNodesJp(std.jp* self, std.iu* _Ptr, ulong _Count)
+    internal static unsafe void DeallocateMap12NodesBase(std.map12_node_alloc_base* self, std.map12_node* _Ptr, ulong _Count)
     {
-      Module1.cby((void*) _Ptr, _Count, 40UL);
+      Module1.DeallocateElements((void*) _Ptr, _Count, 40UL);
     }
 
-    internal static unsafe std.iu** GetIaLast(std.ia* self)
+    internal static unsafe std.map12_node** GetMap12Rmost(std.map12_tree* self)
     {
-      return (std.iu**) (*(long*) self + 16L);
+      return (std.map12_node**) (*(long*) self + 16L);
     }
 
     internal static unsafe TokenHandle* InitTokenHandle2(TokenHandle* self, int* _This_arg)
@@ -1783,12 +1783,12 @@ internal partial class Module1
       return _Arg;
     }
 
-    internal static unsafe std.cd* ForwardCd(std.cd* _Arg)
+    internal static unsafe std.empty_tuple* ForwardEmptyTuple(std.empty_tuple* _Arg)
     {
       return _Arg;
     }
 
-    internal static unsafe std.ib* ForwardIb(std.ib* _Arg)
+    internal static unsafe std.map24_iterator* ForwardMap24Iterator(std.map24_iterator* _Arg)
     {
       return _Arg;
     }
@@ -1798,259 +1798,259 @@ internal partial class Module1
       return _Arg;
     }
 
-    internal static unsafe std.ib* ForwardIb2(std.ib* _Arg)
+    internal static unsafe std.map24_iterator* ForwardMap24Iterator2(std.map24_iterator* _Arg)
     {
       return _Arg;
     }
 
-    internal static unsafe std.hy* ForwardHy(std.hy* _Arg)
+    internal static unsafe std.map12_iterator* ForwardMap12Iterator(std.map12_iterator* _Arg)
     {
       return _Arg;
     }
 
-    internal static unsafe std.hy* ForwardHy2(std.hy* _Arg)
+    internal static unsafe std.map12_iterator* ForwardMap12Iterator2(std.map12_iterator* _Arg)
     {
       return _Arg;
     }
 
-    internal static unsafe std.iu** ForwardIuPtr(std.iu** _Val)
+    internal static unsafe std.map12_node** ForwardMap12NodePtr(std.map12_node** _Val)
     {
       return _Val;
     }
 
-    internal static unsafe void DestroyIuPtr(std.jo* self, std.iu** _Ptr)
+    internal static unsafe void DestroyMap12NodePtr(std.map12_node_alloc* self, std.map12_node** _Ptr)
     {
     }
 
-    internal static unsafe void DestroyHz(std.jo* self, std.hz* _Ptr)
+    internal static unsafe void DestroyMap12Value(std.map12_node_alloc* self, std.map12_value* _Ptr)
     {
     }
 
-    internal static unsafe std.hs* StepHsAlt(std.hs* self)
+    internal static unsafe std.map12_const_iterator* StepBackMap12ConstIterator(std.map12_const_iterator* self)
     {
-      Module1.cvx((std.it*) self);
+      Module1.StepBackMap12UncheckedIterator((std.map12_unchecked_iterator*) self);
       return self;
     }
 
-    internal static unsafe std.hs* InitHs(std.hs* self)
+    internal static unsafe std.map12_const_iterator* InitMap12ConstIterator(std.map12_const_iterator* self)
     {
       *(long*) self = 0L;
       return self;
     }
 
-    internal static unsafe void FreeIwNode2(std.iw* self, std.iu* _Pnode)
+    internal static unsafe void FreeMap12Node2(std.map12_comp_alloc* self, std.map12_node* _Pnode)
     {
-      Module1.cby((void*) _Pnode, 1UL, 40UL);
+      Module1.DeallocateElements((void*) _Pnode, 1UL, 40UL);
     }
 
-    internal static unsafe void FreeIaNode(std.ia* self, std.iu* _Newnode)
+    internal static unsafe void FreeMap12TreeNode(std.map12_tree* self, std.map12_node* _Newnode)
     {
-      Module1.cby((void*) _Newnode, 1UL, 40UL);
+      Module1.DeallocateElements((void*) _Newnode, 1UL, 40UL);
     }
 
-    internal static unsafe std.hq* StepHqAlt(std.hq* self)
+    internal static unsafe std.map24_const_iterator* StepBackMap24ConstIterator(std.map24_const_iterator* self)
     {
-      Module1.cvz((std.iy*) self);
+      Module1.StepBackMap24UncheckedIterator((std.map24_unchecked_iterator*) self);
       return self;
     }
 
-    internal static unsafe std.hq* InitHq(std.hq* self)
+    internal static unsafe std.map24_const_iterator* InitMap24ConstIterator(std.map24_const_iterator* self)
     {
       *(long*) self = 0L;
       return self;
     }
 
-    internal static unsafe void FreeJbNode2(std.jb* self, std.iz* _Pnode)
+    internal static unsafe void FreeMap24Node2(std.map24_comp_alloc* self, std.map24_node* _Pnode)
     {
-      Module1.cby((void*) _Pnode, 1UL, 56UL);
+      Module1.DeallocateElements((void*) _Pnode, 1UL, 56UL);
     }
 
-    internal static unsafe std.it* InitIt(std.it* self)
-    {
-      *(long*) self = 0L;
-      return self;
-    }
-
-    internal static unsafe std.iu* AllocateIuNodes(std.jo* self, ulong _Count)
-    {
-      return (std.iu*) Module1.cbx(_Count, 40UL, true);
-    }
-
-    internal static unsafe std.iy* InitIy(std.iy* self)
+    internal static unsafe std.map12_unchecked_iterator* InitMap12UncheckedIterator(std.map12_unchecked_iterator* self)
     {
       *(long*) self = 0L;
       return self;
     }
 
-    internal static unsafe std.iu* AllocateIuNodesJp(std.jp* self, ulong _Count)
+    internal static unsafe std.map12_node* AllocateMap12Nodes(std.map12_node_alloc* self, ulong _Count)
     {
-      return (std.iu*) Module1.cbx(_Count, 40UL, true);
+      return (std.map12_node*) Module1.AllocateElements(_Count, 40UL, true);
     }
 
-    internal static unsafe std.cd* InitCdExact(std.cd* self, std._Exact_args_t unused)
+    internal static unsafe std.map24_unchecked_iterator* InitMap24UncheckedIterator(std.map24_unchecked_iterator* self)
+    {
+      *(long*) self = 0L;
+      return self;
+    }
+
+    internal static unsafe std.map12_node* AllocateMap12NodesBase(std.map12_node_alloc_base* self, ulong _Count)
+    {
+      return (std.map12_node*) Module1.AllocateElements(_Count, 40UL, true);
+    }
+
+    internal static unsafe std.empty_tuple* InitEmptyTupleExact(std.empty_tuple* self, std._Exact_args_t unused)
     {
       return self;
     }
 
-    internal static unsafe std.jq* InitJq(std.jq* self, int* _Arg)
+    internal static unsafe std.int_ref_tuple* InitIntRefTuple(std.int_ref_tuple* self, int* _Arg)
     {
       *(long*) self = (long) _Arg;
       return self;
     }
 
-    internal static unsafe void ConstructIc(std.jg* self, std.ic* _Ptr, std.piecewise_construct_t* _Args_1, TokenHandle* _Args_2, std.cd* _Args_3)
+    internal static unsafe void ConstructMap24Value(std.map24_node_alloc* self, std.map24_value* _Ptr, std.piecewise_construct_t* _Args_1, TokenHandle* _Args_2, std.empty_tuple* _Args_3)
     {
-      Module1.cxg((std.jh*) self, _Ptr, _Args_1, _Args_2, _Args_3);
+      Module1.ConstructMap24ValueBase2((std.map24_node_alloc_base*) self, _Ptr, _Args_1, _Args_2, _Args_3);
     }
 
-    internal static unsafe std.ic* ForwardIc3(std.ic* _Arg)
-    {
-      return _Arg;
-    }
-
-    internal static unsafe std.hz* ForwardHz3(std.hz* _Arg)
+    internal static unsafe std.map24_value* ForwardMap24Value3(std.map24_value* _Arg)
     {
       return _Arg;
     }
 
-    internal static unsafe void DestroyIuPtrJp(std.jp* _Al, std.iu** _Ptr)
+    internal static unsafe std.map12_value* ForwardMap12Value3(std.map12_value* _Arg)
+    {
+      return _Arg;
+    }
+
+    internal static unsafe void DestroyMap12NodePtrBase(std.map12_node_alloc_base* _Al, std.map12_node** _Ptr)
     {
     }
 
-    internal static unsafe void DestroyHzJp(std.jp* _Al, std.hz* _Ptr)
+    internal static unsafe void DestroyMap12ValueBase(std.map12_node_alloc_base* _Al, std.map12_value* _Ptr)
     {
     }
 
-    internal static unsafe void ConstructIuPtr(std.jo* self, std.iu** _Ptr, std.iu** source)
+    internal static unsafe void ConstructMap12NodePtr(std.map12_node_alloc* self, std.map12_node** _Ptr, std.map12_node** source)
     {
       if (_Ptr == null)
         return;
       *(long*) _Ptr = *(long*) source;
     }
 
-    internal static unsafe std.hy* StepHyAlt(std.hy* self)
+    internal static unsafe std.map12_iterator* StepBackMap12Iterator(std.map12_iterator* self)
     {
-      Module1.cvx((std.it*) self);
+      Module1.StepBackMap12UncheckedIterator((std.map12_unchecked_iterator*) self);
       return self;
     }
 
     /// <summary>
     /// Largest count allowed for this container of 40-byte nodes.
     /// </summary>
-    internal static unsafe ulong MaxSizeIa(std.ia* self)
+    internal static unsafe ulong MaxSizeMap12Tree(std.map12_tree* self)
     {
       return 461168601842738790UL;
     }
 
-    internal static unsafe std.ib* StepIbAlt(std.ib* self)
+    internal static unsafe std.map24_iterator* StepBackMap24Iterator(std.map24_iterator* self)
     {
-      Module1.cvz((std.iy*) self);
+      Module1.StepBackMap24UncheckedIterator((std.map24_unchecked_iterator*) self);
       return self;
     }
 
     /// <summary>
     /// Largest count allowed for this container of 56-byte nodes.
     /// </summary>
-    internal static unsafe ulong MaxSizeIe(std.ie* self)
+    internal static unsafe ulong MaxSizeMap24Tree(std.map24_tree* self)
     {
       return 329406144173384850UL;
     }
 
-    internal static unsafe ulong MaxSizeJo(std.jo* self, std._Nil unused)
+    internal static unsafe ulong MaxSizeMap12NodeAlloc(std.map12_node_alloc* self, std._Nil unused)
     {
       return 461168601842738790UL;
     }
 
-    internal static unsafe std.jo* IwToJo2(std.iw* self)
+    internal static unsafe std.map12_node_alloc* Map12CompAllocToNodeAlloc2(std.map12_comp_alloc* self)
     {
-      return (std.jo*) self;
+      return (std.map12_node_alloc*) self;
     }
 
-    internal static unsafe ulong MaxSizeJg(std.jg* self, std._Nil unused)
+    internal static unsafe ulong MaxSizeMap24NodeAlloc(std.map24_node_alloc* self, std._Nil unused)
     {
       return 329406144173384850UL;
     }
 
-    internal static unsafe std.jg* JbToJg2(std.jb* self)
+    internal static unsafe std.map24_node_alloc* Map24CompAllocToNodeAlloc2(std.map24_comp_alloc* self)
     {
-      return (std.jg*) self;
+      return (std.map24_node_alloc*) self;
     }
 
-    internal static unsafe std.jo* JdToJo2(std.jd* self)
+    internal static unsafe std.map12_node_alloc* Map12AllocPairToNodeAlloc2(std.map12_alloc_pair* self)
     {
-      return (std.jo*) self;
+      return (std.map12_node_alloc*) self;
     }
 
-    internal static unsafe ulong MaxSizeJp(std.jp* _Al)
+    internal static unsafe ulong MaxSizeMap12NodeAllocBase(std.map12_node_alloc_base* _Al)
     {
       return 461168601842738790UL;
     }
 
-    internal static unsafe std.jg* JfToJg2(std.jf* self)
+    internal static unsafe std.map24_node_alloc* Map24AllocPairToNodeAlloc2(std.map24_alloc_pair* self)
     {
-      return (std.jg*) self;
+      return (std.map24_node_alloc*) self;
     }
 
-    internal static unsafe ulong MaxSizeJh(std.jh* _Al)
+    internal static unsafe ulong MaxSizeMap24NodeAllocBase(std.map24_node_alloc_base* _Al)
     {
       return 329406144173384850UL;
     }
 
-    internal static unsafe ulong MaxSizeJp2(std.jp* self)
+    internal static unsafe ulong MaxSizeMap12NodeAllocBase2(std.map12_node_alloc_base* self)
     {
       return 461168601842738790UL;
     }
 
-    internal static unsafe ulong MaxSizeJh2(std.jh* self)
+    internal static unsafe ulong MaxSizeMap24NodeAllocBase2(std.map24_node_alloc_base* self)
     {
       return 329406144173384850UL;
     }
 
-    internal static unsafe void ConstructIcJh(std.jh* _Al, std.ic* _Ptr, std.piecewise_construct_t* _Args_1, TokenHandle* _Args_2, std.cd* _Args_3)
+    internal static unsafe void ConstructMap24ValueBase(std.map24_node_alloc_base* _Al, std.map24_value* _Ptr, std.piecewise_construct_t* _Args_1, TokenHandle* _Args_2, std.empty_tuple* _Args_3)
     {
-      Module1.cxg(_Al, _Ptr, _Args_1, _Args_2, _Args_3);
+      Module1.ConstructMap24ValueBase2(_Al, _Ptr, _Args_1, _Args_2, _Args_3);
     }
 
-    internal static unsafe std.iz* ReturnIzNode(std.ie* self, std.iz* _Node, std.ic* unused)
+    internal static unsafe std.map24_node* ReturnMap24Node(std.map24_tree* self, std.map24_node* _Node, std.map24_value* unused)
     {
       return _Node;
     }
 
-    internal static unsafe std.iu* ReturnIuNode(std.ia* self, std.iu* _Node, std.hz* unused)
+    internal static unsafe std.map12_node* ReturnMap12Node(std.map12_tree* self, std.map12_node* _Node, std.map12_value* unused)
     {
       return _Node;
     }
 
-    internal static unsafe void DestroyIuPtrJp2(std.jp* self, std.iu** _Ptr)
+    internal static unsafe void DestroyMap12NodePtrBase2(std.map12_node_alloc_base* self, std.map12_node** _Ptr)
     {
     }
 
-    internal static unsafe void DestroyHzJp2(std.jp* self, std.hz* _Ptr)
+    internal static unsafe void DestroyMap12ValueBase2(std.map12_node_alloc_base* self, std.map12_value* _Ptr)
     {
     }
 
-    internal static unsafe std.iu** ForwardIuPtr2(std.iu** _Arg)
+    internal static unsafe std.map12_node** ForwardMap12NodePtr2(std.map12_node** _Arg)
     {
       return _Arg;
     }
 
-    internal static unsafe void ConstructIuPtrJp(std.jp* _Al, std.iu** _Ptr, std.iu** source)
+    internal static unsafe void ConstructMap12NodePtrBase(std.map12_node_alloc_base* _Al, std.map12_node** _Ptr, std.map12_node** source)
     {
       if (_Ptr == null)
         return;
       *(long*) _Ptr = *(long*) source;
     }
 
-    internal static unsafe void ConstructIuPtrJp2(std.jp* self, std.iu** _Ptr, std.iu** source)
+    internal static unsafe void ConstructMap12NodePtrBase2(std.map12_node_alloc_base* self, std.map12_node** _Ptr, std.map12_node** source)
     {
       if (_Ptr == null)
         return;
       *(long*) _Ptr = *(long*) source;
     }
 
-    internal static unsafe void AllocIwHead(std.iw* self)
+    internal static unsafe void AllocMap12Head(std.map12_comp_alloc* self)
     {
-      *(long*) self = (long) Module1.cxs(self);
+      *(long*) self = (long) Module1.MakeMap12HeadNode(self);
     }
 
     internal static unsafe TokenHandle* ForwardTokenHandle2(TokenHandle* _Arg)
@@ -2068,12 +2068,12 @@ internal partial class Module1
       return _Arg;
     }
 
-    internal static unsafe std.jo* PassJo(std.jo* self)
+    internal static unsafe std.map12_node_alloc* PassMap12NodeAlloc(std.map12_node_alloc* self)
     {
       return self;
     }
 
-    internal static unsafe std.jp* PassJp(std.jp* self)
+    internal static unsafe std.map12_node_alloc_base* PassMap12NodeAllocBase(std.map12_node_alloc_base* self)
     {
       return self;
     }

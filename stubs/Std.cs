@@ -26,48 +26,49 @@ namespace std
     {
     }
 
-    // Empty allocator and comparer types.
+    // Empty tag, allocator and comparer types. Each *_alloc wraps the *_alloc_base allocator that it
+    // derives from, whose members take that allocator as _Al or as self.
     internal struct bs
     {
     }
 
-    internal struct cd
+    internal struct empty_tuple
     {
     }
 
-    internal struct dv
+    internal struct char_alloc
     {
     }
 
-    internal struct eg
+    internal struct wchar_alloc
     {
     }
 
-    internal struct ej
+    internal struct char_alloc_base
     {
     }
 
-    internal struct ek
+    internal struct wchar_alloc_base
     {
     }
 
-    internal struct ix
+    internal struct less_int
     {
     }
 
-    internal struct jg
+    internal struct map24_node_alloc
     {
     }
 
-    internal struct jh
+    internal struct map24_node_alloc_base
     {
     }
 
-    internal struct jo
+    internal struct map12_node_alloc
     {
     }
 
-    internal struct jp
+    internal struct map12_node_alloc_base
     {
     }
 
@@ -91,30 +92,22 @@ namespace std
     /// the capacity at 24. The chars stay in the buffer while the capacity is below 8.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 32)]
-    internal struct ce
+    internal struct wstring
     {
     }
 
     /// <summary>
-    /// Narrow string, with the layout of ce.
+    /// Narrow string, with the layout of wstring.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 32)]
-    internal struct bt
+    internal struct @string
     {
     }
 
-    // The value parts of the wide (dt) and narrow (du) strings, and the pairs that hold them.
+    // The data parts of the wide and narrow strings, and the pairs and storage that hold them
+    // with their allocators.
     [StructLayout(LayoutKind.Sequential, Size = 32)]
-    internal struct dt
-    {
-      [StructLayout(LayoutKind.Sequential, Size = 16)]
-      internal struct _Bxty
-      {
-      }
-    }
-
-    [StructLayout(LayoutKind.Sequential, Size = 32)]
-    internal struct du
+    internal struct wstring_data
     {
       [StructLayout(LayoutKind.Sequential, Size = 16)]
       internal struct _Bxty
@@ -123,163 +116,173 @@ namespace std
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 32)]
-    internal struct dk
+    internal struct string_data
+    {
+      [StructLayout(LayoutKind.Sequential, Size = 16)]
+      internal struct _Bxty
+      {
+      }
+    }
+
+    [StructLayout(LayoutKind.Sequential, Size = 32)]
+    internal struct wstring_pair
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 32)]
-    internal struct dp
+    internal struct wstring_storage
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 32)]
-    internal struct dl
+    internal struct string_pair
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 32)]
-    internal struct dq
+    internal struct string_storage
     {
     }
 
     /// <summary>
     /// Tree node of 40 bytes: left at 0, parent at 8, right at 16, colour byte at 24, is-head byte
-    /// at 25, and the hz value at 28.
+    /// at 25, and the map12_value at 28.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 40)]
-    internal struct iu
+    internal struct map12_node
     {
     }
 
     /// <summary>
-    /// Tree node of 56 bytes, with the links of iu and the ic value at 32.
+    /// Tree node of 56 bytes, with the links of map12_node and the map24_value at 32.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 56)]
-    internal struct iz
+    internal struct map24_node
     {
     }
 
     /// <summary>
-    /// Value of an iu node: the int key first.
+    /// Value of a map12_node, 12 bytes: the int key first.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 12)]
-    internal struct hz
+    internal struct map12_value
     {
     }
 
     /// <summary>
-    /// Value of an iz node: the int key, then the 16-byte mapped value at 8.
+    /// Value of a map24_node, 24 bytes: the int key, then the 16-byte mapped value at 8.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 24)]
-    internal struct ic
+    internal struct map24_value
     {
     }
 
-    // Trees and their parts: the first 8 bytes point to the head node.
+    // The int-keyed trees, named after the size of their values (map12, map24), and their parts:
+    // the first 8 bytes point to the head node.
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct ia
-    {
-    }
-
-    [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct hw
+    internal struct map12_tree
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct iw
+    internal struct map12
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct iv
+    internal struct map12_comp_alloc
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct jd
+    internal struct map12_data
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct jc
+    internal struct map12_alloc_pair
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct ie
+    internal struct map12_comp_pair
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct ig
+    internal struct map24_tree
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct jb
+    internal struct map24
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct ja
+    internal struct map24_comp_alloc
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct jf
+    internal struct map24_data
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct je
+    internal struct map24_alloc_pair
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct map24_comp_pair
     {
     }
 
     // Iterators: a node pointer.
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct hy
+    internal struct map12_iterator
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct hs
+    internal struct map12_const_iterator
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct it
+    internal struct map12_unchecked_iterator
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct ib
+    internal struct map24_iterator
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct hq
+    internal struct map24_const_iterator
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct iy
+    internal struct map24_unchecked_iterator
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct jq
+    internal struct int_ref_tuple
     {
     }
 
     // Ranges: the first node, then the second.
     [StructLayout(LayoutKind.Sequential, Size = 16)]
-    internal struct ji
+    internal struct map12_range
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 16)]
-    internal struct jj
+    internal struct map24_range
     {
     }
 }
@@ -298,7 +301,7 @@ internal partial class Module1
     /// Allocates _Count elements of _Sz bytes through new. A zero count gives null, and a byte count
     /// that does not fit in 64 bits throws as a failed allocation does.
     /// </summary>
-    internal static unsafe void* cbx(ulong _Count, ulong _Sz, [MarshalAs(UnmanagedType.U1)] bool flag)
+    internal static unsafe void* AllocateElements(ulong _Count, ulong _Sz, [MarshalAs(UnmanagedType.U1)] bool flag)
     {
       if (_Count == 0UL)
         return null;
@@ -307,12 +310,12 @@ internal partial class Module1
       return Module1.@new(_Count * _Sz);
     }
 
-    internal static unsafe void cby(void* _Ptr, ulong _Count, ulong _Sz)
+    internal static unsafe void DeallocateElements(void* _Ptr, ulong _Count, ulong _Sz)
     {
       Module1.delete(_Ptr, _Count * _Sz);
     }
 
-    private static unsafe char* CeChars(std.ce* self)
+    private static unsafe char* WstringChars(std.wstring* self)
     {
       return ((ulong*) self)[3] < 8UL ? (char*) self : *(char**) self;
     }
@@ -321,7 +324,7 @@ internal partial class Module1
     /// Replaces _N0 chars at _Off with _Count chars of _Right from _Roff, both counts cut to what is
     /// there. A position past the end of its string throws. _Right may be this string.
     /// </summary>
-    internal static unsafe std.ce* ccy(std.ce* self, ulong _Off, ulong _N0, std.ce* _Right, ulong _Roff, ulong _Count)
+    internal static unsafe std.wstring* ReplaceRange(std.wstring* self, ulong _Off, ulong _N0, std.wstring* _Right, ulong _Roff, ulong _Count)
     {
       ulong* fields = (ulong*) self;
       ulong rightLength = ((ulong*) _Right)[2];
@@ -332,17 +335,17 @@ internal partial class Module1
       _N0 = Math.Min(_N0, fields[2] - _Off);
       _Count = Math.Min(_Count, rightLength - _Roff);
       // The inserted chars are taken before anything moves.
-      string inserted = new string(Module1.CeChars(_Right), (int) _Roff, (int) _Count);
+      string inserted = new string(Module1.WstringChars(_Right), (int) _Roff, (int) _Count);
       ulong tail = fields[2] - _Off - _N0;
       ulong length = fields[2] - _N0 + _Count;
-      char* chars = Module1.CeChars(self);
+      char* chars = Module1.WstringChars(self);
       if (length > fields[3])
       {
-        char* grown = Module1.AllocateChars((std.eg*) self, length + 1UL);
+        char* grown = Module1.AllocateChars((std.wchar_alloc*) self, length + 1UL);
         Module1.MoveChars(grown, chars, _Off);
         Module1.MoveChars(grown + _Off + _Count, chars + _Off + _N0, tail);
         if (fields[3] >= 8UL)
-          Module1.DeallocateChars((std.eg*) self, chars, fields[3] + 1UL);
+          Module1.DeallocateChars((std.wchar_alloc*) self, chars, fields[3] + 1UL);
         *(char**) self = grown;
         fields[3] = length;
         chars = grown;
@@ -368,16 +371,16 @@ internal partial class Module1
       head[25] = (byte) 1;
     }
 
-    internal static unsafe std.iz* cra(std.jb* self)
+    internal static unsafe std.map24_node* MakeMap24HeadNode(std.map24_comp_alloc* self)
     {
-      std.iz* head = Module1.AllocateIzNodes((std.jg*) self, 1UL);
+      std.map24_node* head = Module1.AllocateMap24Nodes((std.map24_node_alloc*) self, 1UL);
       Module1.InitHeadNode((byte*) head);
       return head;
     }
 
-    internal static unsafe std.iu* cxs(std.iw* self)
+    internal static unsafe std.map12_node* MakeMap12HeadNode(std.map12_comp_alloc* self)
     {
-      std.iu* head = Module1.AllocateIuNodes((std.jo*) self, 1UL);
+      std.map12_node* head = Module1.AllocateMap12Nodes((std.map12_node_alloc*) self, 1UL);
       Module1.InitHeadNode((byte*) head);
       return head;
     }
@@ -410,17 +413,17 @@ internal partial class Module1
       return node[25] != (byte) 0 || *_Keyval < *(int*) (node + keyOffset) ? head : node;
     }
 
-    internal static unsafe std.iu* crz(std.ia* self, int* _Keyval)
+    internal static unsafe std.map12_node* FindMap12Node(std.map12_tree* self, int* _Keyval)
     {
-      return (std.iu*) Module1.TreeFind(*(byte**) self, 28, _Keyval);
+      return (std.map12_node*) Module1.TreeFind(*(byte**) self, 28, _Keyval);
     }
 
-    internal static unsafe std.iz* csa(std.ie* self, int* _Keyval)
+    internal static unsafe std.map24_node* FindMap24Node(std.map24_tree* self, int* _Keyval)
     {
-      return (std.iz*) Module1.TreeFind(*(byte**) self, 32, _Keyval);
+      return (std.map24_node*) Module1.TreeFind(*(byte**) self, 32, _Keyval);
     }
 
-    internal static unsafe std.ji* csu(std.hw* self, std.ji* result, int* _Keyval)
+    internal static unsafe std.map12_range* EqualRangeMap12Nodes(std.map12* self, std.map12_range* result, int* _Keyval)
     {
       byte** range = (byte**) result;
       range[0] = Module1.TreeBound(*(byte**) self, 28, _Keyval, false);
@@ -428,7 +431,7 @@ internal partial class Module1
       return result;
     }
 
-    internal static unsafe std.jj* csv(std.ig* self, std.jj* result, int* _Keyval)
+    internal static unsafe std.map24_range* EqualRangeMap24Nodes(std.map24* self, std.map24_range* result, int* _Keyval)
     {
       byte** range = (byte**) result;
       range[0] = Module1.TreeBound(*(byte**) self, 32, _Keyval, false);
@@ -439,7 +442,7 @@ internal partial class Module1
     /// <summary>
     /// Steps to the next node in key order; from the largest it reaches the head.
     /// </summary>
-    internal static unsafe std.it* cut(std.it* self)
+    internal static unsafe std.map12_unchecked_iterator* StepMap12UncheckedIterator(std.map12_unchecked_iterator* self)
     {
       byte* node = *(byte**) self;
       byte* right = *(byte**) (node + 16);
@@ -466,7 +469,7 @@ internal partial class Module1
     /// <summary>
     /// Steps to the previous node in key order; from the head it reaches the largest.
     /// </summary>
-    internal static unsafe std.it* cvx(std.it* self)
+    internal static unsafe std.map12_unchecked_iterator* StepBackMap12UncheckedIterator(std.map12_unchecked_iterator* self)
     {
       byte* node = *(byte**) self;
       byte* left = *(byte**) node;
@@ -493,22 +496,22 @@ internal partial class Module1
     }
 
     // The nodes of both trees share their link layout.
-    internal static unsafe std.iy* crk(std.iy* self)
+    internal static unsafe std.map24_unchecked_iterator* StepMap24UncheckedIterator(std.map24_unchecked_iterator* self)
     {
-      Module1.cut((std.it*) self);
+      Module1.StepMap12UncheckedIterator((std.map12_unchecked_iterator*) self);
       return self;
     }
 
-    internal static unsafe std.iy* cvz(std.iy* self)
+    internal static unsafe std.map24_unchecked_iterator* StepBackMap24UncheckedIterator(std.map24_unchecked_iterator* self)
     {
-      Module1.cvx((std.it*) self);
+      Module1.StepBackMap12UncheckedIterator((std.map12_unchecked_iterator*) self);
       return self;
     }
 
     /// <summary>
     /// Builds a value in place: the key from the token, the mapped 16 bytes zeroed.
     /// </summary>
-    internal static unsafe void cxg(std.jh* self, std.ic* _Ptr, std.piecewise_construct_t* _Args_1, TokenHandle* _Args_2, std.cd* _Args_3)
+    internal static unsafe void ConstructMap24ValueBase2(std.map24_node_alloc_base* self, std.map24_value* _Ptr, std.piecewise_construct_t* _Args_1, TokenHandle* _Args_2, std.empty_tuple* _Args_3)
     {
       *(int*) _Ptr = *Module1.GetTokenValue(_Args_2);
       *(long*) ((byte*) _Ptr + 8) = 0L;
@@ -518,7 +521,7 @@ internal partial class Module1
     /// <summary>
     /// Destroys a value, and frees its 24 bytes when bit 0 of flags is set.
     /// </summary>
-    internal static unsafe void* ctv(std.ic* self, uint flags)
+    internal static unsafe void* DeleteMap24Value(std.map24_value* self, uint flags)
     {
       if (((int) flags & 1) != 0)
         Module1.delete((void*) self, 24UL);

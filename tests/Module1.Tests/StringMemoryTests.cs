@@ -4,9 +4,9 @@ using Xunit;
 public unsafe class StringMemoryTests
 {
     // A wide string of up to 7 chars, held in its buffer.
-    private static std.ce Short(string text)
+    private static std.wstring Short(string text)
     {
-        std.ce value = default;
+        std.wstring value = default;
         ulong* fields = (ulong*) &value;
         fixed (char* chars = text)
             Buffer.MemoryCopy(chars, &value, 16, text.Length * 2);
@@ -15,7 +15,7 @@ public unsafe class StringMemoryTests
         return value;
     }
 
-    private static string Text(std.ce* value)
+    private static string Text(std.wstring* value)
     {
         ulong* fields = (ulong*) value;
         char* chars = fields[3] < 8UL ? (char*) value : *(char**) value;
@@ -43,8 +43,8 @@ public unsafe class StringMemoryTests
     [Fact]
     public void ReplaceRangeGrowsPastTheBufferAndTakesFromItself()
     {
-        std.ce text = Short("abcdef");
-        std.ce inserted = Short("XYZ");
+        std.wstring text = Short("abcdef");
+        std.wstring inserted = Short("XYZ");
         Module1.ReplaceRange(&text, 1UL, 2UL, &inserted);
         Assert.Equal("aXYZdef", Text(&text));
         Module1.ReplaceRange(&text, 7UL, 0UL, &inserted);
@@ -59,12 +59,12 @@ public unsafe class StringMemoryTests
     [Fact]
     public void ReplaceRangeRefusesAPositionPastTheEnd()
     {
-        std.ce text = Short("abc");
-        std.ce inserted = Short("XYZ");
-        std.ce* target = &text;
-        std.ce* source = &inserted;
+        std.wstring text = Short("abc");
+        std.wstring inserted = Short("XYZ");
+        std.wstring* target = &text;
+        std.wstring* source = &inserted;
         Assert.Throws<ArgumentOutOfRangeException>(() => Module1.ReplaceRange(target, 4UL, 0UL, source));
-        Assert.Throws<ArgumentOutOfRangeException>(() => Module1.ccy(target, 0UL, 0UL, source, 4UL, 1UL));
+        Assert.Throws<ArgumentOutOfRangeException>(() => Module1.ReplaceRange(target, 0UL, 0UL, source, 4UL, 1UL));
         Assert.Equal("abc", Text(target));
     }
 
@@ -74,9 +74,9 @@ public unsafe class StringMemoryTests
         char* chars = Module1.AllocateChars(null, 3UL);
         Assert.True(chars != null);
         Module1.DeallocateChars(null, chars, 3UL);
-        sbyte* bytes = Module1.AllocateBytesEj(null, 5UL);
+        sbyte* bytes = Module1.AllocateBytesBase(null, 5UL);
         Assert.True(bytes != null);
-        Module1.DeallocateBytesEj(null, bytes, 5UL);
+        Module1.DeallocateBytesBase(null, bytes, 5UL);
         Assert.True(Module1.AllocateBytes(null, 0UL) == null);
         Assert.Throws<OutOfMemoryException>(() => Module1.AllocateChars(null, ulong.MaxValue / 2UL + 1UL));
     }

@@ -37,7 +37,7 @@ internal partial class Module1
     internal static unsafe bool OpenProjectFile(SolviRo.CWorkProject* self, char* pFile)
     {
       ApplicationClass application = Module1.GetApplication(&Module1.GetWorkApplication()->application);
-      if (!application.FileOpenEx((object) new string(pFile)))
+      if (!application.FileOpenEx(new string(pFile)))
         return false;
       Module1.InitProjectRoot(&self->project, application.ActiveProject);
       return true;

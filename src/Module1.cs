@@ -330,7 +330,7 @@ internal partial class Module1
 
     internal static unsafe void CopyWideChar(char* _Left, char* _Right)
     {
-      *(short*) _Left = (short) *(short*) _Right;
+      *(short*) _Left = *(short*) _Right;
     }
 
     /// <summary>
@@ -395,7 +395,7 @@ internal partial class Module1
       {
         if (workbook != null)
         {
-          result = Module1.InitWorkbook(workbook, (NPOI.SS.UserModel.IWorkbook) new HSSFWorkbook());
+          result = Module1.InitWorkbook(workbook, new HSSFWorkbook());
           constructed = true;
         }
         else
@@ -427,7 +427,7 @@ internal partial class Module1
       {
         if (workbook != null)
         {
-          result = Module1.InitWorkbook(workbook, (NPOI.SS.UserModel.IWorkbook) new XSSFWorkbook());
+          result = Module1.InitWorkbook(workbook, new XSSFWorkbook());
           constructed = true;
         }
         else
@@ -845,7 +845,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool Map12ConstIteratorNotEqual(std.map12_const_iterator* self, std.map12_const_iterator* _Right)
     {
-      return (*(long*) self != *(long*) _Right ? 1 : 0) != 0;
+      return *(long*) self != *(long*) _Right;
     }
 
     internal static unsafe std.map12_iterator* GetMap12End(std.map12_tree* self, std.map12_iterator* result)
@@ -862,7 +862,7 @@ internal partial class Module1
     internal static unsafe IWorkbook GetWorkbook(WorkbookRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (IWorkbook) handle.Target;
     }
 
@@ -870,7 +870,7 @@ internal partial class Module1
     internal static unsafe IWorkbook WorkbookTarget(WorkbookRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (IWorkbook) handle.Target;
     }
 
@@ -879,8 +879,8 @@ internal partial class Module1
     internal static unsafe WorkbookRoot* SetWorkbook(WorkbookRoot* self, IWorkbook value)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
-      handle.Target = (object) value;
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = value;
       return self;
     }
 
@@ -893,7 +893,7 @@ internal partial class Module1
     internal static unsafe void FreeWorkbook(WorkbookRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
@@ -907,7 +907,7 @@ internal partial class Module1
     {
       IntPtr handlePtr;
       long* otherSlot = (long*) other;
-      GCHandle otherHandle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*otherSlot));
+      GCHandle otherHandle = GCHandle.FromIntPtr(new IntPtr(*otherSlot));
       IntPtr* handleRef = &handlePtr;
       handlePtr = (IntPtr) GCHandle.Alloc(otherHandle.Target);
       long* slot = (long*) self;
@@ -922,7 +922,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe WorkbookRoot* InitWorkbookRoot(WorkbookRoot* self, IWorkbook value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -940,7 +940,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool Map24ConstIteratorEqual(std.map24_const_iterator* self, std.map24_const_iterator* _Right)
     {
-      return (*(long*) self == *(long*) _Right ? 1 : 0) != 0;
+      return *(long*) self == *(long*) _Right;
     }
 
     internal static unsafe std.map24_iterator* GetMap24End(std.map24_tree* self, std.map24_iterator* result)
@@ -953,7 +953,7 @@ internal partial class Module1
     internal static unsafe ISheet GetSheet(SheetRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (ISheet) handle.Target;
     }
 
@@ -962,14 +962,14 @@ internal partial class Module1
     internal static unsafe void FreeSheet(SheetRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe SheetRoot* InitSheetRoot(SheetRoot* self, ISheet value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -980,7 +980,7 @@ internal partial class Module1
     internal static unsafe IDrawing GetDrawing(DrawingRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (IDrawing) handle.Target;
     }
 
@@ -989,14 +989,14 @@ internal partial class Module1
     internal static unsafe void FreeDrawing(DrawingRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe DrawingRoot* InitDrawingRoot(DrawingRoot* self, IDrawing value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -1007,7 +1007,7 @@ internal partial class Module1
     internal static unsafe IClientAnchor GetAnchor(AnchorRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (IClientAnchor) handle.Target;
     }
 
@@ -1015,7 +1015,7 @@ internal partial class Module1
     internal static unsafe IClientAnchor AnchorTarget(AnchorRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (IClientAnchor) handle.Target;
     }
 
@@ -1024,8 +1024,8 @@ internal partial class Module1
     internal static unsafe AnchorRoot* SetAnchor(AnchorRoot* self, IClientAnchor value)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
-      handle.Target = (object) value;
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = value;
       return self;
     }
 
@@ -1034,7 +1034,7 @@ internal partial class Module1
     internal static unsafe void FreeAnchor(AnchorRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
@@ -1046,7 +1046,7 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe AnchorRoot* InitAnchorRoot(AnchorRoot* self)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(null);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -1057,7 +1057,7 @@ internal partial class Module1
     internal static unsafe IPicture GetPicture(PictureRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (IPicture) handle.Target;
     }
 
@@ -1066,14 +1066,14 @@ internal partial class Module1
     internal static unsafe void FreePicture(PictureRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe PictureRoot* InitPictureRoot(PictureRoot* self, IPicture value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -1084,7 +1084,7 @@ internal partial class Module1
     internal static unsafe IRow GetRow(RowRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (IRow) handle.Target;
     }
 
@@ -1093,14 +1093,14 @@ internal partial class Module1
     internal static unsafe void FreeRow(RowRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe RowRoot* InitRowRoot(RowRoot* self, IRow value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -1111,7 +1111,7 @@ internal partial class Module1
     internal static unsafe ICell GetCell(CellRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (ICell) handle.Target;
     }
 
@@ -1119,7 +1119,7 @@ internal partial class Module1
     internal static unsafe ICell CellTarget(CellRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (ICell) handle.Target;
     }
 
@@ -1128,14 +1128,14 @@ internal partial class Module1
     internal static unsafe void FreeCell(CellRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe CellRoot* InitCellRoot(CellRoot* self, ICell value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -1146,7 +1146,7 @@ internal partial class Module1
     internal static unsafe ICellStyle GetCellStyle(CellStyleRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (ICellStyle) handle.Target;
     }
 
@@ -1154,7 +1154,7 @@ internal partial class Module1
     internal static unsafe ICellStyle CellStyleTarget(CellStyleRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (ICellStyle) handle.Target;
     }
 
@@ -1163,14 +1163,14 @@ internal partial class Module1
     internal static unsafe void FreeCellStyle(CellStyleRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe CellStyleRoot* InitCellStyleRoot(CellStyleRoot* self, ICellStyle value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -1181,7 +1181,7 @@ internal partial class Module1
     internal static unsafe NPOI.SS.UserModel.IFont GetFont(FontRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (NPOI.SS.UserModel.IFont) handle.Target;
     }
 
@@ -1189,7 +1189,7 @@ internal partial class Module1
     internal static unsafe NPOI.SS.UserModel.IFont FontTarget(FontRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (NPOI.SS.UserModel.IFont) handle.Target;
     }
 
@@ -1198,14 +1198,14 @@ internal partial class Module1
     internal static unsafe void FreeFont(FontRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe FontRoot* InitFontRoot(FontRoot* self, NPOI.SS.UserModel.IFont value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -1241,7 +1241,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool Map12ConstIteratorEqual(std.map12_const_iterator* self, std.map12_const_iterator* _Right)
     {
-      return (*(long*) self == *(long*) _Right ? 1 : 0) != 0;
+      return *(long*) self == *(long*) _Right;
     }
 
     internal static unsafe std.map12_node** Map12CompAllocToNodePtr(std.map12_comp_alloc* self)
@@ -1313,7 +1313,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool CompareLessInt(std.less_int* self, int* _Left, int* _Right)
     {
-      return (*_Left < *_Right ? 1 : 0) != 0;
+      return *_Left < *_Right;
     }
 
     internal static unsafe std.map12_alloc_pair* Map12CompPairToAllocPair(std.map12_comp_pair* self)
@@ -1398,7 +1398,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool Map24ConstIteratorNotEqual(std.map24_const_iterator* self, std.map24_const_iterator* _Right)
     {
-      return (*(long*) self != *(long*) _Right ? 1 : 0) != 0;
+      return *(long*) self != *(long*) _Right;
     }
 
     internal static unsafe void DeallocateMap24Nodes(std.map24_node_alloc* self, std.map24_node* _Ptr, ulong _Count)
@@ -1580,13 +1580,13 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool LessMap12Tree(std.map12_tree* self, int* _Left, int* _Right)
     {
-      return (*_Left < *_Right ? 1 : 0) != 0;
+      return *_Left < *_Right;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool LessMap24Tree(std.map24_tree* self, int* _Left, int* _Right)
     {
-      return (*_Left < *_Right ? 1 : 0) != 0;
+      return *_Left < *_Right;
     }
 
     internal static unsafe std.map12_node** Map12NodeLinks2(std.map12_node* _Pnode)
@@ -2124,7 +2124,7 @@ internal partial class Module1
     internal static unsafe ApplicationClass GetApplication(ApplicationRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (ApplicationClass) handle.Target;
     }
 
@@ -2132,7 +2132,7 @@ internal partial class Module1
     internal static unsafe ApplicationClass ApplicationTarget(ApplicationRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (ApplicationClass) handle.Target;
     }
 
@@ -2141,8 +2141,8 @@ internal partial class Module1
     internal static unsafe ApplicationRoot* SetApplication(ApplicationRoot* self, ApplicationClass value)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
-      handle.Target = (object) value;
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = value;
       return self;
     }
 
@@ -2151,14 +2151,14 @@ internal partial class Module1
     internal static unsafe void FreeApplication(ApplicationRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe ApplicationRoot* InitApplicationRoot(ApplicationRoot* self, ApplicationClass value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2169,7 +2169,7 @@ internal partial class Module1
     internal static unsafe Microsoft.Office.Interop.MSProject.Exception GetProjectException(ProjectExceptionRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (Microsoft.Office.Interop.MSProject.Exception) handle.Target;
     }
 
@@ -2178,14 +2178,14 @@ internal partial class Module1
     internal static unsafe void FreeProjectException(ProjectExceptionRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe ProjectExceptionRoot* InitProjectExceptionRoot(ProjectExceptionRoot* self, Microsoft.Office.Interop.MSProject.Exception value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2196,7 +2196,7 @@ internal partial class Module1
     internal static unsafe Calendar GetCalendar(CalendarRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (Calendar) handle.Target;
     }
 
@@ -2204,7 +2204,7 @@ internal partial class Module1
     internal static unsafe Calendar CalendarTarget(CalendarRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (Calendar) handle.Target;
     }
 
@@ -2213,14 +2213,14 @@ internal partial class Module1
     internal static unsafe void FreeCalendar(CalendarRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe CalendarRoot* InitCalendarRoot(CalendarRoot* self, Calendar value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2231,7 +2231,7 @@ internal partial class Module1
     internal static unsafe WeekDay GetWeekDay(WeekDayRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (WeekDay) handle.Target;
     }
 
@@ -2240,14 +2240,14 @@ internal partial class Module1
     internal static unsafe void FreeWeekDay(WeekDayRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe WeekDayRoot* InitWeekDayRoot(WeekDayRoot* self, WeekDay value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2258,7 +2258,7 @@ internal partial class Module1
     internal static unsafe Calendars GetCalendars(CalendarsRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (Calendars) handle.Target;
     }
 
@@ -2266,7 +2266,7 @@ internal partial class Module1
     internal static unsafe Calendars CalendarsTarget(CalendarsRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (Calendars) handle.Target;
     }
 
@@ -2275,8 +2275,8 @@ internal partial class Module1
     internal static unsafe CalendarsRoot* SetCalendars(CalendarsRoot* self, Calendars value)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
-      handle.Target = (object) value;
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = value;
       return self;
     }
 
@@ -2285,14 +2285,14 @@ internal partial class Module1
     internal static unsafe void FreeCalendars(CalendarsRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe CalendarsRoot* InitCalendarsRoot(CalendarsRoot* self, Calendars value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2306,7 +2306,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe CalendarsRoot* InitCalendarsRoot(CalendarsRoot* self)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(null);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2317,7 +2317,7 @@ internal partial class Module1
     internal static unsafe Exceptions GetExceptions(ExceptionsRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (Exceptions) handle.Target;
     }
 
@@ -2325,7 +2325,7 @@ internal partial class Module1
     internal static unsafe Exceptions ExceptionsTarget(ExceptionsRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (Exceptions) handle.Target;
     }
 
@@ -2334,8 +2334,8 @@ internal partial class Module1
     internal static unsafe ExceptionsRoot* SetExceptions(ExceptionsRoot* self, Exceptions value)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
-      handle.Target = (object) value;
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = value;
       return self;
     }
 
@@ -2344,14 +2344,14 @@ internal partial class Module1
     internal static unsafe void FreeExceptions(ExceptionsRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe ExceptionsRoot* InitExceptionsRoot(ExceptionsRoot* self, Exceptions value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2362,7 +2362,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe ExceptionsRoot* InitExceptionsRoot(ExceptionsRoot* self)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(null);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2373,7 +2373,7 @@ internal partial class Module1
     internal static unsafe WeekDays GetWeekDays(WeekDaysRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (WeekDays) handle.Target;
     }
 
@@ -2381,7 +2381,7 @@ internal partial class Module1
     internal static unsafe WeekDays WeekDaysTarget(WeekDaysRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (WeekDays) handle.Target;
     }
 
@@ -2390,8 +2390,8 @@ internal partial class Module1
     internal static unsafe WeekDaysRoot* SetWeekDays(WeekDaysRoot* self, WeekDays value)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
-      handle.Target = (object) value;
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = value;
       return self;
     }
 
@@ -2400,14 +2400,14 @@ internal partial class Module1
     internal static unsafe void FreeWeekDays(WeekDaysRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe WeekDaysRoot* InitWeekDaysRoot(WeekDaysRoot* self, WeekDays value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2418,7 +2418,7 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe WeekDaysRoot* InitWeekDaysRoot(WeekDaysRoot* self)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(null);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2429,7 +2429,7 @@ internal partial class Module1
     internal static unsafe Project GetProject(ProjectRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (Project) handle.Target;
     }
 
@@ -2437,7 +2437,7 @@ internal partial class Module1
     internal static unsafe Project ProjectTarget(ProjectRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (Project) handle.Target;
     }
 
@@ -2446,8 +2446,8 @@ internal partial class Module1
     internal static unsafe ProjectRoot* SetProject(ProjectRoot* self, Project value)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
-      handle.Target = (object) value;
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = value;
       return self;
     }
 
@@ -2456,14 +2456,14 @@ internal partial class Module1
     internal static unsafe void FreeProject(ProjectRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe ProjectRoot* InitProjectRoot(ProjectRoot* self, Project value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2474,7 +2474,7 @@ internal partial class Module1
     internal static unsafe IEnumerator GetEnumerator(EnumeratorRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (IEnumerator) handle.Target;
     }
 
@@ -2483,8 +2483,8 @@ internal partial class Module1
     internal static unsafe EnumeratorRoot* SetEnumerator(EnumeratorRoot* self, IEnumerator value)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
-      handle.Target = (object) value;
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = value;
       return self;
     }
 
@@ -2493,14 +2493,14 @@ internal partial class Module1
     internal static unsafe void FreeEnumerator(EnumeratorRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe EnumeratorRoot* InitEnumeratorRoot(EnumeratorRoot* self, IEnumerator value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2511,7 +2511,7 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe EnumeratorRoot* InitEnumeratorRoot(EnumeratorRoot* self)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(null);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2522,7 +2522,7 @@ internal partial class Module1
     internal static unsafe Microsoft.Office.Interop.MSProject.Task GetTask(TaskRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (Microsoft.Office.Interop.MSProject.Task) handle.Target;
     }
 
@@ -2531,14 +2531,14 @@ internal partial class Module1
     internal static unsafe void FreeTask(TaskRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
 
     internal static unsafe TaskRoot* InitTaskRoot(TaskRoot* self, Microsoft.Office.Interop.MSProject.Task value)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) value);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(value);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -2622,7 +2622,7 @@ internal partial class Module1
     {
       ulong value = (ulong) (*(long*) self);
       char* copy;
-      if ((value == 0UL ? 1 : 0) != 0)
+      if (value == 0UL)
         copy = (char*) null;
       else if (value != 0UL)
       {
@@ -2638,7 +2638,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsComBstrEmpty(CComBSTR* self)
     {
-      return (*(long*) self == 0L ? 1 : 0) != 0;
+      return *(long*) self == 0L;
     }
 
     internal static unsafe int CopyComVariant(CComVariant* self, tagVARIANT* pSrc)
@@ -2972,7 +2972,7 @@ internal partial class Module1
     internal static bool __scrt_is_safe_for_managed_code()
     {
       // True only when the recorded native DLL entry reason is greater than 1.
-      return (Module1.__scrt_native_dllmain_reason > 1U ? 1 : 0) != 0;
+      return Module1.__scrt_native_dllmain_reason > 1U;
     }
 
     /// <summary>
@@ -2981,7 +2981,7 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe int KeepAliveHandle(void* cookie)
     {
-      GC.KeepAlive((object) int.MaxValue);
+      GC.KeepAlive(int.MaxValue);
       return 0;
     }
 
@@ -2992,7 +2992,7 @@ internal partial class Module1
       // Managed start-up runs when the first condition holds and perProcessStartupDone is not yet
       // set, or when the second condition holds, nativeStartupDone is not set and native start-up
       // has not begun.
-      return (Module1.HasPerProcessStartup() && !Module1.perProcessStartupDone || Module1.HasNativeStartup() && !Module1.nativeStartupDone && Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized ? 1 : 0) != 0;
+      return Module1.HasPerProcessStartup() && !Module1.perProcessStartupDone || Module1.HasNativeStartup() && !Module1.nativeStartupDone && Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -3117,7 +3117,7 @@ internal partial class Module1
       }
       catch
       {
-        Module1.ThrowNestedLoadError(innerException, (System.Exception) null);
+        Module1.ThrowNestedLoadError(innerException, null);
       }
     }
 
@@ -3173,8 +3173,8 @@ internal partial class Module1
       catch
       {
         if (registered)
-          Module1.HandleUnloadFailure(self, (System.Exception) null);
-        Module1.ThrowModuleLoadError(Module1.GetErrorMessage((ErrorMessageRoot*) self), (System.Exception) null);
+          Module1.HandleUnloadFailure(self, null);
+        Module1.ThrowModuleLoadError(Module1.GetErrorMessage((ErrorMessageRoot*) self), null);
       }
     }
 
@@ -3182,7 +3182,7 @@ internal partial class Module1
     internal static unsafe string GetErrorMessage(ErrorMessageRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       return (string) handle.Target;
     }
 
@@ -3191,8 +3191,8 @@ internal partial class Module1
     internal static unsafe ErrorMessageRoot* SetErrorMessage(ErrorMessageRoot* self, string value)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
-      handle.Target = (object) value;
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
+      handle.Target = value;
       return self;
     }
 
@@ -3201,7 +3201,7 @@ internal partial class Module1
     internal static unsafe void FreeErrorHandle(ErrorMessageRoot* self)
     {
       long* slot = (long*) self;
-      GCHandle handle = (GCHandle)GCHandle.FromIntPtr(new IntPtr(*slot));
+      GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*slot));
       handle.Free();
       *slot = 0L;
     }
@@ -3214,7 +3214,7 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe ErrorMessageRoot* CreateErrorHandle(ErrorMessageRoot* self)
     {
-      IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+      IntPtr handlePtr = (IntPtr) GCHandle.Alloc(null);
       long* slot = (long*) self;
       long address = (long) handlePtr.ToPointer();
       *slot = address;
@@ -3258,7 +3258,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool HasManagedLock()
     {
-      return (Module1.GetManagedHandleTarget() == null ? 0 : 1) != 0;
+      return Module1.GetManagedHandleTarget() != null;
     }
 
     /// <summary>

@@ -56,31 +56,31 @@ internal partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "FreeNarrowString")]
-    internal static extern unsafe void FreeNarrowString(sbyte* p0);
+    internal static extern unsafe void FreeNarrowString(sbyte* psz);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "ParseWideInt")]
-    internal static extern unsafe int ParseWideInt(char* p0);
+    internal static extern unsafe int ParseWideInt(char* pwsz);
 
     [DllImport("ADVAPI32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "RegQueryValueExW")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int RegQueryValueExW(HKEY__* p0, char* p1, uint* p2, uint* p3, byte* p4, uint* p5);
+    internal static extern unsafe int RegQueryValueExW(HKEY__* hKey, char* lpValueName, uint* lpReserved, uint* lpType, byte* lpData, uint* lpcbData);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("ADVAPI32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "RegCloseKey")]
-    internal static extern unsafe int RegCloseKey(HKEY__* p0);
+    internal static extern unsafe int RegCloseKey(HKEY__* hKey);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("ADVAPI32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "RegOpenKeyExW")]
-    internal static extern unsafe int RegOpenKeyExW(HKEY__* p0, char* p1, uint p2, uint p3, HKEY__** p4);
+    internal static extern unsafe int RegOpenKeyExW(HKEY__* hKey, char* lpSubKey, uint ulOptions, uint samDesired, HKEY__** phkResult);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "FreeNarrowBuffer")]
-    internal static extern unsafe void FreeNarrowBuffer(sbyte* p0);
+    internal static extern unsafe void FreeNarrowBuffer(sbyte* pBuffer);
     
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxUnregisterExceptionObject")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
+    internal static extern unsafe void __CxxUnregisterExceptionObject(void* pStorage, int rethrow);
     
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxQueryExceptionSize")]
     [SuppressUnmanagedCodeSecurity]
@@ -88,23 +88,23 @@ internal partial class Module1
     
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxDetectRethrow")]
-    internal static extern unsafe int __CxxDetectRethrow(void* p0);
+    internal static extern unsafe int __CxxDetectRethrow(void* pExceptionPointers);
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxRegisterExceptionObject")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
+    internal static extern unsafe int __CxxRegisterExceptionObject(void* pExceptionPointers, void* pStorage);
     
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__CxxExceptionFilter")]
-    internal static extern unsafe int __CxxExceptionFilter(void* p0, void* _ExcPtr, int p2, void* p3);
+    internal static extern unsafe int __CxxExceptionFilter(void* pException, void* _ExcPtr, int catchFlags, void* pCatchBuffer);
     
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_CxxThrowException")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
+    internal static extern unsafe void _CxxThrowException(void* pExceptionObject, _s__ThrowInfo* pThrowInfo);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "delete")]
-    internal static extern unsafe void delete(void* p0, ulong p1);
+    internal static extern unsafe void delete(void* pBlock, ulong cbSize);
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_invalid_parameter_noinfo_noreturn")]
     [SuppressUnmanagedCodeSecurity]
@@ -112,7 +112,7 @@ internal partial class Module1
     
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "new")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* @new(ulong p0);
+    internal static extern unsafe void* @new(ulong cbSize);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "ThrowBadAlloc")]
@@ -120,55 +120,55 @@ internal partial class Module1
     
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__ExceptionPtrCopy")]
-    internal static extern unsafe void __ExceptionPtrCopy(void* p0, void* p1);
+    internal static extern unsafe void __ExceptionPtrCopy(void* pDest, void* pSource);
     
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__ExceptionPtrDestroy")]
-    internal static extern unsafe void __ExceptionPtrDestroy(void* p0);
+    internal static extern unsafe void __ExceptionPtrDestroy(void* pExceptionPtr);
     
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "FreeSizedMemory")]
-    internal static extern unsafe void FreeSizedMemory(void* p0, ulong p1);
+    internal static extern unsafe void FreeSizedMemory(void* pBlock, ulong cbSize);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "delete")]
-    internal static extern unsafe void delete(void* p0);
+    internal static extern unsafe void delete(void* pBlock);
     
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__std_exception_destroy")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void __std_exception_destroy(__std_exception_data* p0);
+    internal static extern unsafe void __std_exception_destroy(__std_exception_data* pData);
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__std_exception_copy")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void __std_exception_copy(__std_exception_data* p0, __std_exception_data* p1);
+    internal static extern unsafe void __std_exception_copy(__std_exception_data* pSource, __std_exception_data* pDest);
     
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "memmove")]
-    internal static extern unsafe void* memmove(void* p0, void* p1, ulong p2);
+    internal static extern unsafe void* memmove(void* dest, void* src, ulong cbSize);
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__RTDynamicCast")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* __RTDynamicCast(void* p0, int p1, void* p2, void* p3, int p4);
+    internal static extern unsafe void* __RTDynamicCast(void* inptr, int VfDelta, void* SrcType, void* TargetType, int isReference);
     
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "EnterCriticalSectionChecked")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int EnterCriticalSectionChecked(_RTL_CRITICAL_SECTION* p0, uint p1, uint p2);
+    internal static extern unsafe int EnterCriticalSectionChecked(_RTL_CRITICAL_SECTION* lpCriticalSection, uint dwSpinCount, uint Flags);
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "CreateComModule")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe CAtlComModule* CreateComModule(CAtlComModule* p0);
+    internal static extern unsafe CAtlComModule* CreateComModule(CAtlComModule* pModule);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "DestroyComModule")]
-    internal static extern unsafe void DestroyComModule(CAtlComModule* p0);
+    internal static extern unsafe void DestroyComModule(CAtlComModule* pModule);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "ReleaseComModule")]
-    internal static extern unsafe void ReleaseComModule(CAtlComModule* p0);
+    internal static extern unsafe void ReleaseComModule(CAtlComModule* pModule);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("OLEAUT32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "SystemTimeToVariantTime")]
-    internal static extern unsafe int SystemTimeToVariantTime(_SYSTEMTIME* p0, double* p1);
+    internal static extern unsafe int SystemTimeToVariantTime(_SYSTEMTIME* lpSystemTime, double* pvtime);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "GetProcessHeap")]
@@ -176,31 +176,31 @@ internal partial class Module1
 
     [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "DeleteCriticalSection")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DeleteCriticalSection(_RTL_CRITICAL_SECTION* p0);
+    internal static extern unsafe void DeleteCriticalSection(_RTL_CRITICAL_SECTION* lpCriticalSection);
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "FreeBlock")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void FreeBlock(void* p0);
+    internal static extern unsafe void FreeBlock(void* pBlock);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("USER32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "UnregisterClassW")]
-    internal static extern unsafe int UnregisterClassW(char* p0, HINSTANCE__* p1);
+    internal static extern unsafe int UnregisterClassW(char* lpClassName, HINSTANCE__* hInstance);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "HeapDestroy")]
-    internal static extern unsafe int HeapDestroy(void* p0);
+    internal static extern unsafe int HeapDestroy(void* hHeap);
 
     [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "HeapAlloc")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* HeapAlloc(void* p0, uint p1, ulong p2);
+    internal static extern unsafe void* HeapAlloc(void* hHeap, uint dwFlags, ulong dwBytes);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "RaiseException")]
-    internal static extern unsafe void RaiseException(uint p0, uint p1, uint p2, ulong* p3);
+    internal static extern unsafe void RaiseException(uint dwExceptionCode, uint dwExceptionFlags, uint nNumberOfArguments, ulong* lpArguments);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "HeapReAlloc")]
-    internal static extern unsafe void* HeapReAlloc(void* p0, uint p1, void* p2, ulong p3);
+    internal static extern unsafe void* HeapReAlloc(void* hHeap, uint dwFlags, void* lpMem, ulong dwBytes);
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_errno")]
     [SuppressUnmanagedCodeSecurity]
@@ -208,11 +208,11 @@ internal partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("OLEAUT32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "SysStringByteLen")]
-    internal static extern unsafe uint SysStringByteLen(char* p0);
+    internal static extern unsafe uint SysStringByteLen(char* bstr);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("OLEAUT32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "SysAllocStringByteLen")]
-    internal static extern unsafe char* SysAllocStringByteLen(sbyte* p0, uint p1);
+    internal static extern unsafe char* SysAllocStringByteLen(sbyte* psz, uint len);
 
     [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "GetLastError")]
     [SuppressUnmanagedCodeSecurity]
@@ -220,7 +220,7 @@ internal partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("OLEAUT32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "VariantCopy")]
-    internal static extern unsafe int VariantCopy(tagVARIANT* p0, tagVARIANT* p1);
+    internal static extern unsafe int VariantCopy(tagVARIANT* pvargDest, tagVARIANT* pvargSrc);
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_invalid_parameter_noinfo")]
     [SuppressUnmanagedCodeSecurity]
@@ -228,23 +228,23 @@ internal partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "HeapSize")]
-    internal static extern unsafe ulong HeapSize(void* p0, uint p1, void* p2);
+    internal static extern unsafe ulong HeapSize(void* hHeap, uint dwFlags, void* lpMem);
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_mktime64")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe long _mktime64(tm* p0);
+    internal static extern unsafe long _mktime64(tm* timeptr);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_localtime64_s")]
-    internal static extern unsafe int _localtime64_s(tm* p0, long* p1);
+    internal static extern unsafe int _localtime64_s(tm* tmDest, long* sourceTime);
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("OLEAUT32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "VariantTimeToSystemTime")]
-    internal static extern unsafe int VariantTimeToSystemTime(double p0, _SYSTEMTIME* p1);
+    internal static extern unsafe int VariantTimeToSystemTime(double vtime, _SYSTEMTIME* lpSystemTime);
     
     [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "HeapFree")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int HeapFree(void* p0, uint p1, void* p2);
+    internal static extern unsafe int HeapFree(void* hHeap, uint dwFlags, void* lpMem);
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_getFiberPtrId")]
     [SuppressUnmanagedCodeSecurity]
@@ -256,7 +256,7 @@ internal partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "Sleep")]
-    internal static extern void Sleep(uint p0);
+    internal static extern void Sleep(uint dwMilliseconds);
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "abort")]
     [SuppressUnmanagedCodeSecurity]
@@ -268,7 +268,7 @@ internal partial class Module1
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "__FrameUnwindFilter")]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
+    internal static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* pExceptionPointers);
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "terminate")]
     [SuppressUnmanagedCodeSecurity]
@@ -277,7 +277,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_Init_thread_wait")]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern bool _Init_thread_wait(uint p0);
+    internal static extern bool _Init_thread_wait(uint timeout);
 
     [DllImport("MSVCRT.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "_Init_thread_notify")]
     [SuppressUnmanagedCodeSecurity]

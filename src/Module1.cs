@@ -3006,7 +3006,7 @@ internal partial class Module1
       Module1.unloadEventCount = 0;
     }
 
-    internal static void ResetInitFlag()
+    internal static void ResetExitGuardFlag()
     {
       Module1.exitGuardFlag = 0;
     }

@@ -58,7 +58,7 @@ public unsafe class ModuleLoadTests
         Assert.Equal(__scrt_native_startup_state.uninitialized, Module1.__scrt_current_native_startup_state);
 
         // Loaded again, for the other tests and for the process's exit.
-        Module1.ResetInitFlag();
+        Module1.ResetExitGuardFlag();
         Module1.StartModule();
         Assert.True(Module1.IsModuleLoaded());
         Assert.Equal(Progress.Finished, Module1.initProgress);
